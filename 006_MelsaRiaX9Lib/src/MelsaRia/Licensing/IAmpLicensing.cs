@@ -1,0 +1,13 @@
+using System.Collections.Concurrent;
+using System.Windows.Forms;
+
+namespace MelsaRia.Licensing
+{
+    internal interface IAmpLicensing
+    {
+        /// <summary>
+        /// Implementations must assign availability and msg before any normal return.
+        /// </summary>
+        LicResult GetLicenseAvailability(LicProductCode productCode, out LicAvailability availability, out string msg);
+    }
+}
