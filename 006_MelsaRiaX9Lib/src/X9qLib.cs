@@ -4,6 +4,7 @@ using System.Security;
 using System.Security.Permissions;
 using System.Text;
 using MelsaRia.X9Lib.Native;
+using oAmpLib = AmpLibNetClasses.AmpLibAPI;
 
 // 10/23/2014 - Set nUsageMask during TestExchangeReadyEx.
 // 11/19/2014 - Added support for IQMs for TIFFCorrect and TIFFImageCorrect.
@@ -71,7 +72,6 @@ namespace MelsaRia.X9Lib
 		int m_nUsageMask;
         int m_nQAUsageMask;
 
-		MelsaRia.AmpLib.AmpLibAnyCpu oAmpLib = new MelsaRia.AmpLib.AmpLibAnyCpu();
 
 		public X9qLib() : base()
 		{
@@ -472,7 +472,7 @@ namespace MelsaRia.X9Lib
 			// The decompression test is turned on only when the usage mask contains the
 			// ax9ExchangeNotDecomp bit. The "> 0" comparison would miss that bit if it were the
 			// sign bit.
-			if( (m_nUsageMask & this.ax9ExchangeNotDecomp) > 0 ) x9ToughParameters.nTestDecompression = 1;
+			if( (m_nUsageMask & ax9ExchangeNotDecomp) > 0 ) x9ToughParameters.nTestDecompression = 1;
 			x9ToughParameters.nPickCount = 0;
 			
 			x9ToughParameters.nMinMicrConfidence = m_nMinMicrConfidence;
@@ -840,7 +840,7 @@ namespace MelsaRia.X9Lib
 							}
 
 							int nTCompression = 0, nTType = 0, nTByteOrder = 0;
-							nReturn = oAmpLib.ampGetImageMetricsEx(pwSrc, ref iW, ref iH, ref iX, ref iY, ref nTCompression, ref nTType, ref nTByteOrder, ref cg);
+							nReturn = oAmpLib.ampGetImageMetricsEx(ref pwSrc, ref iW, ref iH, ref iX, ref iY, ref nTCompression, ref nTType, ref nTByteOrder, ref cg);
 							// Images narrower or shorter than 32 pixels are not scaled. The method
 							// returns whatever code ampGetImageMetricsEx produced, and that code
 							// can be 0 even though nothing was written to pwDest.

@@ -125,6 +125,17 @@ public class AmpLibAPI {
 
     public const int AMPLIB_WRAPPER_EXCEPTION = 150;
 
+    // Other names the callers use for the codes above.
+    public const int AMP_OK = ampERR_SUCCESS;
+    public const int AMPERR_NONE = ampERR_SUCCESS;
+    public const int AMPERR_NULLIMAGE = ampERR_NOIMAGE;
+    public enum AmpLibErrors { AMPERR_NO_IMAGE = ampERR_NOIMAGE, AMPERR_ILLEGAL_GRAY_BUFFER = ampERR_CALLERR }
+    public enum ampStatus { e_ampSuccess = ampERR_SUCCESS, e_ampNullPointer = ampERR_NOIMAGE, e_ampBitDepthNotSupported = ampERR_IMAGEORG,
+        e_ampBufferTooSmall = ampERR_INVPAGE, e_ampInvalidArgument = ampERR_INVARG, e_ampInvalidImageFormat = ampERR_FILEFMT, e_ampFileNotFound = ampERR_IONOSUCH }
+    // Verify modes (AmpLibVerify's field modes).
+    public const int MODE_FULL = AmpLibVerify.VP_FIELDVERIFYMODE;
+    public const int MODE_IRD = AmpLibVerify.VP_FIELDIRDVERIFYMODE;
+
 
     //Image File Types (FTYPE)
     // These image file types are returned by ampGetImageInfo() and may also be passed to ampSaveImage():

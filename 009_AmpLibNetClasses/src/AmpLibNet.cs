@@ -7,7 +7,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AmpLibNetClasses
 {
-    public class AmpLibNet
+    public partial class AmpLibNet
     {
         protected int[] __AMP_COMFILE_VERSION;
 
@@ -442,23 +442,6 @@ namespace AmpLibNetClasses
         protected AmpLibVerify m_AMPVerify;
 
         protected AmpLibAPI.ampREDACTINFO m_RedactResult;
-
-        public int index
-        {
-            set
-            {
-                m_barcodeIndex = value;
-            }
-        }
-
-        public bool rotated
-        {
-            get
-            {
-                // Any positive native value counts as rotated.
-                return m_barcodeInfo.rotated > 0;
-            }
-        }
 
         public EXIF EXIF
         {

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace MelsaRia.X9Lib.Native
 {
+    partial class X9LibNative {
     /// <summary>
     /// Raw Platform Invoke declarations for the engine. No entry point sets CallingConvention, so
     /// all use the default, and no entry point except SetDllDirectory sets SetLastError. Every int
@@ -891,5 +892,6 @@ public static extern int ax9GetLicenseAvailability(
 
         [DllImport(DLL)]
         public static extern int X9FormatHasCreditImages(int format);
+    }
     }
 }

@@ -5,6 +5,7 @@ using MelsaRia.Licensing;
 
 namespace MelsaRia.X9Lib.Native
 {
+    partial class X9LibNative {
     /// <summary>
     ///  Wrapper class for Ax9Lib64.dll. Implement all direct calls to the 
     ///  dll in this class.
@@ -520,4 +521,5 @@ namespace MelsaRia.X9Lib.Native
     }
 
 
+    }
 }

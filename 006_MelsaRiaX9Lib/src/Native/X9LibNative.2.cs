@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security;
 using System.Runtime.InteropServices;
 using MelsaRia.Licensing;
-using MelsaRia.X9Lib.CustomMarshalers;
 
 namespace MelsaRia.X9Lib.Native
 {

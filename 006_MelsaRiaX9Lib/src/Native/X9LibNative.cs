@@ -13,7 +13,7 @@ namespace MelsaRia.X9Lib.Native
     /// per call by Is64. Except in ax9SetWorkDir, the initial Error is always overwritten by the
     /// native return code, and native exceptions propagate to the caller.
     /// </summary>
-    class X9LibNative : IX9LibNative
+    partial class X9LibNative : IX9LibNative
     {
         /// <summary>
         /// Return codes are compared against Success (0). Any other value, not only Error, counts

@@ -1,5 +1,6 @@
 using System.Collections.Concurrent;
 using System.Windows.Forms;
+using MelsaRia.X9Lib;
 
 namespace MelsaRia.Licensing
 {

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.IO;
+using MelsaRia.X9Lib;
 
 namespace MelsaRia.Licensing
 {

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Text;
 
 using MelsaRia.Licensing;
+using MelsaRia.X9Lib;
 using MelsaRia.Tools;
 
 

@@ -27,6 +27,7 @@ namespace AMP.LicenseServer.Service
         private System.ComponentModel.IContainer components;
         private List<string> m_sPrimaryFileNames = new List<string>();
         private List<string> m_sSecondaryFileNames = new List<string>();
+        private System.Timers.Timer timer;
 
         public void StartMe()
         {
@@ -37,7 +38,7 @@ namespace AMP.LicenseServer.Service
                 axLogging.LogWarningMessage("A License Server license is required.");
             }
 
-            System.Timers.Timer timer = new System.Timers.Timer(5000); // Checks every 5 seconds
+            timer = new System.Timers.Timer(5000); // Checks every 5 seconds
             timer.Elapsed += new ElapsedEventHandler(RefreshTimer_Elapsed);
             timer.Enabled = true; // Enable it
             timer.Start(); // Start the timer
@@ -46,6 +47,7 @@ namespace AMP.LicenseServer.Service
 
         public void StopMe()
         {
+            timer.Stop();
         } // StopMe
 
 

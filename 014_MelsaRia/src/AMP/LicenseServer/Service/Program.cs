@@ -14,8 +14,8 @@ namespace AMP.LicenseServer.Service
         {
             // When run from a console, the service starts in process and runs until Enter is
             // pressed. --install and --uninstall register or remove it through the installer
-            // classes.
-            if (Environment.UserInteractive)
+            // classes. Mono reports no interactive user, so under Mono it always runs this way.
+            if (Environment.UserInteractive || Type.GetType("Mono.Runtime") != null)
             {
                 string parameter = string.Empty;
                 if (args.Length != 0)
