@@ -2680,7 +2680,7 @@ public class AmpLibAPI {
         IntPtr ptrConfidenceMinOutput = System.Runtime.InteropServices.Marshal.AllocHGlobal(memsize);
         byte[] myBuffer;
         myBuffer = new byte[memsize - 1 + 1];
-        System.Runtime.InteropServices.Marshal.StructureToPtr(memsize, ptrConfidenceMinOutput, false);
+        System.Runtime.InteropServices.Marshal.StructureToPtr(pConfidenceMinOutput, ptrConfidenceMinOutput, false);
         System.Runtime.InteropServices.Marshal.Copy(ptrConfidenceMinOutput, myBuffer, 0, memsize);
         System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrConfidenceMinOutput);
 
@@ -2703,7 +2703,7 @@ public class AmpLibAPI {
         IntPtr ptrConfidenceMinOutput = System.Runtime.InteropServices.Marshal.AllocHGlobal(memsize);
         byte[] myBuffer;
         myBuffer = new byte[memsize - 1 + 1];
-        System.Runtime.InteropServices.Marshal.StructureToPtr(memsize, ptrConfidenceMinOutput, false);
+        System.Runtime.InteropServices.Marshal.StructureToPtr(pConfidenceMinOutput, ptrConfidenceMinOutput, false);
         System.Runtime.InteropServices.Marshal.Copy(ptrConfidenceMinOutput, myBuffer, 0, memsize);
         System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrConfidenceMinOutput);
 

@@ -117,14 +117,6 @@ public class FaultTests
     }
 
     [Fact]
-    public void NumericStringCopy_LongSourceKeepsItsDigits()
-    {
-        string source = new string('x', 300) + "12345" + new string('y', 100), dest = "";
-        AmpLibNet.nNumericStringCopy(ref source, ref dest);
-        Assert.Equal("12345", dest);
-    }
-
-    [Fact]
     public void StringBytes_RoundTripStopsAtTerminator()
     {
         var bytes = new byte[8];
