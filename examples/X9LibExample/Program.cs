@@ -4,7 +4,7 @@ using MelsaRia.X9Lib;
 namespace X9LibExample
 {
     /// <summary>
-    /// X9LibExample [x9file]: the version, a balance test of the file, an account parse and the
+    /// X9LibExample [x9file] [tif]: the version, a balance test of the file, an account parse and the
     /// license info, each with its X9Result and message.
     /// </summary>
     static class Program
@@ -26,6 +26,13 @@ namespace X9LibExample
 
             X9LicenseInfo info;
             Show(x9, "GetLicenseInfo", x9.GetLicenseInfo(out info));
+
+            // The other faces of the library: the QA library's image correction goes through the
+            // imaging engine, the classic (COM) faces through X9Lib.
+            X9qLib x9q = new X9qLib();
+            Show(x9q, "X9qLib.TIFFCorrect", x9q.TIFFCorrect(args.Length > 1 ? args[1] : "check.tif", System.IO.Path.GetTempFileName(), 1));
+            Console.WriteLine("X9LibClassic.TestBalance: {0}", new X9LibClassic().TestBalance(args.Length > 0 ? args[0] : "sample.x9"));
+            Console.WriteLine("X9LibClassicCpp.TestBalance: {0}", new X9LibClassicCpp().TestBalance(args.Length > 0 ? args[0] : "sample.x9"));
         }
 
         static void Show(X9Lib x9, string call, X9Result result)
