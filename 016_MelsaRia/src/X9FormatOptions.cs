@@ -87,6 +87,28 @@ public enum ampPAPER {
   XIP_8_5x13 = 1003,
   XIP_8_5x3_67 = 1004,
   XIP_8_5x7_33 = 1005,
+  // x9File.Forms: the engine's print layouts (the last four take the values their callers name).
+  PAPER_LASER = 900,
+  PAPER_LASERLETTER = 901,
+  PAPER_LASER_PORT = 902,
+  PAPER_LASER_LAND = 903,
+  PAPER_INK = 904,
+  PAPER_ucqs_use_1up_IRD_80char_neg = 905,
+  PAPER_ucqs_use_2up_IRD_80char_neg = 906,
+  PAPER_ucqs_use_2up_xtra_80char_neg = 907,
+  PAPER_ucqs_use_3up_CRD_80char_neg = 908,
+  PAPER_ucqs_use_4up_xtra_80char_neg = 909,
+  PAPER_sta_8up_IRD_with_CRD_neg = 910,
+  PAPER_sta_8up_Plus_Separator_neg = 911,
+  PAPER_sta_8up_IRD_with_CRD_MICR = 912,
+  PAPER_Check21_Zipform_1_neg = 913,
+  PAPER_Ametek_sta_8up_IRD_with_CRD_neg = 914,
+  PAPER_Ametek_Check21_Zipform_1_neg = 915,
+  PAPER_Redactron_legacy_2up = 916,
+  PAPER_NonQualified_3up_11inch_AtTop = 1000,
+  PAPER_NonQualified_1up_11inch_AtTop = 1001,
+  PAPER_NonQualified_1up_11inch_AtMiddle = 1002,
+  PAPER_NonQualified_1up_11inch_AtBottom = 1003,
 } // enum ampPAPER
 
 public enum ampPOSITION {
@@ -102,6 +124,7 @@ public enum ampPOSITION {
 /// Member values equal the angle in degrees, so a cast to int yields the rotation directly.
 /// </summary>
 public enum ampROTATION {
+  NONE = -1,
   Angle0 = 0,
   Angle90 = 90,
   Angle180 = 180,

@@ -18,5 +18,6 @@ namespace MelsaRia.IRDPrint.Formatters
         NonQualified_1up_11inch_AtTop=6,
         Qualified_TIF=7,
         NonQualified_TIF=8,
+        Statement=9,
     }
 }

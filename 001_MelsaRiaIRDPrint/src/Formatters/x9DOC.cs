@@ -94,7 +94,7 @@ namespace MelsaRia.IRDPrint.Formatters
                 m_x9Out.InputDimensions = inputCrop;
                 // Both free modes take the caller's X and Y factors; every other mode uses the
                 // preset scale.
-                if (scaling == ampSCALE.FREE || scaling == ampSCALE.SCALE_FREE)
+                if (scaling == ampSCALE.OS_CUSTOM || scaling == ampSCALE.NS_CUSTOM)
                     m_x9Out.SetScale(customScale.X, customScale.Y);
                 else
                     m_x9Out.SetScale(scaling);

@@ -64,9 +64,9 @@ namespace MelsaRia.IRDPrint.OutputDevices
                 List<x9Device> result = new List<x9Device>();
 
                 Trace.WriteLine("OutputDevices");
-                Trace.WriteLine("  sid -> " + WindowsIdentity.GetCurrent().User.ToString());
+                Trace.WriteLine("  sid -> " + WindowsIdentity.GetCurrent().Name);
                 // The result of this call is discarded.
-                WindowsIdentity.GetCurrent().User.ToString();
+                WindowsIdentity.GetCurrent().Name.ToString();
                 
                 result.Add(new x9PDF_File());
                 result.Add(new x9TIF_File());

@@ -48,7 +48,7 @@ namespace MelsaRia.IRDPrint.OutputDevices {
             try {
                 var pb = new PrinterBounds(e);
 
-                PaperSource ps = new PaperSource();
+                System.Drawing.Printing.PaperSource ps = new System.Drawing.Printing.PaperSource();
                 // A separator sheet draws from its own tray. Any other page draws from the main
                 // tray.
                 ps.SourceName = m_isPageSeparator ? m_separatorTray.Trim() : m_mainTray.Trim();

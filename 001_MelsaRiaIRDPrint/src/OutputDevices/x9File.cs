@@ -122,7 +122,7 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                 // The GlobalReset calls and PrintRange share process-wide state. The lock stops
                 // another device's job from resetting it mid-run.
                 lock(x9Device.s_deviceSyncLock) {
-                    x9Image.GlobalReset();
+                    x9Out.x9Image.GlobalReset();
                     x9PDF.GlobalReset();
                     result = x9plib.PrintRange(ird.File, printOptions, range);
                 }

@@ -37,9 +37,9 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                 if(IsFront) {
                     // An index past the end gives the VOID image, so partly filled pages are
                     // padded. Backs come from the matching "_B" file.
-                    return index < m_images.Length ? XImage.FromFile(m_images[index]) : XImage.FromFile(VoidFrontPath);
+                    return index < m_images.Length ? XImageEx.FromFile(m_images[index]) : XImageEx.FromFile(VoidFrontPath);
                 } else {
-                    return index < m_images.Length ? XImage.FromFile(m_images[index].Replace("_F", "_B")) : XImage.FromFile(VoidRearPath);
+                    return index < m_images.Length ? XImageEx.FromFile(m_images[index].Replace("_F", "_B")) : XImageEx.FromFile(VoidRearPath);
                 }
             } catch(Exception e) {
                 HandleException(e, "Error getting IRD Image from folder", false);
@@ -56,7 +56,7 @@ namespace MelsaRia.IRDPrint.OutputDevices {
             try {
                 using(XImage img = GetIrdPdfSharp(imageIndex)) {
                     if(img != null) {
-                        g.DrawImage(img, loc);
+                        g.DrawImage(img, loc.X, loc.Y);
                         // The position advances only when an image was drawn. If a load fails, the
                         // next image reuses the same spot.
                         result.Y = result.Y + (m_isQualifiedReturn ? x9Size.QualifiedHeight.Points : x9Size.NonQualifiedHeight.Points);
@@ -140,9 +140,9 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                             try {
                                 if(irdImg != null && IsFront) {
                                     letterPath = m_images[m_imageIndex].Replace("_F", "_L");
-                                    using(XImage letterImg = XImage.FromFile(letterPath)) {
+                                    using(XImage letterImg = XImageEx.FromFile(letterPath)) {
                                         if(letterImg != null) {
-                                            pXg.DrawImage(letterImg, location);
+                                            pXg.DrawImage(letterImg, location.X, location.Y);
                                         }
                                     }
                                 }
@@ -151,7 +151,7 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                             }
 
                             location.Y += imageHeight * 2; //move to the lower third.
-                            pXg.DrawImage(irdImg, location);
+                            pXg.DrawImage(irdImg, location.X, location.Y);
                         }
                     }
 

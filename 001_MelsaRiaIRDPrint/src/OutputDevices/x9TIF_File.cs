@@ -39,7 +39,7 @@ namespace MelsaRia.IRDPrint.OutputDevices
 
         internal override MelsaRia.IRDPrint.x9Out.x9Out GetIF(string file)
         {
-            return new x9TIF("TIF file://" + file);
+            return new x9Out.x9TIF("TIF file://" + file);
         }
 
         internal override string GetOutputKey(string file)

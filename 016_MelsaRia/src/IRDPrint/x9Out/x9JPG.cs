@@ -54,9 +54,9 @@ namespace MelsaRia.IRDPrint.x9Out
 					amp.ampFreeImage(work_handle);
 				}
 			
-				if(File.Exists(fname))
+				if(System.IO.File.Exists(fname))
 				{
-					File.Delete(fname);
+					System.IO.File.Delete(fname);
 				}
 
 				Graphics.Dispose();

@@ -2,21 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using ampCOMPRESSION = MelsaRia.IRDPrint.x9Out.x9Out.ampCOMPRESSION;
-using ampDUPLEX = MelsaRia.IRDPrint.x9Out.x9Out.ampDUPLEX;
-using ampFONT_ORIENTATION = MelsaRia.IRDPrint.x9Out.x9Out.ampFONT_ORIENTATION;
-using ampFONT_SPACING = MelsaRia.IRDPrint.x9Out.x9Out.ampFONT_SPACING;
-using ampFONT_STROKE = MelsaRia.IRDPrint.x9Out.x9Out.ampFONT_STROKE;
-using ampFONT_STYLE = MelsaRia.IRDPrint.x9Out.x9Out.ampFONT_STYLE;
-using ampPAPER = MelsaRia.IRDPrint.x9Out.x9Out.ampPAPER;
-using gdiPAPER = MelsaRia.IRDPrint.x9Out.x9Out.gdiPAPER;
-using pclPAPER = MelsaRia.IRDPrint.x9Out.x9Out.pclPAPER;
-using ampPOSITION = MelsaRia.IRDPrint.x9Out.x9Out.ampPOSITION;
-using ampROTATION = MelsaRia.IRDPrint.x9Out.x9Out.ampROTATION;
-using ampSCALE = MelsaRia.IRDPrint.x9Out.x9Out.ampSCALE;
 using PdfSharp.Pdf;
 using PdfSharp;
-using ampALIGNMENT = MelsaRia.IRDPrint.x9Out.x9Out.ampALIGNMENT;
 using PdfSharp.Drawing;
 namespace MelsaRia.IRDPrint.x9Out
 {
@@ -266,7 +253,7 @@ namespace MelsaRia.IRDPrint.x9Out
 						// The bitmap's size in pixels is divided by its resolution to give inches,
 						// which matches the page unit. For example, 1200 px at 600 dpi draws 2
 						// inches wide.
-						m_g.DrawImage(bmp, image.OutputLocation.X, image.OutputLocation.Y, bmp.Width / bmp.HorizontalResolution, bmp.Height / bmp.VerticalResolution);
+						m_g.DrawImage(bmp.ToXImage(), image.OutputLocation.X, image.OutputLocation.Y, bmp.Width / bmp.HorizontalResolution, bmp.Height / bmp.VerticalResolution);
 					}
 					catch(Exception e)
 					{
@@ -281,7 +268,7 @@ namespace MelsaRia.IRDPrint.x9Out
 						// The em size 32/18 inch equals 128 points.
 						path1.AddString(	"VOID",
 											new XFontFamily("Arial"),
-											XFontStyle.Regular,
+											XFontStyleEx.Regular,
 											(32.0 / 18.0),
 											new XPoint(0, 0),
 											format);
@@ -499,16 +486,16 @@ namespace MelsaRia.IRDPrint.x9Out
 			switch (typeface)
 			{
 			case(2):
-				m_font = new x9TTF("Courier", height, XFontStyle.Regular, false);
+				m_font = new x9TTF("Courier", height, XFontStyleEx.Regular, false);
 				break;
 			case(4148):
-				m_font = new x9TTF("Arial", height, XFontStyle.Regular, false);
+				m_font = new x9TTF("Arial", height, XFontStyleEx.Regular, false);
 				break;
 			case(16602):
-				m_font = new x9TTF("Arial", height, XFontStyle.Bold, false);
+				m_font = new x9TTF("Arial", height, XFontStyleEx.Bold, false);
 				break;
 			case(31402):
-				m_font = new x9TTF("Wingdings", height, XFontStyle.Bold, false);
+				m_font = new x9TTF("Wingdings", height, XFontStyleEx.Bold, false);
 				break;
 			default:
 				m_font = null;
@@ -540,7 +527,7 @@ namespace MelsaRia.IRDPrint.x9Out
 			m_dirtyPage = false;
 
 			m_page = m_doc.AddPage();
-			x9Trace.WriteLine("PageSize: " + m_page.Size + ", w: " + m_page.Width + ", h: " + m_page.Height);
+			x9Trace.WriteLine("PageSize: " + m_pageSize + ", w: " + m_page.Width.Point + ", h: " + m_page.Height.Point);
 			// Pages with an Undefined paper type get their size from the width and height given to
 			// SetPaper, in inches.
 			if (m_pageSize == PdfSharp.PageSize.Undefined)
@@ -552,7 +539,7 @@ namespace MelsaRia.IRDPrint.x9Out
 			{
 				m_page.Size = m_pageSize;
 			}
-			x9Trace.WriteLine("PageSize: " + m_page.Size + ", w: " + m_page.Width + ", h: " + m_page.Height);
+			x9Trace.WriteLine("PageSize: " + m_pageSize + ", w: " + m_page.Width.Point + ", h: " + m_page.Height.Point);
 
 			try
 			{

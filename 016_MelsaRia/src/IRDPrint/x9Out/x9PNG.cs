@@ -56,9 +56,9 @@ namespace MelsaRia.IRDPrint.x9Out
 					lib.ampFreeImage(imagePointer);
 				
 				}
-				if (File.Exists(tmpFile))
+				if (System.IO.File.Exists(tmpFile))
 				{
-					File.Delete(tmpFile);
+					System.IO.File.Delete(tmpFile);
 				}
 
 				Graphics.Dispose();

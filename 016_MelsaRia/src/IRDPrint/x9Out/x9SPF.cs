@@ -18,7 +18,7 @@ namespace MelsaRia.IRDPrint.x9Out
 		private PointF m_cursor;
 		private PointF m_deltas;
 		private int m_targetDPI;
-		private x9Out.ampROTATION m_angle;
+		private ampROTATION m_angle;
 		private int m_baseLine;
 		private int m_DPI;
 		#endregion
@@ -131,7 +131,7 @@ namespace MelsaRia.IRDPrint.x9Out
 				x9Trace.WriteLine(e);
 				x9Trace.WriteLine(e.StackTrace);
 			}
-			m_angle = x9Out.ampROTATION.Angle0;
+			m_angle = ampROTATION.Angle0;
 		}
 
 		public System.Drawing.PointF Cursor
@@ -168,20 +168,20 @@ namespace MelsaRia.IRDPrint.x9Out
 
 						switch (m_angle)
 						{
-							case x9Out.ampROTATION.Angle0:
+							case ampROTATION.Angle0:
 								left = left + (float)g1.Left / (float)m_DPI;
 								top = top - (float)g1.Top / (float)m_DPI;
 								break;
-							case x9Out.ampROTATION.Angle180:
+							case ampROTATION.Angle180:
 								left = left - ((float)g1.Left + (float)g1.Width) / m_DPI;
 								break;
-							case x9Out.ampROTATION.Angle90:
+							case ampROTATION.Angle90:
 								left = left - (float)g1.Top / (float)m_DPI;
 								top = top - ((float)g1.Left + (float)g1.Width) / m_DPI;
 								width = (float)g1.Height / (float)m_DPI;
 								height = (float)g1.Width / (float)m_DPI;
 								break;
-							case x9Out.ampROTATION.Angle270:
+							case ampROTATION.Angle270:
 								top = top + (float)g1.Left / (float)m_DPI;
 								width = (float)g1.Height / (float)m_DPI;
 								height = (float)g1.Width / (float)m_DPI;
@@ -190,7 +190,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
 						// Rotated text draws a rotated copy of the glyph. If creating or rotating
 						// it fails, the copy is freed and the unrotated glyph is drawn.
-						if (m_angle != x9Out.ampROTATION.Angle0)
+						if (m_angle != ampROTATION.Angle0)
 						{
 							AMPLIB_IF lib = AMPLIB.Get();
 							IntPtr pointer1 = g1.Bitmap.Pointer;
@@ -220,7 +220,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
 						if (bmp != null)
 						{
-							g.DrawImage(bmp, new PdfSharp.Drawing.XRect(left, top, width, height));
+							g.DrawImage(bmp.ToXImage(), new PdfSharp.Drawing.XRect(left, top, width, height));
 						}
 
 						if (BRelease)
@@ -231,7 +231,7 @@ namespace MelsaRia.IRDPrint.x9Out
 				}
 				// The cursor moves for every character, including spaces and characters missing
 				// from the font, so the pitch stays fixed.
-				if ((m_angle == x9Out.ampROTATION.Angle0) || (m_angle == x9Out.ampROTATION.Angle180))
+				if ((m_angle == ampROTATION.Angle0) || (m_angle == ampROTATION.Angle180))
 				{
 					m_cursor.X += m_deltas.X;
 				}
@@ -244,7 +244,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
 		public float MeasureString(PdfSharp.Drawing.XGraphics g, string s)
 		{
-			if ((m_angle == x9Out.ampROTATION.Angle0) || (m_angle == x9Out.ampROTATION.Angle180))
+			if ((m_angle == ampROTATION.Angle0) || (m_angle == ampROTATION.Angle180))
 			{
 				// The absolute value is used because the steps are negative for rotated text.
 				return Math.Abs(s.Length * m_deltas.X);
@@ -257,25 +257,25 @@ namespace MelsaRia.IRDPrint.x9Out
 		/// the roles of cpi and lpi swap. For example, at 10 cpi, 180 degrees gives a step of -0.1
 		/// inch in X.
 		/// </summary>
-		public void Setup(int dpi, double cpi, double lpi, x9Out.ampROTATION angle)
+		public void Setup(int dpi, double cpi, double lpi, ampROTATION angle)
 		{
 			m_angle = angle;
 			m_targetDPI = dpi;
 			switch (m_angle)
 			{
-				case x9Out.ampROTATION.Angle0:
+				case ampROTATION.Angle0:
 					m_deltas.X = (float)(1.0 / cpi);
 					m_deltas.Y = (float)(1.0 / lpi);
 					break;
-				case x9Out.ampROTATION.Angle180:
+				case ampROTATION.Angle180:
 					m_deltas.X = (float)-(1.0 / cpi);
 					m_deltas.Y = (float)-(1.0 / lpi);
 					break;
-				case x9Out.ampROTATION.Angle90:
+				case ampROTATION.Angle90:
 					m_deltas.X = (float)(1.0 / lpi);
 					m_deltas.Y = (float)-(1.0 / cpi);
 					break;
-				case x9Out.ampROTATION.Angle270:
+				case ampROTATION.Angle270:
 					m_deltas.X = (float)-(1.0 / lpi);
 					m_deltas.Y = (float)(1.0 / cpi);
 					break;

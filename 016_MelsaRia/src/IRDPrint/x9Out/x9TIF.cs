@@ -83,9 +83,9 @@ namespace MelsaRia.IRDPrint.x9Out
                     }
 
                     // The temp JPEG is removed whether or not the imager steps succeeded.
-                    if (File.Exists(tempFile))
+                    if (System.IO.File.Exists(tempFile))
                     {
-                        File.Delete(tempFile);
+                        System.IO.File.Delete(tempFile);
                     }
                 }
 

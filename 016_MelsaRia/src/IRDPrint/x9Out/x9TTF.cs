@@ -14,7 +14,7 @@ namespace MelsaRia.IRDPrint.x9Out
         PointF m_cursor;
         int m_targetDPI;
         ampROTATION m_angle;
-        public x9TTF(string name, double height, XFontStyle style, bool outline)
+        public x9TTF(string name, double height, XFontStyleEx style, bool outline)
         {
             // The height is divided by 72 before it becomes the XFont size, so a height of 720
             // gives size 10.
