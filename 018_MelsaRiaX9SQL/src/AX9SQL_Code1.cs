@@ -8,6 +8,7 @@ namespace MelsaRia.X9SQL
     using System.Reflection;
     using System.Xml.Linq;
     using MelsaRia.X9SQL.Properties;
+    using MelsaRia.Tools.Sql;
     
     
     /// <summary>

@@ -119,8 +119,8 @@ namespace MelsaRia.X9SQL
                 _CreditItemID = null;
                 _ReturnItemID = null;
                 _ForwardItemID = null;
-                // Unknown is stored as ForwardItem, matching where the switch below puts the id.
-                if (type == EItemType.Unknown)
+                // All is stored as ForwardItem, matching where the switch below puts the id.
+                if (type == EItemType.All)
                 {
                     ItemType = EItemType.ForwardItem;
                 }

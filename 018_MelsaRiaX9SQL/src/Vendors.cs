@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using System.Xml.Schema;
 using MelsaRia.X9SQL.Utils;
 
 namespace MelsaRia.X9SQL

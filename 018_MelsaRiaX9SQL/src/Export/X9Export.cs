@@ -15,12 +15,10 @@ using System.Security.Principal;
 using System.Text;
 using System.Timers;
 
-using MelsaRia.X9SQL.Execute;
 using MelsaRia.Tools;
 using MelsaRia.Tools.Sql;
-using MelsaRia.LicenseManager;
+using MelsaRia.Licensing;
 
-using MelsaRia.X9SQL.Data.Linq;
 
 using MelsaRia.X9SQL.Query;
 using MelsaRia.X9SQL.ICL;
@@ -699,7 +697,7 @@ namespace MelsaRia.X9SQL.Export
             else
                 enc = new System.Text.ASCIIEncoding();
 
-            if (o.ByteOrderType == ByteOrderType.BigEndian)
+            if (o.ByteOrderType == ByteOrderType.Motorola)
                 binWriter = new BigEndianWriter(fStream, enc);
             else
                 binWriter = new LittleEndianWriter(fStream, enc);

@@ -986,10 +986,10 @@ namespace MelsaRia.X9SQL.ICL
 
         internal static void GetAccountAndCheckNum(string onUs, string auxOnUs, out string account, out string checknum)
         {
-            IX9Lib x9lib = new X9Lib();
+            IX9Lib x9lib = new X9Lib.X9Lib();
             account = "";
             checknum = "";
-            X9Result rv = X9Result.X9_OTHER_ERROR;
+            X9Result rv = X9Result.Error;
             try
             {
 
@@ -1000,7 +1000,7 @@ namespace MelsaRia.X9SQL.ICL
                 string strRawOffset = "1-2-3/,13,2,0,0,0,0,1";
                 rv = x9lib.ParseAccount(strRawOffset, auxOnUs, onUs, out rt, out rn, out account, out checknum, out nDigitCount);
 
-                if (rv == X9Result.X9_SUCCESS)
+                if (rv == X9Result.Success)
                 {
                     account = account.RemoveNonNumerics();
                     // A non-blank auxiliary on-us value replaces the parsed check number.

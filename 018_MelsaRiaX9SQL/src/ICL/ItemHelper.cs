@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.IO;
 using MelsaRia.Tools;
 using MelsaRia.Tools.Sql;
-using Ax9LibNet.Classes;
 using Microsoft.Win32;
 using System.Data;
 

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Text;
 using MelsaRia.X9SQL;
 using MelsaRia.X9SQL.Import;
-using MelsaRia.X9SQL.MyExceptions;
 using MelsaRia.X9SQL.Utils;
 
 using MelsaRia.Tools.Extensions;

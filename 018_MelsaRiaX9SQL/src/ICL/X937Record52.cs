@@ -1,6 +1,5 @@
 using MelsaRia.Tools.Extensions;
 using MelsaRia.X9SQL.Export;
-using MelsaRia.X9SQL.Sync;
 using MelsaRia.X9SQL.Utils;
 using System;
 using System.Data;

@@ -32,11 +32,9 @@ namespace MelsaRia.X9SQL.ICL
 			m_strRecType = "85";
 			m_strTableName = "_X937_85_RoutingNumSummary";
 			m_strIDName = "";
-			// The first entry is given a width of 2, unlike the key fields of the other record
-			// types, which are marked not fixed.
 			m_arFields = new X9SQLField[7]
 			{
-				new X9SQLField(2, "N", bRequired: true, "@CLID", SqlDbType.Int),
+				new X9SQLField(bFixed: false, "N", bRequired: true, "@CLID", SqlDbType.Int),
 				new X9SQLField(2, "N", bRequired: true, "Record Type", SqlDbType.VarChar),
 				new X9SQLField(9, "N", bRequired: true, "@RtNumCLCount", SqlDbType.Int),
 				new X9SQLField(14, "N", bRequired: true, "@RtNumAmt", SqlDbType.Money),

@@ -8,7 +8,6 @@ namespace MelsaRia.X9SQL.ICL
     using MelsaRia.Tools;
     using MelsaRia.Tools.Extensions;
     using MelsaRia.Tools.Sql;
-    using MelsaRia.X9SQL.DAL.ItemAccess;
     using MelsaRia.X9SQL.Export;
     using MelsaRia.X9SQL.Utils;
 
@@ -935,7 +934,7 @@ namespace MelsaRia.X9SQL.ICL
                             fsX937, 
                             Convert.ToInt32(this.ImageArchiveSequenceNumberIndex.Data), 
                             Convert.ToInt32(this.LengthOfImageArchiveSequence.Data));
-                    this.m_strImageArcSeqNum = X937Record34.ConvertToString(this.m_arImageArcSeqNumBuf);
+                    this.m_strImageArcSeqNum = ConvertToString(this.m_arImageArcSeqNumBuf);
                 }
             }
             catch (Exception)

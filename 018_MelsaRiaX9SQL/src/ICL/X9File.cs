@@ -15,7 +15,7 @@ using MelsaRia.X9SQL.Export;
 using MelsaRia.X9SQL.Update;
 using MelsaRia.X9SQL.Maintain;
 using MelsaRia.X9SQL.ICL;
-using MelsaRia.LicenseManager;
+using MelsaRia.Licensing;
 using MelsaRia.Tools;
 using MelsaRia.Tools.Extensions;
 using MelsaRia.Tools.Sql;
@@ -210,7 +210,7 @@ namespace MelsaRia.X9SQL.ICL
                 if (r.Type == X937RecordType.X937Record10)
                 {
                     X937Record10 r10 = (X937Record10)r;
-                    dtCL = r10.CashLetterBusinessDate.Data.ToDateTime(true);
+                    dtCL = X9SQLField.ToDateTime(r10.CashLetterBusinessDate.Data, true);
                     break;
                 }
             }
@@ -1033,14 +1033,14 @@ namespace MelsaRia.X9SQL.ICL
 
                             BaseRecord recData = BaseRecord.GetRecord(strRecType, m_strConnectionString,
                                 strFullFileName, m_strFileRestingPath, this.m_eFileEncType, m_eByteOrder, strReturned);
-                            recData.Length = nRecLen;
-                            // The connection string and load options are cleared while parsing and
-                            // set again per record in SaveX937File, so parsing never touches the
-                            // database through a record.
-                            recData.DBConnectionString = null;
-                            recData.LoadOptions = null;
                             if (recData != null)
                             {
+                                recData.Length = nRecLen;
+                                // The connection string and load options are cleared while parsing and
+                                // set again per record in SaveX937File, so parsing never touches the
+                                // database through a record.
+                                recData.DBConnectionString = null;
+                                recData.LoadOptions = null;
                                 recData.RecordStartPosition = nBytesRead;
                                 recData.Parse(ab, nRecLen, oEncoding);
                                 recData.FileEncodingType = m_eFileEncType;
@@ -1067,6 +1067,9 @@ namespace MelsaRia.X9SQL.ICL
                                 break;
                             }
 
+                            // A record type the parser does not know is skipped.
+                            if (recData == null)
+                                continue;
                             X937RecordType eType = recData.Type;
                             switch (eType)
                             {
@@ -2368,7 +2371,7 @@ namespace MelsaRia.X9SQL.ICL
             r28.ReturnReason.Data = "";
             r28.UserField.Data = "";
             r28.Reserved.Data = "";
-            String str_EndorsingBankIdentifier = o.EndorsingBankIdentifier;
+            String str_EndorsingBankIdentifier = o.EndorsingBankIdentifier.ToString();
 
             return r28;
         }

@@ -267,28 +267,28 @@ namespace MelsaRia.X9SQL.ICL
         }
 
         public X9SQLField(
-            bool _X937Field,
+            bool bFixed,
             string _type,
-            bool _mandatory,
+            bool bRequired,
             string _label,
             SqlDbType _dbType)
         {
             Init();
-            m_bX937Field = _X937Field;
+            m_bX937Field = bFixed;
             m_dbType = _dbType;
             // Non-file fields have no width; FormatDataForX937 writes nothing for them.
             m_nBytes = -1;
             m_nBytes_errata = -1;
             m_strType = _type;
             m_strType_errata = _type;
-            m_bMandatory = _mandatory;
+            m_bMandatory = bRequired;
             m_strLabel = _label;
         }
 
         public X9SQLField(
             int _bytes,
             string _type,
-            bool _mandatory,
+            bool bRequired,
             string _label,
             SqlDbType _dbType)
         {
@@ -299,7 +299,7 @@ namespace MelsaRia.X9SQL.ICL
             m_nBytes_errata = -1;
             m_strType = _type;
             m_strType_errata = _type;
-            m_bMandatory = _mandatory;
+            m_bMandatory = bRequired;
             m_strLabel = _label;
         }
 

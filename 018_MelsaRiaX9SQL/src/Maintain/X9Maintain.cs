@@ -438,7 +438,7 @@ namespace MelsaRia.X9SQL.Maintain
                     
                     so.Log = log;
 
-                     List<MelsaRia.X9SQL.Database.DbFileInfo>  recs = MelsaRia.X9SQL.Database.DbFile.GetFiles(so, null, earliestDateToKeep);
+                     List<MelsaRia.X9SQL.Database.DbFileInfo>  recs = MelsaRia.X9SQL.Database.DbFile.GetFiles(so, null, earliestDateToKeep, null);
 
                
                     foreach (MelsaRia.X9SQL.Database.DbFileInfo r in recs)

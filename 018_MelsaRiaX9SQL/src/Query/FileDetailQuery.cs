@@ -115,6 +115,47 @@ namespace MelsaRia.X9SQL.Query
             return ret;
         }
 
+        /// <summary>
+        /// Files that hold at least one item marked for return.
+        /// </summary>
+        public List<FileDetail> GetFilesMarkedForReturn()
+        {
+            X9SQLDataContext db = GetDataContext(DBConnection);
+            var files = (from f in db._X937_01_Files
+                         where (from i in db._X937_25_Items
+                                join b in db._X937_20_Bundles on i.BundleID equals b.BundleID
+                                join c in db._X937_10_CashLetters on b.CLID equals c.CLID
+                                where c.FileID == f.FileID && i.ItemStatus == (byte)EItemStatus.MarkedForReturned
+                                select i.ItemID).Any()
+                         select f);
+            TraceSQL("GetFilesMarkedForReturn", files.ToString());
+            List<FileDetail> ret = files.ToList().Select(f => new FileDetail(f)).ToList();
+            db.Dispose();
+            return ret;
+        }
+
+        /// <summary>
+        /// Files with a cash letter of the business date whose export flag is bFileExported.
+        /// </summary>
+        public List<FileDetail> GetFiles(DateTime dtCashLetter, bool bFileExported)
+        {
+            X9SQLDataContext db = GetDataContext(DBConnection);
+            var files = (from f in db._X937_01_Files
+                         where (f.FileExported ?? false) == bFileExported
+                            && db._X937_10_CashLetters.Any(c => c.FileID == f.FileID && c.BusinessDt == dtCashLetter.Date)
+                         orderby f.FileID
+                         select f);
+            TraceSQL("GetFilesByCashLetterDate", files.ToString());
+            List<FileDetail> ret = files.ToList().Select(f => new FileDetail(f)).ToList();
+            db.Dispose();
+            return ret;
+        }
+
+        public List<DateTime> GetExportedCashLetterDates()
+        {
+            return MelsaRia.X9SQL.Database.DbFile.GetExportedCashLetterDates(new SqlOptions(DBConnection, null));
+        }
+
         public List<DateTime> GetFileRecordedDates()
         {
             X9SQLDataContext db = GetDataContext(DBConnection);

@@ -5,7 +5,6 @@ using System;
 
 namespace MelsaRia.X9SQL.Query
 {
-	using Ax9.Libraries;
 
 	/// <summary>
 	/// Builds item detail and duplicate item queries as SQL text; each SELECT it joins with UNION

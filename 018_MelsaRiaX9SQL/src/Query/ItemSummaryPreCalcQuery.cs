@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using MelsaRia.X9SQL.ICL;
-using ABA.General;
 using MelsaRia.X9SQL.Maintain;
 
 namespace MelsaRia.X9SQL.Query

@@ -136,9 +136,9 @@ namespace MelsaRia.X9SQL.Update
             StringBuilder sb = new StringBuilder();
             StringBuilder sbItem = new StringBuilder();
             if (Status == EStatus.MarkForReturn)
-                sbItem.AppendFormat("ItemStatus = {0}", (int)EItemStatus.Returning);
+                sbItem.AppendFormat("ItemStatus = {0}", (int)EItemStatus.MarkedForReturned);
             else if (Status == EStatus.MarkForReview)
-                sbItem.AppendFormat("ItemStatus = {0}", (int)EItemStatus.WaitingForReview);
+                sbItem.AppendFormat("ItemStatus = {0}", (int)EItemStatus.WaitingReview);
             if (sbItem.Length > 0)
                 sbItem.Append(", ");
             if (ReturnReason == null)
@@ -171,7 +171,7 @@ namespace MelsaRia.X9SQL.Update
                 sb.AppendFormat("Payor.EndorsingBankDt = '{0}'", PayorBusinessDate.Value.ToShortDateString());
                 sb.AppendFormat("AND Payor.EndorsingSeqNum = '{0}'", SqlEscape(PayorSequenceNum));
             }
-            sb.AppendFormat(" AND (I.ItemStatus = {0} OR I.ItemStatus = {1})", (int)EItemStatus.Imported, (int)EItemStatus.WaitingForReview);
+            sb.AppendFormat(" AND (I.ItemStatus = {0} OR I.ItemStatus = {1})", (int)EItemStatus.Presented, (int)EItemStatus.WaitingReview);
             return sb.ToString();
         }
     }
