@@ -28,7 +28,7 @@ public class ExportImagesItem
 
             X9Query query = Globals.NewX9Query();
             QueryOptions options = new QueryOptions();
-            options.QueryRows = EQueryRows.Epne;
+            options.QueryRows = EQueryRows.All;
 
             _fileDetailList = query.GetFiles(options, _cashLetterDate, true);
         }

@@ -62,7 +62,7 @@ public class ItemUpdate : System.Web.Services.WebService
             EItemStatus? eItemStatus;
             if (status == "Marked For Return")
             {
-                eItemStatus = EItemStatus.MarkedForReturn;
+                eItemStatus = EItemStatus.MarkedForReturned;
             }
             else
             {
@@ -104,7 +104,7 @@ public class ItemUpdate : System.Web.Services.WebService
         string connectKey = ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString();
         try
         {
-            X9Return.UpdateReturnItem(null, null, connectKey, returnItemID, EItemStatus.MarkedForReturn, vendor, null);
+            X9Return.UpdateReturnItem(null, null, connectKey, returnItemID, EItemStatus.MarkedForReturned, vendor, null);
             return true;
         }
         catch (ApplicationException e)
@@ -122,7 +122,7 @@ public class ItemUpdate : System.Web.Services.WebService
             EItemStatus eItemStatus;
             if (status == "Marked For Return")
             {
-                eItemStatus = EItemStatus.MarkedForReturn;
+                eItemStatus = EItemStatus.MarkedForReturned;
             }
             else
             {

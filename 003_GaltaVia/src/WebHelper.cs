@@ -67,8 +67,8 @@ public static class WebHelper
     {
         bool bIsALLListItem = rblStatus.SelectedItem.Text.ToUpper() == BrowseEventArgs.StatusFilterText(BrowseEventArgs.BrowseStatus.All).ToUpper();
 
-        ItemDetailCriteria stCriteria = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.Status);
-        ItemDetailCriteria isVoiding = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IsVoiding);
+        ItemDetailCriteria stCriteria = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.ItemStatus);
+        ItemDetailCriteria isVoiding = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IngestedItemStatus);
 
         if (stCriteria != null) criteriaList.Remove(stCriteria);
         if (isVoiding != null) criteriaList.Remove(isVoiding);
@@ -78,11 +78,11 @@ public static class WebHelper
         {
             if (rblStatus.SelectedIndex > GetALLIndex())
             {
-                criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IsVoiding, itemStatus.ToString(), EFieldOrder.AND_OPER));
+                criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IngestedItemStatus, itemStatus.ToString(), EFieldOrder.NoOrder));
             }
             else
             {
-                criteriaList.Add(new ItemDetailCriteria(EItemDetailField.Status, itemStatus.ToString(), EFieldOrder.AND_OPER));
+                criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, itemStatus.ToString(), EFieldOrder.NoOrder));
             }
         }
     }

@@ -62,7 +62,7 @@ public class X9Wrapper
     public List<ItemDetail> ItemList(List<ItemDetailCriteria> criteria, int StartRow, int MaxRows, MelsaRia.X9SQL.EItemType itemType)
     {
         QueryOptions o = new QueryOptions();
-        o.QueryRows = EQueryRows.Range;
+        o.QueryRows = EQueryRows.ByStartEnd;
         o.Start = StartRow;
         // End is StartRow plus MaxRows. StartRow 20 and MaxRows 10 give Start 20 and End 30.
         o.End = StartRow + MaxRows;
@@ -109,11 +109,11 @@ public class X9Wrapper
         switch (Level)
         {
             case GaltaVia.BrowseEventArgs.BrowseLevel.File:
-                return X9Qy.GetDuplicateItemDetail(o, MelsaRia.X9SQL.EByID.File, ID);
+                return X9Qy.GetDuplicateItemDetail(o, MelsaRia.X9SQL.EByID.FileID, ID);
             case GaltaVia.BrowseEventArgs.BrowseLevel.CashLetter:
-                return X9Qy.GetDuplicateItemDetail(o, MelsaRia.X9SQL.EByID.CashLetter, ID);
+                return X9Qy.GetDuplicateItemDetail(o, MelsaRia.X9SQL.EByID.CLID, ID);
             case GaltaVia.BrowseEventArgs.BrowseLevel.Bundle:
-                return X9Qy.GetDuplicateItemDetail(o, MelsaRia.X9SQL.EByID.Bundle, ID);
+                return X9Qy.GetDuplicateItemDetail(o, MelsaRia.X9SQL.EByID.BundleID, ID);
             default:
                 return new List<ItemDetail>();
         }

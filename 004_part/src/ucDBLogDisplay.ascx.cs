@@ -16,14 +16,14 @@ public class UserControls_ucDBLogDisplay : System.Web.UI.UserControl {
 
     protected new System.Web.Profile.DefaultProfile Profile => (System.Web.Profile.DefaultProfile) Context.Profile;
 
-    protected new ASP.global_asax ApplicationInstance => (ASP.global_asax) Context.ApplicationInstance;
+    protected new Global ApplicationInstance => (Global) Context.ApplicationInstance;
 
 
     protected void Page_Load(object sender, EventArgs e) {
         // The first load defaults the range to today and binds once; later loads rely on the
         // filter or checkbox events to rebind.
         if (!Page.IsPostBack) {
-            ucDateRangeFilter1.Reset(ucDateRangeFilter.DateRange.TODAY);
+            ucDateRangeFilter1.Reset(ucDateRangeFilter.DateRange.Today);
             Filter();
         }
 
@@ -41,7 +41,7 @@ public class UserControls_ucDBLogDisplay : System.Web.UI.UserControl {
         gvwDBLog.EmptyDataText = @"No matching records found.";
 
         X9Query query = GaltaVia.Globals.NewX9Query();
-        QueryOptions opt = new QueryOptions {QueryRows = EQueryRows.AllRecords};
+        QueryOptions opt = new QueryOptions {QueryRows = EQueryRows.All};
 
         List<LogEntry> RecList = query.GetLogEntries(opt, LECList);
 
@@ -73,7 +73,7 @@ public class UserControls_ucDBLogDisplay : System.Web.UI.UserControl {
         // Criteria order matters: the timestamp criterion comes first so rows sort newest first,
         // and the log type criterion second.
         List<LogEntryCriteria> LECList = new List<LogEntryCriteria>(1);
-        LECList.Add(new LogEntryCriteria(ELogEntryField.LogTimeStamp, fromDate.ToString(), toDate.ToString(),
+        LECList.Add(new LogEntryCriteria(ELogEntryField.LogDateTime, fromDate.ToString(), toDate.ToString(),
             EFieldOrder.Descending));
 
         List<string> LogTypeList = new List<string>();

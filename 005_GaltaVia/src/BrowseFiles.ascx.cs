@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using X9Oracle;
+using X9ToOracle;
 using System.Collections.Generic;
 using MelsaRia.X9SQL;
 using MelsaRia.X9SQL.Query;
@@ -133,7 +133,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 // throw. Controls[1] is taken to be the file-name LinkButton in the item template,
                 // so the template's control order has to stay fixed.
                 Items = int.Parse(((Label)e.Item.FindControl("lblNumItems")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.Selected, 
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowCashLetters, 
                     int.Parse(e.CommandArgument.ToString()), 
                     ((LinkButton)e.Item.Controls[1]).Text,
                     Items,
@@ -144,7 +144,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 // The count comes from the link's own text, so that link has to show a plain
                 // integer.
                 Items = int.Parse(((LinkButton)e.Item.FindControl("hylFileDuplicates")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DisplayDuplicates, 
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowDuplicates, 
                     int.Parse(e.CommandArgument.ToString()),
                     ((LinkButton)e.Item.Controls[1]).Text,
                     Items,
@@ -152,7 +152,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 break;
             case "ShowDupsReturned":
                 Items = int.Parse(((LinkButton)e.Item.FindControl("hylFileDupsReturned")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DisplayDupsReturned, 
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowDupsReturned, 
                     int.Parse(e.CommandArgument.ToString()),
                     ((LinkButton)e.Item.Controls[1]).Text,
                     Items,
@@ -160,7 +160,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 break;
             case "ShowMarkedReturn":
                 Items = int.Parse(((LinkButton)e.Item.FindControl("hylFileMarkedReturn")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DisplayMarkedForReturn,
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowMarkedReturn,
                     int.Parse(e.CommandArgument.ToString()),
                     ((LinkButton)e.Item.Controls[1]).Text,
                     Items,
@@ -168,7 +168,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 break;
             case "ShowWaitingReview":
                 Items = int.Parse(((LinkButton)e.Item.FindControl("hylFileWaitingReview")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DisplayWaitingReview,
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowWaitingReview,
                     int.Parse(e.CommandArgument.ToString()),
                     ((LinkButton)e.Item.Controls[1]).Text,
                     Items,
@@ -176,7 +176,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 break;
             case "ShowReturned":
                 Items = int.Parse(((LinkButton)e.Item.FindControl("hylFileReturned")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DisplayReturned,
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowReturned,
                     int.Parse(e.CommandArgument.ToString()),
                     ((LinkButton)e.Item.Controls[1]).Text,
                     Items,
@@ -188,7 +188,7 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
                 // does not stop a posted command.
                 if (Globals.IsSuperUser())
                 {
-                    NotifyParent(BrowseEventArgs.BrowseAction.RequestDelete,
+                    NotifyParent(BrowseEventArgs.BrowseAction.RemoveFile,
                         int.Parse(e.CommandArgument.ToString()),
                         ((LinkButton)e.Item.Controls[1]).Text,
                         Items,
@@ -261,7 +261,8 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
     {
         // Only the top 25 files come back, newest first, since ascending is false.
         QueryOptions o = new QueryOptions();
-        o.QueryRows = EQueryRows.Top25;
+        o.QueryRows = EQueryRows.ByTop;
+        o.Top = 25;
         e.InputParameters["o"] = o;
         e.InputParameters["StartDate"] = StartDate;
         e.InputParameters["EndDate"] = EndDate;

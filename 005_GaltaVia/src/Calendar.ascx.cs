@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using X9Oracle;
+using X9ToOracle;
 
 public partial class ucCalendar : System.Web.UI.UserControl
 {

@@ -169,16 +169,16 @@ public partial class UserControls_ucBreadCrumb : System.Web.UI.UserControl
         switch (hyl.CommandName)
         {
             case "NavToFile":
-                NotifyParent(BrowseEventArgs.BrowseAction.File, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowCashLetters, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
                 break;
             case "NavToCashLetter":
-                NotifyParent(BrowseEventArgs.BrowseAction.CashLetter, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowBundles, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
                 break;
             case "NavToBundle":
-                NotifyParent(BrowseEventArgs.BrowseAction.BundleDetail, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowItems, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
                 break;
             case "NavToSource":
-                NotifyParent(BrowseEventArgs.BrowseAction.Source, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowFiles, Convert.ToInt32(hyl.CommandArgument), hyl.Text);
                 break;
         }
     }

@@ -95,7 +95,7 @@ public partial class ucBrowseBundles : System.Web.UI.UserControl
 				// Counts are read back from the rendered control text, so that text must stay a
 				// plain integer for Int32.Parse to succeed.
 				ItemCount = Int32.Parse(((Label)e.Item.FindControl("lblNumItems")).Text);
-				NotifyParent(BrowseEventArgs.BrowseAction.BundleDetail, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
+				NotifyParent(BrowseEventArgs.BrowseAction.ShowItems, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
 				break;
 			
 			case "ShowDuplicates" :
@@ -103,27 +103,27 @@ public partial class ucBrowseBundles : System.Web.UI.UserControl
                 // The parent receives double the shown duplicate count. For example, 3 detected
                 // gives an ItemCount of 6.
                 ItemCount = ItemCount * 2;
-                NotifyParent(BrowseEventArgs.BrowseAction.Duplicates, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowDuplicates, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
 				break;
 				
 			case "ShowDupsReturned" :
                 ItemCount = Int32.Parse(((LinkButton)e.Item.FindControl("hylDupsReturned")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DupsReturned, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowDupsReturned, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
 				break;
 				
 			case "ShowMarkedReturn" :
                 ItemCount = Int32.Parse(((LinkButton)e.Item.FindControl("hylMarkedReturn")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.ReturnNotes, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowMarkedReturn, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
 				break;
 				
 			case "ShowWaitingReview" :
                 ItemCount = Int32.Parse(((LinkButton)e.Item.FindControl("hylWaitingReview")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.CurrentReview, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowWaitingReview, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
 				break;
 				
 			case "ShowReturned" :
                 ItemCount = Int32.Parse(((LinkButton)e.Item.FindControl("hylReturned")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.Returned, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowReturned, Int32.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylBundle")).Text, ItemCount);
 				break;
         }
     }
@@ -138,7 +138,7 @@ public partial class ucBrowseBundles : System.Web.UI.UserControl
     protected void odsBundles_Selecting(object sender, ObjectDataSourceSelectingEventArgs e)
     {
         QueryOptions qo = new QueryOptions();
-        qo.QueryRows = EQueryRows.ALL;
+        qo.QueryRows = EQueryRows.All;
         // The keys "o" and "CLID" must match the parameter names of the data source's select
         // method.
         e.InputParameters["o"] = qo;

@@ -85,7 +85,7 @@ public partial class ucBrowseCashLetters : System.Web.UI.UserControl
                 // Counts are read back from the rendered row text, so int.Parse throws if a label
                 // or link holds non-numeric text.
                 itemCount = int.Parse(((Label)e.Item.FindControl("lblNumItems")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.DrillDrops, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowBundles, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
                 break;
             // Display all duplicate items
             case "ShowDuplicates":
@@ -107,17 +107,17 @@ public partial class ucBrowseCashLetters : System.Web.UI.UserControl
                 // This reads a "hylWaitingReview" control that the data-bound handler never sets
                 // visible or hidden.
                 itemCount = int.Parse(((LinkButton)e.Item.FindControl("hylWaitingReview")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.ShowItemsWaitingToReturn, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowWaitingReview, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
                 break;
             // Display items that have been marked for return and returned
             case "ShowMarkedReturn":
                 itemCount = int.Parse(((LinkButton)e.Item.FindControl("hylMarkedReturn")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.ShowAllItemsMarked, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowMarkedReturn, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
                 break;
             // Display items that have been returned
             case "ShowReturned":
                 itemCount = int.Parse(((LinkButton)e.Item.FindControl("hylReturned")).Text);
-                NotifyParent(BrowseEventArgs.BrowseAction.ShowReturnedItems, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
+                NotifyParent(BrowseEventArgs.BrowseAction.ShowReturned, int.Parse(e.CommandArgument.ToString()), ((LinkButton)e.Item.FindControl("hylCashLetter")).Text, itemCount);
                 break;
             default:
                 break;
@@ -139,7 +139,7 @@ public partial class ucBrowseCashLetters : System.Web.UI.UserControl
     protected void odsCashLetters_Selecting(object sender, ObjectDataSourceSelectingEventArgs e)
     {
         QueryOptions o = new QueryOptions();
-        o.QueryRows = EQueryRows.ItemSummary;
+        o.QueryRows = EQueryRows.All;
         e.InputParameters["o"] = o;
         // The data source reads FileID when it selects, which is why DisplayCashLetters sets it
         // before binding.

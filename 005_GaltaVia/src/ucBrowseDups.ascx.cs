@@ -67,7 +67,7 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
             }
             else
             {
-                return BrowseEventArgs.BrowseLevel.None;
+                return BrowseEventArgs.BrowseLevel.Next;
             }
         }
         set
@@ -140,7 +140,7 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
         Session["DrillFrom"] = "ViewDups";
         int ItemID = System.Convert.ToInt32(grdMatches.SelectedDataKey.Value);
         string lblItemID = "";
-        NotifyParent(BrowseEventArgs.BrowseAction.ItemSelected, ItemID, lblItemID);
+        NotifyParent(BrowseEventArgs.BrowseAction.ShowItem, ItemID, lblItemID);
     }
 
     public void DisplayItems(int DrillID, BrowseEventArgs.BrowseLevel Level, 
@@ -299,7 +299,7 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
                 txtRoutingNum.Attributes.Add("onkeyup", "MarkChange('" + btnSave.ClientID.ToString() + "');");
             }
             // get status of row to set up color codes
-            if (ID.ItemStatus == EItemStatus.Marked)
+            if (ID.ItemStatus == EItemStatus.MarkedForReturned)
             {
                 // set return reason color coding
                 if (ID.ReturnReasonChar == " ")
@@ -377,7 +377,7 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
         string strConnect = ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString();
         X9Wrapper X9SQL = new X9Wrapper();
         QueryOptions o = new QueryOptions();
-        o.QueryRows = EQueryRows.ItemSummary;
+        o.QueryRows = EQueryRows.All;
 
         if (DrillLevel == BrowseEventArgs.BrowseLevel.File)
         {
@@ -392,10 +392,10 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
                 case BrowseEventArgs.BrowseLevel.CashLetter:
                     // At cash-letter level the criteria filter by FileID, and at bundle level by
                     // CashLetterID. So DrillID is matched against the parent's ID field.
-                    c.Add(new ItemDetailCriteria(EItemDetailField.FileID, DrillID.ToString(), EFieldOrder.None));
+                    c.Add(new ItemDetailCriteria(EItemDetailField.FileID, DrillID.ToString(), EFieldOrder.NoOrder));
                     break;
                 case BrowseEventArgs.BrowseLevel.Bundle:
-                    c.Add(new ItemDetailCriteria(EItemDetailField.CashLetterID, DrillID.ToString(), EFieldOrder.None));
+                    c.Add(new ItemDetailCriteria(EItemDetailField.CLID, DrillID.ToString(), EFieldOrder.NoOrder));
                     break;
                 default:
                     // Any other drill level throws, so unmarking is limited to file, cash-letter
@@ -403,10 +403,10 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
                     throw new Exception(string.Format("Unmark items not supported for {0}", DrillLevel));
             }
 
-            c.Add(new ItemDetailCriteria(EItemDetailField.IsMarkedForReturn, 1.ToString(), EFieldOrder.None));
+            c.Add(new ItemDetailCriteria(EItemDetailField.ItemMarkedForReturn, 1.ToString(), EFieldOrder.NoOrder));
             // Only the rows in the default Start/Top window of a new QueryOptions are fetched, so
             // that window limits how many marked items are unmarked in one click.
-            List<ItemDetail> Itemlist = X9SQL.ItemList(c, o.Start, o.Top, EItemType.ItemsOnly);
+            List<ItemDetail> Itemlist = X9SQL.ItemList(c, o.Start, o.Top, EItemType.ForwardItem);
             foreach (ItemDetail ID in Itemlist)
             {
                 X9Return.UnmarkItemForReturn(strConnect, (int)ID.ItemID, false);
@@ -426,7 +426,7 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
 
         X9Wrapper X9SQL = new X9Wrapper();
         QueryOptions o = new QueryOptions();
-        o.QueryRows = EQueryRows.PagingTopbtm;
+        o.QueryRows = EQueryRows.ByStartEnd;
         // Rows are numbered from 1, for example a page size of 25 on page index 2 gives rows 51 to
         // 75.
         o.Start = _pageSize * grdMatches.PageIndex + 1;

@@ -14,7 +14,6 @@ using AjaxControlToolkit;
 using MelsaRia.X9SQL.Export;
 using MelsaRia.X9SQL.Query;
 using MelsaRia.X9SQL;
-using MelsaRia.X9SQL.Security;
 using GaltaVia;
 using GaltaVia.Encryption;
 
@@ -65,11 +64,11 @@ public partial class ucItemDetail : System.Web.UI.UserControl
             return (DefaultProfile)(this.Context.Profile);
         }
     }
-    protected new ASP.global_asax ApplicationInstance
+    protected new Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax)(this.Context.ApplicationInstance);
+            return (Global)(this.Context.ApplicationInstance);
         }
     }
 
@@ -158,19 +157,19 @@ public partial class ucItemDetail : System.Web.UI.UserControl
         X9Query X9data = Globals.NewX9Query();
         QueryOptions options = new QueryOptions();
         options.Top = 1;
-        options.QueryRows = EQueryRows.CurrentRow;
+        options.QueryRows = EQueryRows.ByTop;
 
         List<ItemDetailCriteria> crits = new List<ItemDetailCriteria>();
         if (ItemID > 0)
         {
-            crits.Add(new ItemDetailCriteria(EItemDetailField.ItemID, ItemID.ToString()));
+            crits.Add(new ItemDetailCriteria(EItemDetailField.ItemID, ItemID.ToString(), EFieldOrder.NoOrder));
         }
         else if (ReturnItemID > 0)
         {
-            crits.Add(new ItemDetailCriteria(EItemDetailField.ReturnItemID, ReturnItemID.ToString()));
+            crits.Add(new ItemDetailCriteria(EItemDetailField.ReturnItemID, ReturnItemID.ToString(), EFieldOrder.NoOrder));
         }
 
-        EItemType itemType = ItemID > 0 ? EItemType.Incoming : EItemType.Return;
+        EItemType itemType = ItemID > 0 ? EItemType.ForwardItem : EItemType.ReturnItem;
         List<ItemDetail> details = X9data.GetItemDetail(options, crits, itemType);
 
         // Only the first row's status is used; with no rows the result stays Presented.
@@ -232,7 +231,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
                         cmbVendor.Text = iDetail.VendorIdentifier;
                     }
                     // The vendor can be edited only for a return item that arrived as incoming.
-                    cmbVendor.Enabled = (iDetail.ReturnItemID > 0 && iDetail.IsIncoming);
+                    cmbVendor.Enabled = (iDetail.ReturnItemID > 0 && iDetail.IsIncoming == true);
                 }
                 catch (Exception)
                 {
@@ -243,7 +242,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
 
                 // A return item that is not incoming was produced by the system, so the vendor box
                 // is hidden.
-                if (iDetail.ReturnItemID > 0 && !iDetail.IsIncoming)
+                if (iDetail.ReturnItemID > 0 && iDetail.IsIncoming != true)
                 {
                     lblVendor.Text = "Return item is a system output and is readonly";
                     cmbVendor.Visible = false;
@@ -337,7 +336,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
         btnStatus.Value = Globals.ItemStatusText(iDetail.ItemStatus);
         // "1" means Marked For Return; AcceptChanges reads this hidden field back to choose the
         // status text it saves.
-        hdnStatus.Value = (iDetail.ItemStatus == EItemStatus.MarkedForReturn ? "1" : "0");
+        hdnStatus.Value = (iDetail.ItemStatus == EItemStatus.MarkedForReturned ? "1" : "0");
 
 
         // Fill list of Return Reasons 
@@ -355,7 +354,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
 
         btnStatus.Disabled = false;
 
-        if (status == EItemStatus.MarkedForReturn)
+        if (status == EItemStatus.MarkedForReturned)
         {
             btnStatus.Attributes.Add("class", "ButtonMarked");
 
@@ -423,14 +422,14 @@ public partial class ucItemDetail : System.Web.UI.UserControl
         List<ItemDetailCriteria> crits = new List<ItemDetailCriteria>();
         if (ID > 0)
         {
-            crits.Add(new ItemDetailCriteria(EItemDetailField.ItemID, ID.ToString()));
+            crits.Add(new ItemDetailCriteria(EItemDetailField.ItemID, ID.ToString(), EFieldOrder.NoOrder));
         }
         else if (ReturnID > 0)
         {
-            crits.Add(new ItemDetailCriteria(EItemDetailField.ReturnItemID, ReturnID.ToString()));
+            crits.Add(new ItemDetailCriteria(EItemDetailField.ReturnItemID, ReturnID.ToString(), EFieldOrder.NoOrder));
         }
 
-        EItemType itemType = ID > 0 ? EItemType.Incoming : EItemType.Return;
+        EItemType itemType = ID > 0 ? EItemType.ForwardItem : EItemType.ReturnItem;
         List<ItemDetail> details = X9data.GetItemDetail(options, crits, itemType);
 
         // On a lookup miss misc stays a blank ItemDetail, so the print label below is built from
@@ -614,7 +613,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
 
 
 
-    public void DisplayNextItem()
+    public bool DisplayNextItem()
     {
         // The stored IDs are from the current item; a zero ID is skipped, and -1 from the query
         // means no further item.
@@ -636,10 +635,11 @@ public partial class ucItemDetail : System.Web.UI.UserControl
         if (iRItem == -1 && iItem == -1)
         {
             ShowError(string.Format("There are no other items {0} ",  Globals.ItemStatusText(IngestedItemStatus)));
-            return;
+            return false;
         }
 
         DisplayItem(iItem, iRItem);
+        return true;
     }
 
 

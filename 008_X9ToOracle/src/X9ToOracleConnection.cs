@@ -30,7 +30,7 @@ namespace X9ToOracle
         public string StartX9ToOracleSSISPackage(string FileIDList, string connString)
         {
             DBLogger logger = new DBLogger(connString, "X9ToOracle");
-            logger.LogMessage(ELogType.INFO, "Launching X9ToOracle archive process", "");
+            logger.LogMessage(ELogType.Information, "Launching X9ToOracle archive process", "");
             try
             {
                 OracleArchiveInfo OAInfo = new OracleArchiveInfo(connString, FileIDList);
@@ -40,12 +40,12 @@ namespace X9ToOracle
             }
             catch (Exception ex)
             {
-                logger.LogMessage(ELogType.ERROR, ex.Message, ex.StackTrace);
+                logger.LogMessage(ELogType.Error, ex.Message, ex.StackTrace);
                 // Both paths return an empty string, so the result does not tell the caller
                 // whether queuing succeeded.
                 return "";
             }
-            logger.LogMessage(ELogType.INFO, "X9ToOracle archive process successfully launched", "");
+            logger.LogMessage(ELogType.Information, "X9ToOracle archive process successfully launched", "");
             return "";
         }
 

@@ -43,11 +43,11 @@ public class ChangeMyPassword : System.Web.UI.Page, IRequiresSessionState
 		}
 	}
 
-	protected ASP.global_asax ApplicationInstance
+	protected Global ApplicationInstance
 	{
 		get
 		{
-			return (ASP.global_asax)Context.ApplicationInstance;
+			return (Global)Context.ApplicationInstance;
 		}
 	}
     protected System.Web.UI.WebControls.ChangePassword ChangePassword1;

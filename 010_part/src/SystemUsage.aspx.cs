@@ -174,11 +174,11 @@ public class SystemUsage : System.Web.UI.Page, IRequiresSessionState
 		}
 	}
 
-	protected ASP.global_asax ApplicationInstance
+	protected Global ApplicationInstance
 	{
 		get
 		{
-			return (ASP.global_asax)Context.ApplicationInstance;
+			return (Global)Context.ApplicationInstance;
 		}
 	}
 }

@@ -80,7 +80,7 @@ public partial class AMP_X9VendorReport : AuthorizedPageBase
     {
         // provide the startdate / enddate params.
         QueryOptions Options = new QueryOptions();
-        Options.QueryRows = MelsaRia.X9SQL.Query.EQueryRows.None;
+        Options.QueryRows = MelsaRia.X9SQL.Query.EQueryRows.All;
         DateTime start = Convert.ToDateTime(ucDateRangeFilter1.FromDate);
         DateTime end = Convert.ToDateTime(ucDateRangeFilter1.ToDate);
 
@@ -94,7 +94,7 @@ public partial class AMP_X9VendorReport : AuthorizedPageBase
     {
         // provide the startdate / enddate params.
         QueryOptions Options = new QueryOptions();
-        Options.QueryRows = MelsaRia.X9SQL.Query.EQueryRows.None;
+        Options.QueryRows = MelsaRia.X9SQL.Query.EQueryRows.All;
         DateTime start = Convert.ToDateTime(ucDateRangeFilter1.FromDate);
         DateTime end = Convert.ToDateTime(ucDateRangeFilter1.ToDate);
 

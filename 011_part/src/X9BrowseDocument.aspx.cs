@@ -228,7 +228,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
 
         X9Wrapper theWrapper = new X9Wrapper();
         QueryOptions myOptions = new QueryOptions();
-        myOptions.QueryRows = EQueryRows.SummaryRowsOnly;
+        myOptions.QueryRows = EQueryRows.ByTop;
         myOptions.Top = 30;
 
         try
@@ -289,14 +289,14 @@ public partial class X9BrowseDocument : AuthorizedPageBase
 
         switch (BEA.Action)
         {
-            case BrowseEventArgs.BrowseAction.GoUp:
+            case BrowseEventArgs.BrowseAction.GoBack:
                 int queryLevel;
                 queryLevel = mviewRecordTypes.ActiveViewIndex - 1;
                 if (queryLevel == 0)
                     ShowData(0, ActiveID[0], -1);
                 break;
 
-            case BrowseEventArgs.BrowseAction.DrillToCL:
+            case BrowseEventArgs.BrowseAction.ShowCashLetters:
                 theCrumb.FileID = BEA.SelectedID;
                 theCrumb.FileName = BEA.SelectedElement;
                 theCrumb.CashLetterName = null;
@@ -307,7 +307,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                 ucBreadCrumb1.Setup(theCrumb);
                 break;
 
-            case BrowseEventArgs.BrowseAction.DrillToBundles:
+            case BrowseEventArgs.BrowseAction.ShowBundles:
                 theCrumb.CashLetterID = BEA.SelectedID;
                 theCrumb.CashLetterName = BEA.SelectedElement;
                 theCrumb.BundleName = null;
@@ -317,7 +317,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                 ucBreadCrumb1.Setup(theCrumb);
                 break;
 
-            case BrowseEventArgs.BrowseAction.DrillToItems:
+            case BrowseEventArgs.BrowseAction.ShowItems:
                 theCrumb.BundleID = BEA.SelectedID;
                 theCrumb.BundleName = BEA.SelectedElement;
                 theCrumb.ItemName = null;
@@ -326,7 +326,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                 ucBreadCrumb1.Setup(theCrumb);
                 break;
 
-            case BrowseEventArgs.BrowseAction.DrillToItem:
+            case BrowseEventArgs.BrowseAction.ShowItem:
                 theCrumb.ItemID = BEA.SelectedID;
                 theCrumb.ReturnItemID = BEA.ReturnItemID;
                 theCrumb.ItemName = BEA.SelectedElement;
@@ -335,7 +335,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                 ucBreadCrumb1.Setup(theCrumb);
                 break;
 
-            case BrowseEventArgs.BrowseAction.DrillToDuplicates:
+            case BrowseEventArgs.BrowseAction.ShowDuplicates:
                 switch (BEA.Level)
                 {
                     case BrowseEventArgs.BrowseLevel.File:
@@ -347,7 +347,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                         theCrumb.ItemCount = BEA.ElementCount;
                         break;
 
-                    case BrowseEventArgs.BrowseLevel.Cashletter:
+                    case BrowseEventArgs.BrowseLevel.CashLetter:
                         theCrumb.CashLetterID = BEA.SelectedID;
                         theCrumb.CashLetterName = BEA.SelectedElement;
                         theCrumb.BundleName = null;
@@ -366,10 +366,10 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                 ucBreadCrumb1.Setup(theCrumb);
                 break;
 
-            case BrowseEventArgs.BrowseAction.ShowWarningsOnly:
-            case BrowseEventArgs.BrowseAction.ShowAuxErrorsOnly:
-            case BrowseEventArgs.BrowseAction.ShowAmountErrorsOnly:
-            case BrowseEventArgs.BrowseAction.ShowHasGhostImagesOnly:
+            case BrowseEventArgs.BrowseAction.ShowDupsReturned:
+            case BrowseEventArgs.BrowseAction.ShowWaitingReview:
+            case BrowseEventArgs.BrowseAction.ShowMarkedReturn:
+            case BrowseEventArgs.BrowseAction.ShowReturned:
                 activeView = mviewRecordTypes.ActiveViewIndex;
                 ShowData(3);
                 ucBrowseItems1.DisplaySpecial(BEA);
@@ -392,7 +392,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
                 ucBreadCrumb1.Setup(theCrumb);
                 break;
 
-            case BrowseEventArgs.BrowseAction.DeleteFile:
+            case BrowseEventArgs.BrowseAction.RemoveFile:
                 RemoveFile(BEA.SelectedID);
                 break;
         }
@@ -454,7 +454,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
 
     private bool ShowData(int MultiViewIndex, int ID, int ItemCount)
     {
-        return ShowData(MultiViewIndex, ID, BrowseEventArgs.BrowseLevel.NoDisplay, ItemCount);
+        return ShowData(MultiViewIndex, ID, BrowseEventArgs.BrowseLevel.Next, ItemCount);
     }
 
     private bool ShowData(int MultiViewIndex, int ID, BrowseEventArgs.BrowseLevel Level, int ItemCount)

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Configuration;
-using MelsaRia.X9SQL.File;
 using MelsaRia.X9SQL.Export;
 using X9ToOracle;
 

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Configuration;
 using MelsaRia.X9SQL.Query;
-using MelsaRia.X9SQL.File;
 using MelsaRia.X9SQL.Export;
 using GaltaVia;
 
@@ -36,7 +35,7 @@ public partial class X9ExportMICR : AuthorizedPageBase
     {
         X9Query db = new X9Query(ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString());
         QueryOptions Options = new QueryOptions();
-        Options.QueryRows = EQueryRows.None;
+        Options.QueryRows = EQueryRows.All;
         int lFiles = 0;
         // ShowNotExported is always the opposite of ShowExported.
         bool ShowNotExported = true;

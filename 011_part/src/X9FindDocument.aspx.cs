@@ -589,7 +589,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
         int FileID = int.Parse(ddlFindFile.SelectedItem.Value.ToString());
         if (FileID > 0)
             Criteria.Add(NewCriteria(EItemDetailField.FileID, FileID.ToString(),
-                                        "", EFieldCompareMethod.Equals, false));
+                                        "", EFieldCompareMethod.Full, false));
 
         string Low = "";
         string High = "";
@@ -604,7 +604,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             High = txtFindRouting1High.Text.Trim();
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFindRouting1SortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFindRouting1SortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.RoutingB)
@@ -614,7 +614,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             High = txtFindRouting2High.Text.Trim();
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFindRouting2SortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFindRouting2SortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.Date)
@@ -643,39 +643,39 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             }
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFindDateSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFindDateSortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.AccountNum)
         {
-            id = EItemDetailField.AccountNumber;
+            id = EItemDetailField.AccountNum;
             Low = txtFindAccountNumLow.Text.Trim();
             High = txtFindAccountNumHigh.Text.Trim();
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFindAccountNumSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFindAccountNumSortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.CheckNum)
         {
-            id = EItemDetailField.CheckNumber;
+            id = EItemDetailField.CheckNum;
             Low = txtFindCheckNumLow.Text.Trim();
             High = txtFindCheckNumHigh.Text.Trim();
 
             // Check numbers match by prefix when only one bound is given. For example, "12"
             // matches "123" and "1200".
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.BeginsWith, cbxFindCheckNumSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Left, cbxFindCheckNumSortBy.Checked));
         }
         
         if (sof == SearchOnField.All || sof == SearchOnField.DepositAccount)
         {
-            id = EItemDetailField.ReceivingDFIAccountNumber;
+            id = EItemDetailField.BOFDDepositAccount;
             Low = txtFindDepositAccountLow.Text.Trim();
             High = txtFindDepositAccountHigh.Text.Trim();
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFindDepositAccountSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFindDepositAccountSortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.Amount)
@@ -685,7 +685,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             High = txtFindAmountHigh.Text.Trim();
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFindAmountSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFindAmountSortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.ItemNumber)
@@ -697,23 +697,23 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             // Item numbers also use prefix matching for a single bound. Two bounds still become a
             // Between range.
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.BeginsWith, cbxFindItemNumberSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Left, cbxFindItemNumberSortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.FRBDIN)
         {
-            id = EItemDetailField.FRBSequenceNumber;
+            id = EItemDetailField.FRBSequenceNum;
             
             Low = txtFindFRBDINLow.Text.Trim();
             High = txtFindFRBDINHigh.Text.Trim();
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.BeginsWith, cbxFRBDINSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Left, cbxFRBDINSortBy.Checked));
         }
 
         if (sof == SearchOnField.All || sof == SearchOnField.FRBDINDate)
         {
-            id = EItemDetailField.FRBDate;
+            id = EItemDetailField.FRBBusinessDate;
             // Same handling as the item date. An unparseable bound is dropped, and a parsed one is
             // reduced to its short date string.
             try
@@ -735,7 +735,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             }
 
             if (SearchValuesPresent(Low, High))
-                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Equals, cbxFRBDINDateSortBy.Checked));
+                Criteria.Add(NewCriteria(id, Low, High, EFieldCompareMethod.Full, cbxFRBDINDateSortBy.Checked));
         }
         return Criteria;
     }
@@ -757,14 +757,14 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
         // only one is given, that one value is used with the caller's method. For example, a low
         // of "1000" with an empty high gives a single-value match on "1000".
         if (lowValue.Length > 0 && highValue.Length > 0)
-            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldCompareMethod.Between, EFieldOrder.Field);
+            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldOrder.NoOrder);
         else
         {
             // Only one of the two can be non-empty at this point, so concatenating them just picks
             // whichever bound was filled in.
             strValue = lowValue + highValue;
             if (strValue.Length > 0)
-                idc = new ItemDetailCriteria(searchField, strValue, compareMethod, EFieldOrder.Field);
+                idc = new ItemDetailCriteria(searchField, strValue, EFieldOrder.NoOrder);
         }
 
         // Both bounds empty gives null. Callers only add criteria after SearchValuesPresent, so
@@ -774,7 +774,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             // A ticked sort box switches the field from plain filtering to ordering the results by
             // it.
             if (SortBy) 
-                idc.FieldOrder = EFieldOrder.Order;
+                idc.Order = EFieldOrder.Ascending;
         }
         return idc;
     }
@@ -840,7 +840,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
         BrowseEventArgs.BrowseAction action = BEA.Action;
         switch (action)
         {
-            case BrowseEventArgs.BrowseAction.ShowDetail:
+            case BrowseEventArgs.BrowseAction.ShowItem:
                 ShowData(BEA.SelectedID, BEA.ReturnItemID);
                 break;
         }

@@ -58,7 +58,7 @@ public partial class X9GenReturnICL : AuthorizedPageBase
 
     private void ItemEventHandler(Object sender, BrowseEventArgs BEA)
     {
-        if (BEA.Action == BrowseEventArgs.BrowseAction.ItemSelected)
+        if (BEA.Action == BrowseEventArgs.BrowseAction.ShowItem)
         {
             pnlItemList.Visible = false;
             pnlItemDetail.Visible = true;
@@ -80,16 +80,16 @@ public partial class X9GenReturnICL : AuthorizedPageBase
         List<string> Vals = new List<string>();
         Vals.Add(1.ToString());
         Vals.Add(4.ToString());
-        ItemDetailCriteria idc = new ItemDetailCriteria(EItemDetailField.Attribute, Vals, EFieldOrder.Ascending);
+        ItemDetailCriteria idc = new ItemDetailCriteria(EItemDetailField.ItemStatus, Vals, EFieldOrder.Ascending);
         Criteria.Add(idc);
         QueryOptions Options = new QueryOptions();
-        Options.QueryRows = EQueryRows.None;
+        Options.QueryRows = EQueryRows.All;
         int ReturnItemsCount = 0;
         try
         {
-            List<ItemDetail> Items = db.GetItemDetail(Options, Criteria, EItemType.ReturnedItem);
+            List<ItemDetail> Items = db.GetItemDetail(Options, Criteria, EItemType.ForwardItem);
             ReturnItemsCount = Items.Count;
-            ucBrowseItems1._showItemType = EItemType.ReturnedItem;
+            ucBrowseItems1._showItemType = EItemType.ForwardItem;
             ucBrowseItems1.DisplayItems(Criteria, ReturnItemsCount);
         }
         catch (Exception ex)
@@ -136,7 +136,7 @@ public partial class X9GenReturnICL : AuthorizedPageBase
     {
         switch (BEA.Action)
         {
-            case BrowseEventArgs.BrowseAction.ItemSelected:
+            case BrowseEventArgs.BrowseAction.ShowItem:
                 ucItemDetail1.DisplayItem(BEA.SelectedID, BEA.ReturnItemID);
                 pnlItemList.Visible = false;
                 pnlItemDetail.Visible = true;
@@ -201,12 +201,12 @@ public partial class X9GenReturnICL : AuthorizedPageBase
         QueryOptions Options = new QueryOptions();
         X9Query db = Globals.NewX9Query();
         List<ItemDetailCriteria> Criteria = new List<ItemDetailCriteria>();
-        Criteria.Add(new ItemDetailCriteria(EItemDetailField.Attribute, 1.ToString(), EFieldOrder.None));
-        Options.QueryRows = EQueryRows.None;
+        Criteria.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, 1.ToString(), EFieldOrder.NoOrder));
+        Options.QueryRows = EQueryRows.All;
         List<ItemDetail> items = new List<ItemDetail>();
         try
         {
-            items = db.GetItemDetail(Options, Criteria, EItemType.MarkedForReturnItem);
+            items = db.GetItemDetail(Options, Criteria, EItemType.ForwardItem);
         }
         catch (Exception ex)
         {

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using MelsaRia.X9SQL;
 using MelsaRia.X9SQL.Database;
-using MelsaRia.X9SQL.Environment;
-using MelsaRia.X9SQL.Filecode;
 using MelsaRia.X9SQL.Query;
 using System.Collections.Generic;
 using System.Web;
@@ -14,7 +12,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using GaltaVia;
-using GaltaVia.Globals;
 
 public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.IRequiresSessionState
 {
@@ -57,7 +54,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
     }
 
 
-    private void ItemDetail1_ControlErrorHandler(object sender, GaltaVia.Globals.ControlErrorEventArgs CEEA)
+    private void ItemDetail1_ControlErrorHandler(object sender, ControlErrorEventArgs CEEA)
     {
         PostMessage(CEEA.Message);
     }
@@ -401,7 +398,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
             int fileID = int.Parse(ddlFindFile.SelectedItem.Value.ToString());
             if (fileID > 0)
             {
-                criteriaList.Add(NewCriteria(EItemDetailField.FileID, fileID.ToString(), "", EFieldCompareMethod.IsEqual, false));
+                criteriaList.Add(NewCriteria(EItemDetailField.FileID, fileID.ToString(), "", EFieldCompareMethod.Full, false));
             }
 
             if (rblStatus.SelectedItem.Text.ToUpper() != "ALL")
@@ -411,11 +408,11 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
                 // radio list items shifts this split.
                 if (rblStatus.SelectedIndex > 5)
                 {
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.FixItem_ExceptionStatus, Convert.ToInt32(browseStatus).ToString()));
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IngestedItemStatus, Convert.ToInt32(browseStatus).ToString(), EFieldOrder.NoOrder));
                 }
                 else
                 {
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemAction, Convert.ToInt32(browseStatus).ToString(), EFieldCompareMethod.IsEqual));
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, Convert.ToInt32(browseStatus).ToString(), EFieldOrder.NoOrder));
                 }
             }
 
@@ -425,7 +422,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
 
             if (sof == SearchOnField.All || sof == SearchOnField.Date)
             {
-                edf = EItemDetailField.DepositDate;
+                edf = EItemDetailField.BusinessDate;
                 // An unparseable date is treated as blank rather than rejected, so a bad entry
                 // silently widens the search. The parsed value is reformatted as a short date so
                 // every date criterion has the same text form.
@@ -449,105 +446,105 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
 
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.IsEqual, cbxFindDateSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Full, cbxFindDateSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.RoutingNum)
             {
-                edf = EItemDetailField.PayorRouteABA;
+                edf = EItemDetailField.RoutingNum;
                 fromField = txtFindRoutingNumLow.Text.Trim();
                 toField = txtFindRoutingNumHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
                     // Routing numbers match by prefix when only one bound is given.
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.StartsWith, cbxFindRoutingNumSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Left, cbxFindRoutingNumSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.SequenceNum)
             {
-                edf = EItemDetailField.SequenceNumber;
+                edf = EItemDetailField.SequenceNum;
                 fromField = txtFindSeqNumLow.Text.Trim();
                 toField = txtFindSeqNumHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
                     // Sequence numbers match by suffix when only one bound is given, so the
                     // trailing digits are enough.
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.EndsWith, cbxFindSeqNumSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Right, cbxFindSeqNumSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.PayorBankEndorseDate)
             {
-                edf = EItemDetailField.DepositEndorseDate;
+                edf = EItemDetailField.PayorBusinessDate;
                 fromField = txtFindPayorEndorseDateLow.Text.Trim();
                 toField = txtFindPayorEndorseDateHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.IsEqual, cbxFindPayorEndorseDateSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Full, cbxFindPayorEndorseDateSortBy.Checked));
                 }
             }
 
 
             if (sof == SearchOnField.All || sof == SearchOnField.PayorBankSequenceNum)
             {
-                edf = EItemDetailField.DepositEndorseSequenceNum;
+                edf = EItemDetailField.PayorSequenceNum;
                 fromField = txtFindPayorSeqNumLow.Text.Trim();
                 toField = txtFindPayorSeqNumHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.EndsWith, cbxFindPayorSeqNumSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Right, cbxFindPayorSeqNumSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.AccountNum)
             {
-                edf = EItemDetailField.PayorAccount;
+                edf = EItemDetailField.AccountNum;
                 fromField = txtFindAccountNumLow.Text.Trim();
                 toField = txtFindAccountNumHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.IsEqual, cbxFindAccountNumSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Full, cbxFindAccountNumSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.CheckNum)
             {
-                edf = EItemDetailField.PayorTransitNumber;
+                edf = EItemDetailField.CheckNum;
                 fromField = txtFindCheckNumLow.Text.Trim();
                 toField = txtFindCheckNumHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.EndsWith, cbxFindCheckNumSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Right, cbxFindCheckNumSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.Amount)
             {
-                edf = EItemDetailField.AmountItem;
+                edf = EItemDetailField.ItemAmount;
                 fromField = txtFindAmountLow.Text.Trim();
                 toField = txtFindAmountHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.IsEqual, cbxFindAmountSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Full, cbxFindAmountSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.FRBDIN)
             {
-                edf = EItemDetailField.FedRefernceNum;
+                edf = EItemDetailField.FRBSequenceNum;
                 fromField = txtFindFRBDINLow.Text.Trim();
                 toField = txtFindFRBDINHigh.Text.Trim();
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.EndsWith, cbxFRBDINSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Right, cbxFRBDINSortBy.Checked));
                 }
             }
 
             if (sof == SearchOnField.All || sof == SearchOnField.FRBDINDate)
             {
-                edf = EItemDetailField.FedReferenceNumberGenerationDate;
+                edf = EItemDetailField.FRBBusinessDate;
                 try
                 {
                     fromField = DateTime.Parse(txtFindFRBDINDateLow.Text.Trim()).ToShortDateString();
@@ -567,7 +564,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
 
                 if (SearchValuesPresent(fromField, toField))
                 {
-                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.IsEqual, cbxFRBDINDateSortBy.Checked));
+                    criteriaList.Add(NewCriteria(edf, fromField, toField, EFieldCompareMethod.Full, cbxFRBDINDateSortBy.Checked));
                 }
             }
         }
@@ -604,7 +601,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
         // example low "0210" with StartsWith matches any routing number beginning 0210.
         if ((lowValue.Length > 0) && (highValue.Length > 0))
         {
-            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldCompareMethod.Between);
+            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldOrder.NoOrder);
         }
         else
         {
@@ -613,7 +610,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
             s = string.Format("{0}{1}", lowValue, highValue);
             if (s.Length > 0)
             {
-                idc = new ItemDetailCriteria(searchField, s, compareMethod);
+                idc = new ItemDetailCriteria(searchField, s, EFieldOrder.NoOrder);
             }
         }
 
@@ -621,7 +618,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
         {
             if (SortBy)
             {
-                idc.FieldOrder = EFieldOrder.Ascending;
+                idc.Order = EFieldOrder.Ascending;
             }
         }
 
@@ -694,7 +691,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
     {
         switch (BEA.Action)
         {
-            case BrowseEventArgs.BrowseAction.DetailView:
+            case BrowseEventArgs.BrowseAction.ShowItem:
                 ShowData(BEA.SelectedID, BEA.ReturnItemID);
                 break;
         }

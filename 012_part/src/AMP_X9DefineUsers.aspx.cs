@@ -20,7 +20,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
         {
             // Under directory sign-in every management panel and button is hidden and the page
             // stops here, so neither user nor site settings can be changed.
-            if (Globals.AuthType() == Globals.AuthTypeSetting.ActiveDirectory) // Windows
+            if (Globals.AuthType() == Globals.AuthTypeSetting.AD) // Windows
             {
                 // Active Directory
                 lblErrorMessage.Text = "Administration is not available with active directory.";
@@ -33,7 +33,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
                 btnAdministration.Visible = false;
                 return;
             }
-            else if (Globals.AuthType() == Globals.AuthTypeSetting.ASPX) // ASPX
+            else if (Globals.AuthType() == Globals.AuthTypeSetting.Native) // ASPX
             {
                 // ASPX Authentication
                 BindgvUsers();
@@ -160,7 +160,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
         user = Membership.GetUser(gvUsers.SelectedValue);
         // An address already held by another account is refused, but keeping the user's own
         // current address is allowed; the box is reset to the stored email before returning.
-        if (Membership.GetUserNameByEmail(txtEmail.Text.ToString()) != null && txtEmail.Text.ToString() != user.Email)
+        if (!string.IsNullOrEmpty(Membership.GetUserNameByEmail(txtEmail.Text.ToString())) && txtEmail.Text.ToString() != user.Email)
         {
             lblErrorMessage.Text = "That Email Address is already in use.";
             lblErrorMessage.Visible = true;
@@ -295,7 +295,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
             return;
         }
 
-        if (Membership.GetUserNameByEmail(txtNewUserEmail.Text.ToString()) != null)
+        if (!string.IsNullOrEmpty(Membership.GetUserNameByEmail(txtNewUserEmail.Text.ToString())))
         {
             lblErrorMessage.Text = "That Email Address is already in use.";
             lblErrorMessage.Visible = true;

@@ -68,7 +68,7 @@ public partial class _Default : System.Web.UI.Page
    protected void Page_Load(object sender, EventArgs e)
    {
       GaltaVia.Globals.LogClear();
-      if (GaltaVia.Globals.AuthType() == GaltaVia.Globals.AuthTypeSetting.None)
+      if (GaltaVia.Globals.AuthType() == GaltaVia.Globals.AuthTypeSetting.Native)
       {
          // Clear temporary directory
          ClearTempDir();

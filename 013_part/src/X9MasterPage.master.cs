@@ -153,7 +153,7 @@ public partial class X9MasterPage : System.Web.UI.MasterPage
     protected void Page_Load(object sender, EventArgs e)
     {
         // Session Inactivity Handler
-        if (Globals.AuthType() == Globals.AuthTypeSetting.None)
+        if (Globals.AuthType() == Globals.AuthTypeSetting.Native)
         {
             int TimeOut = int.Parse(ConfigurationManager.AppSettings["LogoffTimer"].ToString());
             Response.AppendHeader("Refresh", Convert.ToString((TimeOut * 60)) + ";URL=../Default.aspx");

@@ -201,7 +201,7 @@ namespace GaltaVia
             {
                 case EItemStatus.Presented:
                     return "Presented";
-                case EItemStatus.MarkedForReturn:
+                case EItemStatus.MarkedForReturned:
                     return "Marked For Return";
                 case EItemStatus.InvalidForReturn:
                     return "Invalid For Return";

@@ -160,8 +160,8 @@ namespace GaltaVia
             {
                 _showReturnFiles = value;
                 _showItemType = (value)
-                                    ? EItemType.RET
-                                    : EItemType.TRAN;
+                                    ? EItemType.ReturnItem
+                                    : EItemType.ForwardItem;
             }
         }
 
@@ -200,7 +200,7 @@ namespace GaltaVia
             {
                 BrowseEventArgs BEA = new BrowseEventArgs(
                     Action, ItemID, ReturnItemID, ItemName);
-                BEA.Level = BrowseEventArgs.BrowseLevel.InPoint;
+                BEA.Level = BrowseEventArgs.BrowseLevel.Item;
                 this.NotifyParentHandler(this, BEA);
             }
         }
@@ -250,7 +250,7 @@ namespace GaltaVia
             int ReturnItem_ID = Convert.ToInt32(grdMatches.SelectedDataKey[1]);
             GridView g = (GridView)sender;
 
-            NotifyParent(BrowseEventArgs.BrowseAction.DisplayOne, Item_ID, ReturnItem_ID, "hello");
+            NotifyParent(BrowseEventArgs.BrowseAction.ShowItem, Item_ID, ReturnItem_ID, "hello");
         }
 
         #region Display functions
@@ -258,7 +258,7 @@ namespace GaltaVia
         public void DisplayItems(int BundleID, int BundleItemCount)
         {
             List<ItemDetailCriteria> criteriaList = new List<ItemDetailCriteria>();
-            criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IE_BUNDLE_ID, BundleID.ToString(), EFieldOrder.Ascending));
+            criteriaList.Add(new ItemDetailCriteria(EItemDetailField.BundleID, BundleID.ToString(), EFieldOrder.Ascending));
 
             savedCriteriaList = criteriaList;
             // The caller's bundle count is used as the total up front; BindPagingGrid lowers it
@@ -311,14 +311,14 @@ namespace GaltaVia
 
                 if (ShowStatusSelector)
                 {
-                    ItemDetailCriteria idcSTCHNG = savedCriteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IC_DEF_ITEM_STATUS);
+                    ItemDetailCriteria idcSTCHNG = savedCriteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.ItemStatus);
                     if (idcSTCHNG != null)
                     {
                         // The saved status value is used directly as the radio list index, so the
                         // list order must match the status values.
                         rblStatus.SelectedIndex = Convert.ToInt32(idcSTCHNG.EqualValue);
                     }
-                    ItemDetailCriteria idcRETURN = savedCriteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IE_RETURN_ITEM_ID);
+                    ItemDetailCriteria idcRETURN = savedCriteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IngestedItemStatus);
                     if (idcRETURN != null)
                     {
                         // A return-item criterion selects the seventh radio option whatever status
@@ -343,32 +343,32 @@ namespace GaltaVia
 
             switch (BEA.Action)
             {
-                case BrowseEventArgs.BrowseAction.DisplayReturns:
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IE_IS_RETURN, "1", EFieldOrder.None));
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IC_DEF_ITEM_STATUS, (int)EItemStatus.Marked + "", EFieldOrder.None));
+                case BrowseEventArgs.BrowseAction.ShowDupsReturned:
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.DuplicateItemReturned, "1", EFieldOrder.NoOrder));
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, (int)EItemStatus.MarkedForReturned + "", EFieldOrder.NoOrder));
                     break;
-                case BrowseEventArgs.BrowseAction.DisplayChanges:
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IE_RETURN_ITEM_ID, (int)VendorReturnStatus.Change + "", EFieldOrder.None));
+                case BrowseEventArgs.BrowseAction.ShowWaitingReview:
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IngestedItemStatus, (int)EItemStatus.WaitingReview + "", EFieldOrder.NoOrder));
                     break;
-                case BrowseEventArgs.BrowseAction.DisplayMarked:
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IC_DEF_ITEM_STATUS, (int)EItemStatus.Returned + "", EFieldOrder.None));
+                case BrowseEventArgs.BrowseAction.ShowReturned:
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, (int)EItemStatus.Returned + "", EFieldOrder.NoOrder));
                     break;
-                case BrowseEventArgs.BrowseAction.DisplayPresented:
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IC_DEF_ITEM_STATUS, (int)EItemStatus.Marked + "", EFieldOrder.None));
+                case BrowseEventArgs.BrowseAction.ShowMarkedReturn:
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, (int)EItemStatus.MarkedForReturned + "", EFieldOrder.NoOrder));
                     break;
             }
             string idNbr = BEA.SelectedID.ToString();
             ItemDetailCriteria idcItem = null;
             switch (BEA.Level)
             {
-                case BrowseEventArgs.BrowseLevel.ByFileID:
-                    idcItem = new ItemDetailCriteria(EItemDetailField.IC_INPUT_FILE_ID, idNbr, EFieldOrder.None);
+                case BrowseEventArgs.BrowseLevel.File:
+                    idcItem = new ItemDetailCriteria(EItemDetailField.FileID, idNbr, EFieldOrder.NoOrder);
                     break;
-                case BrowseEventArgs.BrowseLevel.ByCycleDate:
-                    idcItem = new ItemDetailCriteria(EItemDetailField.IE_DEF_CYCLE_DATE, idNbr, EFieldOrder.None);
+                case BrowseEventArgs.BrowseLevel.CashLetter:
+                    idcItem = new ItemDetailCriteria(EItemDetailField.CLID, idNbr, EFieldOrder.NoOrder);
                     break;
-                case BrowseEventArgs.BrowseLevel.ByBundle:
-                    idcItem = new ItemDetailCriteria(EItemDetailField.IE_BUNDLE_ID, idNbr, EFieldOrder.None);
+                case BrowseEventArgs.BrowseLevel.Bundle:
+                    idcItem = new ItemDetailCriteria(EItemDetailField.BundleID, idNbr, EFieldOrder.NoOrder);
                     break;
             }
 
@@ -469,7 +469,7 @@ namespace GaltaVia
                 // otherwise fixed labels show instead.
                 if (Globals.CanEditReturnReason
                         && ((blnUserIsSuper && idRow.ReturnItemID < 0)
-                            || idRow.ItemStatus != EItemStatus.Marked))
+                            || idRow.ItemStatus != EItemStatus.MarkedForReturned))
                 { 
                     ddlReasons.DataTextField = "ReturnText";
                     ddlReasons.DataValueField = "ReturnCode";
@@ -488,7 +488,7 @@ namespace GaltaVia
                     btnSave.Attributes.Add("onclick", "SaveRow('" + passItemID + "', '" + btnStatus.ClientID.ToString() + "', '" + ddlReasons.ClientID.ToString() + "', '" + txtRoutingNum.ClientID.ToString() + "', '" + btnSave.ClientID.ToString() + "');");
 
 
-                    bool marked = idRow.ItemStatus == EItemStatus.Marked ? true : false;
+                    bool marked = idRow.ItemStatus == EItemStatus.MarkedForReturned ? true : false;
                     btnStatus.Attributes.Add("onclick", "ChangeStatusLabel('" + hdnID.ClientID + "', '" + btnStatus.ClientID.ToString() + "', '" + ddlReasons.ClientID.ToString() + "', '" + txtRoutingNum.ClientID.ToString() + "', '" + imgReasonError.ClientID + "', '" + imgRoutingError.ClientID + "', '" + blnUserIsSuper + "', '" + btnSave.ClientID.ToString() + "', '" + marked + "');");
                     ddlReasons.Attributes.Add("onblur", "ValidateRow('" + passItemID + "', '" + ddlReasons.ClientID.ToString() + "', '" + txtRoutingNum.ClientID.ToString() + "', '" + imgReasonError.ClientID + "', '" + imgRoutingError.ClientID + "', 0, true);");
                     ddlReasons.Attributes.Add("onchange", "MarkChange('" + btnSave.ClientID.ToString() + "');");
@@ -548,17 +548,17 @@ namespace GaltaVia
                         txtRoutingNum.Enabled = false;
                         btnStatus.Attributes.Add("class", "ButtonPresented");
                         break;
-                    case EItemStatus.Marked:
+                    case EItemStatus.MarkedForReturned:
                         ddlReasons.Enabled = false;
                         txtRoutingNum.Enabled = false;
                         btnStatus.Attributes.Add("class", "ButtonReturned");
                         break;
-                    case EItemStatus.Delivered:
+                    case EItemStatus.InvalidForReturn:
                         ddlReasons.Enabled = false;
                         txtRoutingNum.Enabled = false;
                         btnStatus.Attributes.Add("class", "ButtonInvalid");
                         break;
-                    case EItemStatus.New:
+                    case EItemStatus.WaitingReview:
                         //  Make both readonly
                         ddlReasons.Enabled = false;
                         txtRoutingNum.Enabled = false;
@@ -595,7 +595,7 @@ namespace GaltaVia
             BindPagingGrid();
         }
 
-        public EItemType _showItemType = EItemType.TRAN;
+        public EItemType _showItemType = EItemType.ForwardItem;
 
         protected void grdMatches_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {

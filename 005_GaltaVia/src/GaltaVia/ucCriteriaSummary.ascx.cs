@@ -28,13 +28,13 @@ namespace GaltaVia
             // -1 stands for no limit; any other number is shown as the first-records count.
             sb.AppendFormat((ShowCount == -1) ? "All Records" : "First {0} records", ShowCount);
 
-            sb.AppendFormat((status == BrowseEventArgs.BrowseStatus.ALL) ? " of ANY status<br/>" : " where status is {0}<br/>", BrowseEventArgs.StatusFilterText(status));
+            sb.AppendFormat((status == BrowseEventArgs.BrowseStatus.All) ? " of ANY status<br/>" : " where status is {0}<br/>", BrowseEventArgs.StatusFilterText(status));
 
             foreach (ItemDetailCriteria idc in criteriaList)
             {
                 // Status and return-item criteria are left out here since the status line above
                 // already describes them.
-                if (idc.FieldTag != EItemDetailField.IC_DEF_ITEM_STATUS && idc.FieldTag != EItemDetailField.IE_RETURN_ITEM_ID)
+                if (idc.FieldTag != EItemDetailField.ItemStatus && idc.FieldTag != EItemDetailField.IngestedItemStatus)
                 {
                     // A non-empty equal value shows as a match; otherwise the low and high values
                     // show as a range. Values are HTML-encoded because the label text is written
@@ -60,9 +60,9 @@ namespace GaltaVia
         {
             switch (FieldTag)
             {
-                case EItemDetailField.IE_INPUT_CYCLE_DATE:
+                case EItemDetailField.BusinessDate:
                     return "Payor Endorsement Date";
-                case EItemDetailField.IC_INPUT_CD_DDA:
+                case EItemDetailField.AccountNum:
                     return "Payor DIN";
                 default:
                     return FieldTag.ToString();

@@ -14,7 +14,8 @@ namespace X9SQL.Service
         static void Main(string[] args)
         {
             // False when started by the service control manager, and true when run from a console.
-            if (Environment.UserInteractive)
+            // Mono reports UserInteractive false always, so under Mono it runs in console mode.
+            if (Environment.UserInteractive || Type.GetType("Mono.Runtime") != null)
             {
                 string parameter = "";
                 string account = "";

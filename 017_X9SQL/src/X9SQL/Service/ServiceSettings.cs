@@ -311,12 +311,12 @@ namespace X9SQL.Service
       ExportOptions.CompletedFolder = m_strOutboundX937ArchiveDir;
       ExportOptions.WorkFolder = m_strOutboundX937WorkDir;
       ExportOptions.ProcessVendors = axConfig.GetConfigValueAsBool( "ProcessVendors", true );
-      ExportOptions.FileEncodingType = FileEncodingType.Ascii;
+      ExportOptions.FileEncodingType = FileEncodingType.ASCII;
       // The match is exact and case-sensitive. Anything but "Motorola" gives INTEL byte order.
       if ( axConfig.GetConfigValue( "ByteOrderType" ) == "Motorola" )
-        ExportOptions.ByteOrderType = ByteOrderType.MOTOROLA;
+        ExportOptions.ByteOrderType = ByteOrderType.Motorola;
       else
-        ExportOptions.ByteOrderType = ByteOrderType.INTEL;
+        ExportOptions.ByteOrderType = ByteOrderType.Intel;
       ExportOptions.DestinationRoutingNum = axConfig.GetConfigValue( "DestinationRoutingNum" );
       ExportOptions.DestinationName = axConfig.GetConfigValue( "DestinationName" );
       ExportOptions.OriginRoutingNum = axConfig.GetConfigValue( "OriginRoutingNum" );

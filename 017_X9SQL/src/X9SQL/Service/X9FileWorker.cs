@@ -739,7 +739,7 @@ namespace X9SQL.Service
                 // meantime.
                 m_oDuplicateXml = oX9.DuplicateXml;
 
-                if (oX9.LastOperationResult == ResultCode.Succeeded)
+                if (oX9.LastOperationResult == ResultCode.Success)
                 {
                     nFileID = oX9.FileID;
                     bIsReturnFile = oX9.LoadStatistics.ContainsReturnItems;
@@ -783,6 +783,18 @@ namespace X9SQL.Service
             {
                 m_strErrorMessage = e.Message;
                 nFileID = -1;
+                // A file already moved into the work directory goes on to the error directory.
+                if (strNewFile.StartsWith(m_oConfigSettings.m_strInboundX937WorkDir))
+                {
+                    try
+                    {
+                        axFile.MoveFile(strNewFile, m_oConfigSettings.m_strInboundX937ErrorDir);
+                    }
+                    catch (Exception em)
+                    {
+                        m_DBLog.LogErrorMessage(em);
+                    }
+                }
             }
 
             return nFileID;

@@ -1,0 +1,4 @@
+public partial class Exceptions
+{
+    public new global::X9MasterPage Master { get { return (global::X9MasterPage)base.Master; } }
+}

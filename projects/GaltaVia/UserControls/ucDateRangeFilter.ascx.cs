@@ -1,0 +1,82 @@
+// Added: the date range filter the pages use (from and to dates); it tells its page when the range
+// is applied. A range ends at the end of its last day.
+using System;
+using System.Globalization;
+
+public partial class ucDateRangeFilter : System.Web.UI.UserControl
+{
+    public enum DateRange { Today, ThisWeek, ThisMonth }
+
+    public event EventHandler NotifyParentHandler;
+
+    public string ErrorMessage
+    {
+        get { return (string)ViewState["ErrorMessage"] ?? ""; }
+        private set { ViewState["ErrorMessage"] = value; }
+    }
+
+    public string FromDate
+    {
+        get { return txtFromDate.Text.Trim(); }
+        set { txtFromDate.Text = value; }
+    }
+
+    /// <summary>The to date; a date without a time means the end of that day.</summary>
+    public string ToDate
+    {
+        get
+        {
+            DateTime d;
+            string s = txtToDate.Text.Trim();
+            if (DateTime.TryParse(s, out d) && d.TimeOfDay == TimeSpan.Zero)
+                return d.AddDays(1).AddSeconds(-1).ToString(CultureInfo.CurrentCulture);
+            return s;
+        }
+        set { txtToDate.Text = value; }
+    }
+
+    public DateTime? FromDateTime { get { return ParseDate(FromDate); } }
+    public DateTime? ToDateTime { get { return ParseDate(ToDate); } }
+
+    static DateTime? ParseDate(string s)
+    {
+        DateTime d;
+        return DateTime.TryParse(s, out d) ? d : (DateTime?)null;
+    }
+
+    public void Reset()
+    {
+        FromDate = "";
+        ToDate = "";
+        ErrorMessage = "";
+    }
+
+    public void Reset(DateRange range)
+    {
+        DateTime from = DateTime.Today, to = DateTime.Today;
+        if (range == DateRange.ThisWeek)
+        {
+            from = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
+            to = from.AddDays(6);
+        }
+        else if (range == DateRange.ThisMonth)
+        {
+            from = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            to = from.AddMonths(1).AddDays(-1);
+        }
+        Reset();
+        FromDate = from.ToShortDateString();
+        ToDate = to.ToShortDateString();
+    }
+
+    protected void btnApply_Click(object sender, EventArgs e)
+    {
+        ErrorMessage = "";
+        if (FromDateTime == null || ToDateTime == null)
+            ErrorMessage = "Please enter valid from and to dates.";
+        else if (FromDateTime > ToDateTime)
+            ErrorMessage = "The from date must not be after the to date.";
+        if (NotifyParentHandler != null)
+            NotifyParentHandler(this, EventArgs.Empty);
+    }
+}

@@ -1,0 +1,4 @@
+public partial class ExportButton
+{
+    protected global::System.Web.UI.WebControls.ImageButton btnExport;
+}

@@ -1,0 +1,4 @@
+public partial class ucFileUpload
+{
+    protected global::System.Web.UI.WebControls.FileUpload FileUploadMain;
+}

@@ -1,0 +1,4 @@
+public partial class ucFolderNav
+{
+    protected global::System.Web.UI.WebControls.Table TableMain;
+}

@@ -1,0 +1,4 @@
+public partial class AMP_X9ExportImages
+{
+    protected global::System.Web.UI.WebControls.GridView gvFileList;
+}
