@@ -524,7 +524,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
             Rear.Visible = true;
 
             Rear.Attributes.Add("onclick", "toggleImage();");
-            Front.Attributes.Add("onload", "resizeImage();");
+            Rear.Attributes.Add("onload", "resizeImage();");
 
             lblNoRearImage.Visible = false;
         }

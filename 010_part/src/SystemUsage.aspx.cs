@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Web;
 using System.Web.Profile;
 using System.Web.SessionState;
@@ -7,6 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
+using MelsaRia.X9SQL.Query;
 
 public class SystemUsage : System.Web.UI.Page, IRequiresSessionState
 {
@@ -133,12 +136,89 @@ public class SystemUsage : System.Web.UI.Page, IRequiresSessionState
 
 	private void LoadData(int Page)
 	{
-		
+		// One row per user and period (day, week or month) of the activity log in the filter's
+		// range; the ID is the user's place in the list kept for the detail view.
+		DateTime dtFrom = ucDateRangeFilter1.FromDateTime ?? DateTime.Today.AddDays(-30);
+		DateTime dtTo = ucDateRangeFilter1.ToDateTime ?? DateTime.Now;
+
+		List<string> users = new List<string>();
+		DataTable dt = new DataTable();
+		dt.Columns.Add("ID", typeof(int));
+		dt.Columns.Add("PeriodStart", typeof(DateTime));
+		dt.Columns.Add("Period", typeof(string));
+		dt.Columns.Add("UserName", typeof(string));
+		dt.Columns.Add("Actions", typeof(int));
+		Dictionary<string, DataRow> rows = new Dictionary<string, DataRow>();
+		foreach (LogEntry le in GetLogEntries(dtFrom, dtTo, null))
+		{
+			string user = le.UserName ?? "";
+			int id = users.IndexOf(user);
+			if (id < 0)
+			{
+				users.Add(user);
+				id = users.Count - 1;
+			}
+			DateTime start = PeriodStart(le.LogDateTime);
+			DataRow row;
+			if (!rows.TryGetValue(id + "|" + start.Ticks, out row))
+			{
+				row = dt.Rows.Add(id, start, start.ToShortDateString(), user, 0);
+				rows[id + "|" + start.Ticks] = row;
+			}
+			row["Actions"] = (int)row["Actions"] + 1;
+		}
+		ViewState["Users"] = users.ToArray();
+
+		DataView dv = new DataView(dt);
+		if (txtOrderBy.Text.Length > 0)
+			dv.Sort = txtOrderBy.Text + " " + txtUpDown.Text;
+		grdUsage.AllowPaging = !cbxPaging.Checked;
+		grdUsage.CurrentPageIndex = Page;
+		grdUsage.DataSource = dv;
+		grdUsage.DataBind();
 	}
 	
 	private void LoadPersonUsageForPeriod(int UserID, string Date)
 	{
-		
+		// The user's log entries in the period the row stands for.
+		string[] users = (string[])ViewState["Users"];
+		DateTime start = Convert.ToDateTime(Date);
+		DateTime end = rblRange.SelectedValue == "Month" ? start.AddMonths(1) : start.AddDays(rblRange.SelectedValue == "Week" ? 7 : 1);
+		txtPersonID.Text = UserID.ToString();
+
+		tblUsage.Rows.Clear();
+		tblUsage.Rows.Add(UsageRow("Time", "Subject", "Message"));
+		foreach (LogEntry le in GetLogEntries(start, end.AddSeconds(-1), users[UserID]))
+			tblUsage.Rows.Add(UsageRow(le.LogDateTime.ToString(), le.Subject, le.Message));
+
+		pnlSummary.Visible = false;
+		pnlDetail.Visible = true;
+	}
+
+	private List<LogEntry> GetLogEntries(DateTime dtFrom, DateTime dtTo, string UserName)
+	{
+		List<LogEntryCriteria> LECList = new List<LogEntryCriteria>();
+		LECList.Add(new LogEntryCriteria(ELogEntryField.LogDateTime, dtFrom.ToString(), dtTo.ToString(), EFieldOrder.Descending));
+		if (UserName != null)
+			LECList.Add(new LogEntryCriteria(ELogEntryField.UserName, UserName, EFieldOrder.Ascending));
+		return GaltaVia.Globals.NewX9Query().GetLogEntries(new QueryOptions { QueryRows = EQueryRows.All }, LECList);
+	}
+
+	private DateTime PeriodStart(DateTime dt)
+	{
+		if (rblRange.SelectedValue == "Month")
+			return new DateTime(dt.Year, dt.Month, 1);
+		if (rblRange.SelectedValue == "Week")
+			return dt.Date.AddDays(-(int)dt.DayOfWeek);
+		return dt.Date;
+	}
+
+	private static TableRow UsageRow(params string[] cells)
+	{
+		TableRow tr = new TableRow();
+		foreach (string s in cells)
+			tr.Cells.Add(new TableCell { Text = HttpUtility.HtmlEncode(s) });
+		return tr;
 	}
 
 	private bool InSetup = true;

@@ -2,6 +2,8 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using System.Configuration;
+using MelsaRia.X9SQL.Maintain;
 
 public partial class AMP_X9DBMaintenance : AuthorizedPageBase
 {
@@ -15,7 +17,9 @@ public partial class AMP_X9DBMaintenance : AuthorizedPageBase
 
     protected void btnPurge_Click(object sender, EventArgs e)
     {
-
+        // Purges the database as the service does on its schedule; the result goes to the log.
+        X9Maintain.Purge(ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString(), new PurgeOptions());
+        ((X9MasterPage)Master).PostMessage("Purge has run. See the Activity Log for the result.");
     }
 
 }

@@ -146,8 +146,16 @@ public partial class X9ExportMICR : AuthorizedPageBase
             ExportParams.RemoveDuplicateItems = true;
             ExportParams.RemoveReturnedItems = true;
             ExportParams.RemoveMarkedForReturnItems = true;
-            Exporter.QueueGenerateICLFile(ExportParams);
-            myMP.PostMessage("File Export process has been started.");
+            // Queueing returns without a word when the task queue is off, so the page asks first.
+            if (MelsaRia.X9SQL.TaskQueue.IsServiceBrokerEnabled(ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString()))
+            {
+                Exporter.QueueGenerateICLFile(ExportParams);
+                myMP.PostMessage("File Export process has been started.");
+            }
+            else
+            {
+                myMP.PostMessage("The task queue is disabled: the File Export process was not started.");
+            }
             // The grid reloads in the not-exported view even if the exported view was showing.
             LoadGrid(false);
         }

@@ -652,6 +652,14 @@ div.WordSection1
                     m_client = new SmtpClient(Host, Port);
 					m_client.SendCompleted += new SendCompletedEventHandler(smtp_SendCompleted);
 					m_client.EnableSsl = UseSSL;
+					// Mono's SmtpClient does not take the delivery method from system.net/mailSettings,
+					// so a pickup directory set there is applied here.
+					var smtp = System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp") as System.Net.Configuration.SmtpSection;
+					if (smtp != null && smtp.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+					{
+						m_client.DeliveryMethod = smtp.DeliveryMethod;
+						m_client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+					}
 
 					// Username must not be null. When it is blank, no credentials are set.
 					if (Username.Trim().Length > 0)
@@ -826,6 +834,7 @@ div.WordSection1
 
         private static void Log(string msg)
         {
+            lock (m_logLock) axLogging.LogTechyMessage("Notification", msg);
         }
 	}
 }

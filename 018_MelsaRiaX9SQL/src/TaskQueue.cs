@@ -7,8 +7,8 @@ namespace MelsaRia.X9SQL
 {
 	/// <summary>
 	/// The database's task queue: a task is an XML element whose TaskType attribute names the job.
-	/// _TaskSend queues it; _TaskReceive takes the oldest one off (one row, the task's XML) or
-	/// returns no row.
+	/// _TaskSend queues it; _TaskReceive takes the oldest one off (its @MessageXML output, NULL when
+	/// the queue is empty).
 	/// </summary>
 	public class TaskQueue
 	{
@@ -25,7 +25,7 @@ namespace MelsaRia.X9SQL
 			using (SqlCommand cmd = new SqlCommand("_TaskSend", conn))
 			{
 				cmd.CommandType = CommandType.StoredProcedure;
-				cmd.Parameters.Add(new SqlParameter("@Task", SqlDbType.Xml) { Value = task.ToString() });
+				cmd.Parameters.Add(new SqlParameter("@MessageXML", SqlDbType.Xml) { Value = task.ToString() });
 				conn.Open();
 				cmd.ExecuteNonQuery();
 			}
@@ -37,8 +37,10 @@ namespace MelsaRia.X9SQL
 			using (SqlCommand cmd = new SqlCommand("_TaskReceive", conn))
 			{
 				cmd.CommandType = CommandType.StoredProcedure;
+				SqlParameter p = cmd.Parameters.Add(new SqlParameter("@MessageXML", SqlDbType.Xml) { Direction = ParameterDirection.Output, Size = -1 });
 				conn.Open();
-				object o = cmd.ExecuteScalar();
+				cmd.ExecuteNonQuery();
+				object o = p.Value;
 				if (o == null || o == DBNull.Value)
 					return null;
 				return XElement.Parse(o.ToString());
@@ -48,7 +50,7 @@ namespace MelsaRia.X9SQL
 		public static bool IsServiceBrokerEnabled(string strConnection)
 		{
 			using (SqlConnection conn = new SqlConnection(strConnection))
-			using (SqlCommand cmd = new SqlCommand("SELECT is_broker_enabled FROM sys.databases WHERE name = DB_NAME()", conn))
+			using (SqlCommand cmd = new SqlCommand("SELECT dbo._fnIsServiceBrokerEnabled()", conn))
 			{
 				conn.Open();
 				object o = cmd.ExecuteScalar();

@@ -1,11 +1,13 @@
 // Plain stand-in for ReportViewer of Microsoft.Reporting.WebForms (a report renderer). It lays out
 // no report definition: it shows the report's name and parameters, then one table per data source
 // with the rows its data source control (an ObjectDataSource named by DataSourceId) selects.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -90,7 +92,18 @@ namespace Microsoft.Reporting.WebForms
                 }
                 if (data != null && !(data is IEnumerable)) data = new[] { data };
                 writer.Write("<h4>{0}</h4>", HttpUtility.HtmlEncode(ds.Name));
-                GridView grid = new GridView { DataSource = data, EmptyDataText = "No data." };
+                GridView grid = new GridView { DataSource = data, EmptyDataText = "No data.", AutoGenerateColumns = false };
+                foreach (object row in (IEnumerable)data ?? new object[0])
+                {
+                    // a column per simple property, nullable ones too
+                    foreach (PropertyInfo p in row.GetType().GetProperties())
+                    {
+                        Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                        if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime))
+                            grid.Columns.Add(new BoundField { DataField = p.Name, HeaderText = p.Name });
+                    }
+                    break;
+                }
                 grid.DataBind();
                 grid.RenderControl(writer);
             }

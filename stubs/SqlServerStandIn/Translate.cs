@@ -31,7 +31,11 @@ namespace SqlServerStandIn
                         var sb = new StringBuilder(Member(b.FirstQueryExpression, cols));
                         sb.Append(b.BinaryQueryExpressionType switch { BinaryQueryExpressionType.Union => " UNION ", BinaryQueryExpressionType.Except => " EXCEPT ", _ => " INTERSECT " });
                         if (b.All) sb.Append("ALL ");
-                        sb.Append(Member(b.SecondQueryExpression, null));
+                        var second = cols == null ? null : new List<Column>();
+                        sb.Append(Member(b.SecondQueryExpression, second));
+                        // As SQL Server: each column takes the type of higher precedence of the two members.
+                        if (second != null && second.Count == cols.Count)
+                            for (int i = 0; i < cols.Count; i++) cols[i].Type = Higher(cols[i].Type, second[i].Type);
                         Tail(sb, b, null);
                         return sb.ToString();
                     }
@@ -44,6 +48,20 @@ namespace SqlServerStandIn
             }
             throw new SqlError("unsupported query " + q.GetType().Name);
         }
+
+        static readonly string[] precedence = { "datetimeoffset", "datetime2", "datetime", "smalldatetime", "date", "time", "float", "real", "decimal", "numeric", "money", "smallmoney",
+            "bigint", "int", "smallint", "tinyint", "bit", "ntext", "text", "image", "uniqueidentifier", "nvarchar", "nchar", "varchar", "char", "varbinary", "binary" };
+
+        static SqlType Higher(SqlType a, SqlType b)
+        {
+            if (a == null || b == null) return null;
+            if (a.Name == b.Name) return a.Len == b.Len ? a : new SqlType(a.Name, a.Len < 0 || b.Len < 0 ? -1 : Math.Max(a.Len, b.Len), Math.Max(a.Prec, b.Prec), Math.Max(a.Scale, b.Scale));
+            int ia = Array.IndexOf(precedence, a.Name), ib = Array.IndexOf(precedence, b.Name);
+            return ia < 0 || ib < 0 ? a : ia <= ib ? a : b;
+        }
+
+        // A CASE is typed as SQL Server types it: the branch type of highest precedence.
+        static SqlType Widest(IEnumerable<SqlType> ts) => ts.Where(t => t != null).Aggregate((SqlType)null, (a, t) => a == null ? t : Higher(a, t));
 
         string Member(QueryExpression q, List<Column> cols)
         {
@@ -164,8 +182,8 @@ namespace SqlServerStandIn
                 case ConvertCall cv: return Catalog.TypeOf(cv.DataType);
                 case ParenthesisExpression p: return TypeOf(p.Expression);
                 case ScalarSubquery sq: { var cols = new List<Column>(); try { Query(sq.QueryExpression, cols); } catch { } return cols.FirstOrDefault()?.Type; }
-                case SearchedCaseExpression sc: return sc.WhenClauses.Select(w => TypeOf(w.ThenExpression)).FirstOrDefault(t => t != null) ?? (sc.ElseExpression != null ? TypeOf(sc.ElseExpression) : null);
-                case SimpleCaseExpression sc: return sc.WhenClauses.Select(w => TypeOf(w.ThenExpression)).FirstOrDefault(t => t != null) ?? (sc.ElseExpression != null ? TypeOf(sc.ElseExpression) : null);
+                case SearchedCaseExpression sc: return Widest(sc.WhenClauses.Select(w => TypeOf(w.ThenExpression)).Append(sc.ElseExpression != null ? TypeOf(sc.ElseExpression) : null));
+                case SimpleCaseExpression sc: return Widest(sc.WhenClauses.Select(w => TypeOf(w.ThenExpression)).Append(sc.ElseExpression != null ? TypeOf(sc.ElseExpression) : null));
                 case CoalesceExpression ce: return ce.Expressions.Select(TypeOf).FirstOrDefault(t => t != null);
                 case NullIfExpression ni: return TypeOf(ni.FirstExpression);
                 case UnaryExpression u: return TypeOf(u.Expression);
@@ -334,12 +352,12 @@ namespace SqlServerStandIn
             switch (b)
             {
                 case BooleanComparisonExpression c:
-                    return Expr(c.FirstExpression) + c.ComparisonType switch
+                    return Compared(c.FirstExpression, c.SecondExpression) + c.ComparisonType switch
                     {
                         BooleanComparisonType.Equals => " = ", BooleanComparisonType.GreaterThan => " > ", BooleanComparisonType.LessThan => " < ",
                         BooleanComparisonType.GreaterThanOrEqualTo => " >= ", BooleanComparisonType.LessThanOrEqualTo => " <= ",
                         BooleanComparisonType.NotLessThan => " >= ", BooleanComparisonType.NotGreaterThan => " <= ", _ => " <> "
-                    } + Expr(c.SecondExpression);
+                    } + Compared(c.SecondExpression, c.FirstExpression);
                 case BooleanBinaryExpression bb: return Bool(bb.FirstExpression) + (bb.BinaryExpressionType == BooleanBinaryExpressionType.And ? " AND " : " OR ") + Bool(bb.SecondExpression);
                 case BooleanNotExpression n: return "NOT (" + Bool(n.Expression) + ")";
                 case BooleanParenthesisExpression p: return "(" + Bool(p.Expression) + ")";
@@ -413,6 +431,13 @@ namespace SqlServerStandIn
                 return sql + where;
             }
             finally { scopes.RemoveAt(scopes.Count - 1); }
+        }
+
+        /// <summary>A string literal compared with a date is converted to it, as SQL Server does (date has the higher precedence).</summary>
+        string Compared(ScalarExpression e, ScalarExpression other)
+        {
+            var t = e is StringLiteral ? TypeOf(other) : null;
+            return t != null && t.IsDate ? "tsql_cast(" + Expr(e) + ", '" + t.Name + "', -1)" : Expr(e);
         }
 
         /// <summary>A value going into a column: dates and GUIDs are brought to the form they are kept in.</summary>

@@ -43,7 +43,7 @@ namespace SqlServerStandIn
                 case string s:
                     s = s.Trim();
                     if (DateTime.TryParseExact(s, DateFormats, Inv, DateTimeStyles.AllowWhiteSpaces, out var r)) return r;
-                    if (DateTime.TryParse(s, new CultureInfo("en-US"), DateTimeStyles.AllowWhiteSpaces, out r)) return r;
+                    if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out r)) return r; // month first, as us_english
                     throw new SqlError("Conversion failed when converting date and/or time from character string.", 241);
             }
             throw new SqlError("cannot convert " + v + " to datetime", 241);

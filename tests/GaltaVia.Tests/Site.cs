@@ -5,6 +5,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 
+// The test classes share the app's host, its database and X9SQL's static settings: one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 // A browser session on the app's host: cookies, redirects, and Web Forms postbacks (hidden fields kept).
 class Site
 {

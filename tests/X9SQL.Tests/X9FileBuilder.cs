@@ -40,9 +40,24 @@ namespace X9SQL.Tests
             Add("25", A(aux, 15), " ", rt8, cd, A(onUs, 20), N(cents, 10), A(seq, 15), "G", "0", "1", "Y", "02", "0", "B");
             Add("26", "1", "987654320", "20240315", A(seq, 15), A("55501", 18), A("", 5), A("ACME", 15), "N", "0", "0", " ", "   ");
             Add("28", "01", "123456780", "20240315", A(seq, 15), "N", "0", "0", " ", A("", 15), A("", 25));
-            Add("50", "1", "987654320", "20240315", "00", "00", N(image.Length, 7), "0", "00", "0", "00", "00000", "0000000", "0000000", "0", A("", 8), A("", 15));
+            return Image("0", seq, image);
+        }
+
+        /// <summary>An image view: its detail (50, view side 0 front, 1 rear) and data (52) records.</summary>
+        public X9FileBuilder Image(string side, string seq, byte[] image)
+        {
+            Add("50", "1", "987654320", "20240315", "00", "00", N(image.Length, 7), side, "00", "0", "00", "00000", "0000000", "0000000", "0", A("", 8), A("", 15));
             byte[] head = Enc.GetBytes("52" + "987654320" + "20240315" + "01" + A(seq, 15) + A("", 16) + A("", 16) + A("", 16) + "0" + "0000000000000000" + "0000" + "00000" + N(image.Length, 7));
             return AddBytes(head.Concat(image).ToArray());
+        }
+
+        public void RemoveAt(int index, int count) { m_records.RemoveRange(index, count); }
+
+        /// <summary>Puts another builder's records in at index.</summary>
+        public X9FileBuilder Insert(int index, X9FileBuilder other)
+        {
+            m_records.InsertRange(index, other.m_records);
+            return this;
         }
 
         /// <summary>

@@ -1385,10 +1385,10 @@ namespace MelsaRia.X9SQL.ICL
                             oRec.ForeignKeyID = n20;
                             break;
                         case X937RecordType.X937Record75:
-                            oRec.ForeignKeyID = n20;
+                            oRec.ForeignKeyID = n10;
                             break;
                         case X937RecordType.X937Record85:
-                            oRec.ForeignKeyID = n20;
+                            oRec.ForeignKeyID = n10;
                             break;
                         case X937RecordType.X937Record90:
                             InsertControlToXmlStream(oRec);

@@ -96,7 +96,7 @@ namespace MelsaRia.X9SQL.Maintain
         public static void DeleteFile(string _DBConnection, int _FileID, bool force = true)
         {
 
-            DBLogger log = new DBLogger("Delete File");
+            DBLogger log = new DBLogger(_DBConnection, "Delete File");
             log.AuditType = EAuditType.Purge;
             try
             {

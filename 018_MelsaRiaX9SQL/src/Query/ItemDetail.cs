@@ -6,7 +6,8 @@ namespace MelsaRia.X9SQL.Query
 {
 	/// <summary>
 	/// One item or return item row of the item detail and duplicate queries; the members are named
-	/// as the select list names its columns.
+	/// as the select list names its columns. LINQ's ExecuteQuery compiles an assignment for every
+	/// property, so the computed ones have an empty private setter.
 	/// </summary>
 	[Serializable]
 	public class ItemDetail
@@ -70,6 +71,7 @@ namespace MelsaRia.X9SQL.Query
 		public string ItemStatusText
 		{
 			get { return ItemStatus.ToString().InsertSpacesBeforeCaps(); }
+			private set { }
 		}
 
 		public DuplicateType DuplicateType
@@ -84,6 +86,7 @@ namespace MelsaRia.X9SQL.Query
 					return DuplicateType.MICR;
 				return DuplicateType.NotDuplicate;
 			}
+			private set { }
 		}
 
 		/// <summary>
@@ -97,6 +100,7 @@ namespace MelsaRia.X9SQL.Query
 					return null;
 				return System.IO.Path.Combine(FileURL, FileName);
 			}
+			private set { }
 		}
 
 		/// <summary>

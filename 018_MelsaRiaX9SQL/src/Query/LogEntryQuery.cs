@@ -18,9 +18,7 @@ namespace MelsaRia.X9SQL.Query
 		{
 			StringBuilder sb = new StringBuilder();
 			m_SQL.AppendWithComma("LogID", ref sb);
-			// This line is emitted as "LogType AS int", which aliases the column under the name
-			// int rather than casting it.
-			m_SQL.AppendWithComma("LogType AS int", ref sb);
+			m_SQL.AppendWithComma("CAST(LogType AS int) AS LogType", ref sb);
 			m_SQL.AppendWithComma("LogDateTime", ref sb);
 			m_SQL.AppendWithComma("Subject", ref sb);
 			m_SQL.AppendWithComma("Message", ref sb);

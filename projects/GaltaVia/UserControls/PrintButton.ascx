@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="PrintButton" %>
+<asp:Button ID="btnPrint" runat="server" Text="Print" OnClick="btnPrint_Click" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="GaltaVia.ucCriteriaSummary" %>
+<asp:Label ID="lblSummary" runat="server" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="ucFolderNav" %>
+<asp:Table ID="TableMain" runat="server" />
