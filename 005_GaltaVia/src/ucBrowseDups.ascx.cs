@@ -390,12 +390,10 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
             switch (DrillLevel)
             {
                 case BrowseEventArgs.BrowseLevel.CashLetter:
-                    // At cash-letter level the criteria filter by FileID, and at bundle level by
-                    // CashLetterID. So DrillID is matched against the parent's ID field.
-                    c.Add(new ItemDetailCriteria(EItemDetailField.FileID, DrillID.ToString(), EFieldOrder.NoOrder));
+                    c.Add(new ItemDetailCriteria(EItemDetailField.CLID, DrillID.ToString(), EFieldOrder.NoOrder));
                     break;
                 case BrowseEventArgs.BrowseLevel.Bundle:
-                    c.Add(new ItemDetailCriteria(EItemDetailField.CLID, DrillID.ToString(), EFieldOrder.NoOrder));
+                    c.Add(new ItemDetailCriteria(EItemDetailField.BundleID, DrillID.ToString(), EFieldOrder.NoOrder));
                     break;
                 default:
                     // Any other drill level throws, so unmarking is limited to file, cash-letter

@@ -23,30 +23,15 @@ public class BrowseJobTests
         get { return Regex.Match(File.ReadAllText(Path.Combine(SiteDir, "Web.config")), "name=\"AX9SQLConnect\" connectionString=\"([^\"]+)\"").Groups[1].Value; }
     }
 
-    /// <summary>A black and white w x h TIFF image (w a multiple of 8) with stripes, uncompressed, one strip.</summary>
-    static byte[] Tiff(int w, int h)
-    {
-        var ms = new MemoryStream();
-        var bw = new BinaryWriter(ms);
-        bw.Write(new byte[] { 0x49, 0x49, 42, 0 });
-        bw.Write(8);
-        bw.Write((short)8);
-        foreach (int[] e in new[] { new[] { 256, 3, w }, new[] { 257, 3, h }, new[] { 258, 3, 1 }, new[] { 259, 3, 1 }, new[] { 262, 3, 0 },
-                                    new[] { 273, 4, 110 }, new[] { 278, 3, h }, new[] { 279, 4, w * h / 8 } })
-        {
-            bw.Write((short)e[0]); bw.Write((short)e[1]); bw.Write(1);
-            if (e[1] == 3) { bw.Write((short)e[2]); bw.Write((short)0); } else bw.Write(e[2]);
-        }
-        bw.Write(0);
-        for (int i = 0; i < w * h / 8; i++) bw.Write((byte)(i / (w / 8) % 4 == 0 ? 0xFF : 0x81));
-        return ms.ToArray();
-    }
+    /// <summary>A check's image as X9 files carry it: bitonal 1200 x 540 TIFF, CCITT Group 4, 200 dpi (made with ImageMagick).</summary>
+    static readonly byte[] CheckImage = Convert.FromBase64String("SUkqAMwOAAD/mgHYGj1sw5VlOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFQVBUFQVBUFOVZUFOVZUFX4iIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIi3Wra6frt9X6/tdP/a6f9e67fX/rTe1/2un//+10/+ntrX/rt6V3r9NbT/67el3Oy4p2TFMgIZCD+UowgZOZrM+GgIGTs6s+C5OGCdlDNbCIJUDWnhO7VP00H2oTCDe0miNyh3pOERuU7fYbD26RJyh2iK5Q7/oEIb+ayhyoKgKCENry3Kcp8uCnKH7pIIQbQIQ39Og93YiIq79CINpCIN9rQeg2nuWPSvSSptdN233pJtBO1qvfmHbfvtWl7aXpN/VtLgiPelWvbu32qX9/8PWtN2PpLfvW9NpbrSG+rS390kttKhXfSt9X08Nd0nb71//+6+w/X0t0v/dffVpmaOJkJV21TXv909K31fsRsgiPn0Emj6CW6XVtf6t1pQw/QjiPYrX6pd/VuDb7CS/bq77fTfSLCmvTC2tK0tx/rthv0WDJl/vvpPKeu6tINvttbWa0R+0v7rX1kTVfX3x/+WjfbrboNte0+m/06aXpd1S1+k1/tpNWtu+n7bvb3Xu0r/ruvrVXWlv7q6V7q26uKvdbVO+m6tUtb2Fp6TLo4jasK2lSWYVwwrDCR83/sGR0Erq2IiDYMjoJMMjojoK28SF9MMjoJMGXQSf6VsRVerEUxEUl7sRTEV/3DVvTQYTCdbsNBhKnsRDIxwhERDBBghERDBAwQtaERER/fS2+v/9rSe/06bVr/129K71+mtp/9dvr/12+v+/S96909ta/9ab2r9b9L3/12+v/Xb6//2tJ7/TptWv/Xb0rvX6a2n/09ta/fS2+v+09Nfrd0tvr/06bVr97S0//9PbWv30tvr/129Lv9ab2v/9rSe/06bVr/12+r9f2un/tdP+vddvr/1pva/7LSEtdGRQKdpYzIuKd4PflVDBqMzZrZDBQCDJcFBdnVnw0AgZDBgkBg6BoPgwCDIYZwRBxhPQsggo8nQusuywyasgunJ6F6l8XoTLAyIzUM6DIlfhra4Qf+EHDQawwg1T/VtL779IEGoQYQamgY+g7brRFcod/qiK5Q7Tbe0RXKHbhEUcp2n9/pw079JB6aaX7ZblZ3SleUOYcrAkCENynKwmOU5Xdl2U5VgkCENsn5Q7mgqCh3LcqCnKcEiblOVbQIQ2idlOVYSBCG/nspyxz4v/lzfvpImOYdqidtEraeukhBtO1FxGEGxGhF+hEUEG4Qg6YiDaQiItCIPCDbQiNBtPEcRTbS08HTtdJBU6pB4TdSxynKHKHCI6ftvLHvWk7rp092022naTppPLH/LH/yx+8sffpVbYLTdOnQiIj9K620nVtfaVunV0mnVtqv9626/3/9JKnCpa6Wnt2lbtVrf+u9u3+tUm0m/VvXSb7SeZ36V//tzDtWtJ371pNr6aTaWk63pNvtfr///3bfpVYspyh+3VJV/frbS/32vb3d6/TSFL+tv6+q6/S6EX6hEda3/SVW//ddfrVVTr2vb3VvS1vVbtv0FeoqIrXS7evbV6dfbptNJ3d1p1/1//fXer9W7fVKsuN6SrXdKnb5dGEbWkR0YRhHEnTQSW7LoujaI6oJJ22YRtEdde9bddeYQSrt/WHSpAih0txDu7DPIJLbFbWsREbERG1cV6EREOKa0IiHR0RdEdK3pq3rq3EQlb2/TYh6hCFWnXQj3adf9dJvel3sEIg/2v/+/r4wwelaVMnj6bCr1bp9W9utbbrq69a2667rtt5HDbcJWtpB1tIJW2urVm1sw2ql4VbWmZQW5TlW6tFlTpW91b1pW5aA1b21qwbUJEQaVMJt+yy4/utfe8Q3/QiG7pvIxx6xv3Hh46+nnh6Cbqx/pK16v6dpU7p9vql0u63Wu2tt9N23hBOvrt7t/X2v36TSf/70717+6b+6d0E8SKnb0llopL+/3pqntN37t3LR6lov8tH5aN/uStW6pGpL13bS29tLXV0nba1qm0k9JL3S7rS/S9v20HXpBN+/pbdP7+39UqTad+1ft67evt/t/9vq9akmzzpabf2raS/TaSe6pNU2lun/rv6+q9Me33rT9Or2kkrrtX9bVpNUnu7VWGkle9XFdX1V2+91Trfd/33TdhhJfswi6Loui6YYS3bNouKphF0XRdF1Wwwl2u+YRhLv++YQLvX32q5HRhEdGER1aR59pfv2lYMjoJfsRERsGXQS9CKYiIiHewZdBJthkdAiQ7S4iRf+/8RC+322HSXEREbZHQW9swgku0krt2Ip/TYirtpLtiKSYimu60rrSvSun3YjfYinpiN9PvShpX3DCp0CbrDCcML31363hb37bCVWElbC+IiIgyPZkEIiIiDCEMEIiIiIiIiIiIiGEIhhCIYXxERBghFd2+q/+x9L3r3T21r/1pvav1v0vf/Xb6/9dvr/129Lv9ab2v/9rSe/06bVr/12+r9f2un/tdP+vddvr/06bVr97S0//9PbWv30tvr/09tUu99Km9r/09tUu99Km9r//a6f/T21r/tdP7rV/a6f/Wm9r/tdP//9rp/9PbWv/Xb0rvX6a2n/129Lv9ab2v/9rp/9PbWv+10/utX9rp/9Om1a/e0tP//T21r99Lb6/9PbVLvfSpva/9PbVLvfSpva/9dvr/12WgLFfRMiIQiXFITJcZEES5EuRLjKjKgiUxEDIgZMIgoyCjIwYIGRbJciXIq/9hBgg0wmEGEGEGCBrdAgYIMJkgCAgzQFAIMIGEGmEGEGn7UINOkGEGg0GnapphNcJ6aadBBhB/rtOwnaaaf6d+noNNEXnd3S+0SyiXNZPqJY0SxollEva2qJe0S5rol3RLqJc0CBtUSyiWU3qqCboNqraCdBOgm6dVWnQTay8KwKmyHmjoNpPTqgm0m17yY/bScJU+++2k2Fkx4VJun8RScdLptJsEtumwknurr8zD1dXVpfmYWrJgL+6pVaW9PWCddZoHa0ur0+k6ur709r3TrrrpVrq+rq//ev/uuutfp//RY/oUvq0r66uv1fa2UIu+u1vt7DKutyoKet17/3dvsER0ysXfTKgodrTXV+htW/fXWha8Ra6B9L9LqlxEbX2xF3tU3qO76ur7jp7aY4qktHMj67rvTu66V9fdVX/2tWktpa3iIdHojpK0rvSXrut/XtV11p+n6eFS07BCHTDWkluu9/VN+knf9/pdN6R1CJcPQasQr3e/0l696XXfXWk67pQlWR9pNJptNUq67f/WEvv7vwkv4SunhNxLx6dpd/3/pu7VrquqvXptVhpe3CDpINsJ73fTS7X6CCT/vurCCddoJEINcXpvRL3FaVVem+vrCXfdXV0El9MIIPSv6oJwyHe7d3X/i70F1111oJqLdBNpPdPVNtarVXtfWsIJq+++8JJqoS0uu9XBmHC3JdtX1prvbVJPXX3VBe0gniRAb9LxFbVN1tXfSIg5Y73QW7u7rugnRFHJjtNBFOvp66t/1d3S/J6dUvXX1VBJQQnD0kD+10ulfp11v/9V/109d+1T7JjznT391e317rum70qur770tJtNLxMzT+vo8+0lvuknpL6037q660/9Wr2tqt+r9aut9/elptK/pulXtpf3p/dbStK266/pN2unrpWuu6Tp7aXa2lUNL2wr62rS0/bSkG+ttJtJtW1kG+q/kG/MJLDCTDCSthWGEmDCStpNpJvapthgtuwwVhgrBhJgwl3W9sbsUx8UxTFNMMFYYL/XiqVimKimK9W1praaw001bFMU1/wwldhMINMJX/VhKGmFTCaDCVhNJ+xENCIYQYQYIMIREREGEIYIMIQwgwQMEIYQYIVpCIiIiIiIi9/p02rX/rt9X6/tdP/a6f9e67fX/rTe1/2un//+10/+ntrXi9eQ0XRmi6NoujNF0ZoujaLozRdGaLo2i6M0XRmi6NoujNF0ZoujaLozRdGaLo2i6M0XRmi6NoujNF0ZoujaLozRdGaLo2i6M0XRmi6NoujNF0ZoujaLozRdGaLo2i6M0XRmi6NoujNF0ZoujaLozRdGaLo2i6M0XRmi6PIujaOIujNF0ZoujyLo2i6PIuiQi6J0XRtHEXRmi6M0XR5F0bRdHkXRIRdE6Lo2jiLozRdGaLo8i6NoujyLokIuidF0bRxF0ZoujNF0eRdG0XR5F0SEXROi6No4i6M0XRmi6PIujaLo8i6JCLonRdG0cRdGaLozRdHkXRtGiLokIuidF0bRxF0ZoujNF0eRdG0XR5F0SEXROoiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiIiP+ACACAAQAAABAwABAAAAsAQAAAEBAwABAAAAHAIAAAIBAwABAAAAAQAAAAMBAwABAAAABAAAAAYBAwABAAAAAAAAAAoBAwABAAAAAQAAABEBBAABAAAACAAAABIBAwABAAAAAQAAABUBAwABAAAAAQAAABYBAwABAAAAHAIAABcBBAABAAAAww4AABoBBQABAAAAkg8AABsBBQABAAAAmg8AABwBAwABAAAAAQAAACgBAwABAAAAAQAAACkBAwACAAAAAAABAAAAAADIAAAAAQAAAMgAAAABAAAA");
 
     /// <summary>
     /// Writes and loads an X9 file: one cash letter, one bundle, two items with a front and a rear image;
-    /// onUs1 gives the first item's on-us field and checks for duplicate items. Returns the file ID.
+    /// onUs1 gives the first item's on-us field and checks for duplicate items; n gives n cash letters of
+    /// n bundles each (n 1 or 2). Returns the file ID.
     /// </summary>
-    internal static int Seed(string name, string onUs1 = null)
+    internal static int Seed(string name, string onUs1 = null, int n = 1)
     {
         var enc = Encoding.GetEncoding(37);
         var recs = new List<byte[]>();
@@ -66,14 +51,19 @@ public class BrowseJobTests
             add("261987654320" + d + A(seq, 15) + A("55501", 18) + A("", 5) + A("ACME", 15) + "N00    ");
             foreach (string side in new[] { "0", "1" })
             {
-                byte[] img = Tiff(side == "0" ? 64 : 48, 32);
+                byte[] img = CheckImage;
                 add("501987654320" + d + "0000" + N(img.Length, 7) + side + "0000000000000000000000000" + A("", 8) + A("", 15));
                 recs.Add(enc.GetBytes("52987654320" + d + "01" + A(seq, 15) + A("", 48) + "0" + new string('0', 16) + "000000000" + N(img.Length, 7)).Concat(img).ToArray());
             }
         }
         add("700002" + N(13045, 12) + N(13045, 12) + "00002" + A("", 45));
-        add("90000001" + N(2, 8) + N(13045, 14) + "000000002" + A("ECE BANK", 18) + d + A("", 15));
-        add("99000001" + N(18, 8) + N(2, 8) + N(13045, 16) + A("CONTACT", 14) + "5555550100" + A("", 16));
+        add("90" + N(n, 6) + N(2 * n, 8) + N(13045 * n, 14) + N(2 * n, 9) + A("ECE BANK", 18) + d + A("", 15));
+        add("99" + N(n, 6) + N(2 + n * (2 + 14 * n), 8) + N(2 * n * n, 8) + N(13045 * n * n, 16) + A("CONTACT", 14) + "5555550100" + A("", 16));
+        if (n == 2) // a second bundle into the cash letter, then a second cash letter into the file
+        {
+            recs.InsertRange(recs.Count - 2, recs.GetRange(2, 14));
+            recs.InsertRange(recs.Count - 1, recs.GetRange(1, recs.Count - 2));
+        }
 
         string dir = Path.Combine(Path.GetTempPath(), "galtavia-tests");
         Directory.CreateDirectory(dir);
@@ -165,7 +155,10 @@ public class BrowseJobTests
         Assert.Contains("<td>4444/2002</td><td>7.00</td>", s.Html);
         SelectRow(s, 0);
         Assert.Contains("<tr><td>On-Us:</td><td>1" + name + "/1001</td></tr>", s.Html);
-        Assert.Matches("<img id=\"[^\"]*imgMatchFront\" [^>]*src=\"../Temp/[0-9a-f-]+\\.gif\"", s.Html);
+        Match front = Regex.Match(s.Html, "<img id=\"[^\"]*imgMatchFront\" [^>]*src=\"../Temp/([0-9a-f-]+\\.gif)\"");
+        Assert.True(front.Success, "no front image");
+        using (var gif = new System.Drawing.Bitmap(Path.Combine(SiteDir, "Temp", front.Groups[1].Value)))
+            Assert.True(gif.Width == 750 && gif.GetPixel(0, 0).GetBrightness() > 0.5, "the check's front is not drawn");
         Assert.Matches("<img id=\"[^\"]*imgMatchRear\" [^>]*onload=\"resizeImage\\(\\);\"", s.Html);
         Assert.Contains("<td>26</td><td>987654320</td>", s.Html);
     }
@@ -336,5 +329,32 @@ public class BrowseJobTests
         Assert.Contains("Duplicates", s.Html);
         Assert.Matches(">Original</span>[\\s\\S]*" + first + ".x937", s.Html);
         Assert.Contains(">Duplicate</span>", s.Html);
+    }
+
+    static EItemStatus FirstItemStatus(int fileID)
+    {
+        var crit = new List<ItemDetailCriteria> { new ItemDetailCriteria(EItemDetailField.FileID, fileID.ToString(), EFieldOrder.NoOrder) };
+        return new X9Query(Conn).GetItemDetail(new QueryOptions(), crit, EItemType.ForwardItem).OrderBy(i => i.ItemID).First().ItemStatus;
+    }
+
+    [Fact]
+    public void Duplicates_UnmarkAllAtCashLetterAndBundle()
+    {
+        string first = Unique(), name = "U" + first.Substring(1);
+        Seed(first, "8" + first + "/3003");
+        Seed("W" + first.Substring(1), null, 2); // puts the IDs of the files, cash letters and bundles out of step
+        int fileID = Seed(name, "8" + first + "/3003");
+        var s = Admin();
+        foreach (string level in new[] { "hylCashLetter", "hylBundle" })
+        {
+            MarkForReturn(FirstItemID(fileID));
+            Assert.Equal(EItemStatus.MarkedForReturned, FirstItemStatus(fileID));
+            s.Get("/AMP/X9BrowseDocument.aspx?M=Home");
+            Click(s, "hylFile", name + ".x937");
+            if (level == "hylBundle") Click(s, "hylCashLetter", "CL" + name);
+            Click(s, "hylDuplicates");
+            s.Post(new Dictionary<string, string> { { s.Name("btnUnMark"), "Unmark All" } });
+            Assert.Equal(EItemStatus.Presented, FirstItemStatus(fileID));
+        }
     }
 }
