@@ -292,11 +292,7 @@ public class BrowseJobTests
         string name = Unique(), user = "s" + name;
         Seed(name);
         var a = Admin();
-        a.Get("/AMP_X9DefineUsers.aspx");
-        a.Post(new Dictionary<string, string> { { a.Name("btnNewUser"), "New User" } });
-        string roles = a.Name("btnCreateNewUser").Replace("btnCreateNewUser", "cblRoles");
-        a.Post(new Dictionary<string, string> { { a.Name("txtNewUserName"), user }, { a.Name("txtNewUserEmail"), user + "@example.com" },
-            { a.Name("txtNewPassword"), "secret1" }, { a.Name("chkNewActive"), "on" }, { roles + "$1", "SuperUser" }, { roles + "$2", "User" }, { a.Name("btnCreateNewUser"), "Create" } });
+        a.CreateUser(user, "secret1", true);
         Assert.DoesNotContain("hylFileRemove", OpenHome(a).Html);
 
         var s = new Site();

@@ -97,11 +97,7 @@ public class ExportReportJobTests
         int fileId = SeedFile(name, DateTime.Today, 5.00m);
         Scalar("UPDATE _X937_01_File SET FileExported = 1, ExportDttm = GETDATE() WHERE FileID = @id", "@id", fileId);
         var a = Admin();
-        a.Get("/AMP_X9DefineUsers.aspx");
-        a.Post(new Dictionary<string, string> { { a.Name("btnNewUser"), "New User" } });
-        string roles = a.Name("btnCreateNewUser").Replace("btnCreateNewUser", "cblRoles");
-        a.Post(new Dictionary<string, string> { { a.Name("txtNewUserName"), user }, { a.Name("txtNewUserEmail"), user + "@example.com" },
-            { a.Name("txtNewPassword"), "secret1" }, { a.Name("chkNewActive"), "on" }, { roles + "$1", "SuperUser" }, { roles + "$2", "User" }, { a.Name("btnCreateNewUser"), "Create" } });
+        a.CreateUser(user, "secret1", true);
 
         var s = new Site();
         s.SignIn(user, "secret1");

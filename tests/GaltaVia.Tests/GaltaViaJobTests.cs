@@ -78,12 +78,9 @@ public class GaltaViaJobTests
     {
         string user = "u" + DateTime.Now.Ticks % 1000000;
         var s = Admin();
-        s.Get("/AMP_X9DefineUsers.aspx");
-        s.Post(new Dictionary<string, string> { { s.Name("btnNewUser"), "New User" } });
-        string roles = s.Name("btnCreateNewUser").Replace("btnCreateNewUser", "cblRoles");
-        s.Post(new Dictionary<string, string> { { s.Name("txtNewUserName"), user }, { s.Name("txtNewUserEmail"), user + "@example.com" },
-            { s.Name("txtNewPassword"), "secret1" }, { s.Name("chkNewActive"), "on" }, { roles + "$2", "User" }, { s.Name("btnCreateNewUser"), "Create" } });
+        s.CreateUser(user, "secret1");
         Assert.Contains(">" + user + "@example.com<", s.Html);
+        string roles = s.Name("btnNewUser").Replace("btnNewUser", "cblRoles");
 
         string row = Regex.Match(s.Html, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;(Select\\$\\d+)&#39;\\)\">Edit</a></td><td>" + user + "<").Value;
         Match edit = Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;(Select\\$\\d+)&#39;\\)");
@@ -115,11 +112,7 @@ public class GaltaViaJobTests
     {
         string user = "p" + DateTime.Now.Ticks % 1000000;
         var a = Admin();
-        a.Get("/AMP_X9DefineUsers.aspx");
-        a.Post(new Dictionary<string, string> { { a.Name("btnNewUser"), "New User" } });
-        string roles = a.Name("btnCreateNewUser").Replace("btnCreateNewUser", "cblRoles");
-        a.Post(new Dictionary<string, string> { { a.Name("txtNewUserName"), user }, { a.Name("txtNewUserEmail"), user + "@example.com" },
-            { a.Name("txtNewPassword"), "before1" }, { a.Name("chkNewActive"), "on" }, { roles + "$2", "User" }, { a.Name("btnCreateNewUser"), "Create" } });
+        a.CreateUser(user, "before1");
 
         var s = new Site();
         s.SignIn(user, "before1");

@@ -67,6 +67,18 @@ class Site
         Post(new Dictionary<string, string> { { "Login1$UserName", user }, { "Login1$Password", password }, { "Login1$LoginButton", "Log In" } });
     }
 
+    // Signed in as an administrator: adds an active user with the User role (and SuperUser) on X9DefineUsers.
+    public void CreateUser(string user, string password, bool superUser = false)
+    {
+        Get("/AMP_X9DefineUsers.aspx");
+        Post(new Dictionary<string, string> { { Name("btnNewUser"), "New User" } });
+        string roles = Name("btnCreateNewUser").Replace("btnCreateNewUser", "cblRoles");
+        var fields = new Dictionary<string, string> { { Name("txtNewUserName"), user }, { Name("txtNewUserEmail"), user + "@example.com" },
+            { Name("txtNewPassword"), password }, { Name("chkNewActive"), "on" }, { roles + "$2", "User" }, { Name("btnCreateNewUser"), "Create" } };
+        if (superUser) fields.Add(roles + "$1", "SuperUser");
+        Post(fields);
+    }
+
     string Send(HttpWebRequest req, byte[] body, string unused)
     {
         req.CookieContainer = jar;
