@@ -673,7 +673,7 @@ namespace MelsaRia.X9Lib
 
 				string FirstImageFlag = "G=1";
 				string MyFirstImageFlag = FirstImageFlag;
-				string memtruct = null;
+				string memtruct = "";
 				try
 				{
 					// A non-empty file name takes priority over the buffer. The buffer is read

@@ -1950,13 +1950,40 @@ BEGIN
 END
 GO
 
--- Re-index on schedule. The tables' indexes need no rebuild in this form of
--- the database, so there is nothing to do.
+-- Re-index on schedule: rebuilds every index of the tables that have one
+-- (_DBVersion has none).
 CREATE PROCEDURE dbo.[_ReIndex]
 AS
 BEGIN
     SET NOCOUNT ON;
-    RETURN 0;
+    ALTER INDEX ALL ON dbo.[_ReturnCodes] REBUILD;
+    ALTER INDEX ALL ON dbo.[_DBLog] REBUILD;
+    ALTER INDEX ALL ON dbo.[_FileLoadLog] REBUILD;
+    ALTER INDEX ALL ON dbo.[_ItemSummary] REBUILD;
+    ALTER INDEX ALL ON dbo.[_TaskQueue] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X9ToOracleRequest] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_01_File] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_10_CashLetter] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_20_Bundle] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_25_Item] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_26_AddendumA] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_27_AddendumB] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_28_AddendumC] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_31_ReturnItem] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_32_ReturnAddendumA] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_33_ReturnAddendumB] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_34_ReturnAddendumC] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_35_ReturnAddendumD] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_40_AccountTotal] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_41_NonHitTotal] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_50_ImageViewDetails] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_52_ImageViewData] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_54_ImageViewAnalysis] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_70_BundleControl] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_75_BoxSummaries] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_85_RoutingNumSummary] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_90_CashLetterControl] REBUILD;
+    ALTER INDEX ALL ON dbo.[_X937_99_FileControl] REBUILD;
 END
 GO
 

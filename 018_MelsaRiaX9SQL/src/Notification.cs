@@ -652,14 +652,6 @@ div.WordSection1
                     m_client = new SmtpClient(Host, Port);
 					m_client.SendCompleted += new SendCompletedEventHandler(smtp_SendCompleted);
 					m_client.EnableSsl = UseSSL;
-					// Mono's SmtpClient does not take the delivery method from system.net/mailSettings,
-					// so a pickup directory set there is applied here.
-					var smtp = System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp") as System.Net.Configuration.SmtpSection;
-					if (smtp != null && smtp.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
-					{
-						m_client.DeliveryMethod = smtp.DeliveryMethod;
-						m_client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
-					}
 
 					// Username must not be null. When it is blank, no credentials are set.
 					if (Username.Trim().Length > 0)
@@ -824,6 +816,10 @@ div.WordSection1
                     Log("Dequeue...");	
 					MailMessage m = m_messages.Dequeue();
 					m_currentMessage = m;
+					// Under Mono the client stays busy until this handler returns: a new one with the
+					// same settings sends the next message.
+					m_client = new SmtpClient(m_client.Host, m_client.Port) { EnableSsl = m_client.EnableSsl, Credentials = m_client.Credentials };
+					m_client.SendCompleted += new SendCompletedEventHandler(smtp_SendCompleted);
 					m_client.SendAsync(m, null);
 					return;
 				}
@@ -834,7 +830,6 @@ div.WordSection1
 
         private static void Log(string msg)
         {
-            lock (m_logLock) axLogging.LogTechyMessage("Notification", msg);
         }
 	}
 }

@@ -31,8 +31,12 @@ namespace X9LibExample
             // imaging engine, the classic (COM) faces through X9Lib.
             X9qLib x9q = new X9qLib();
             Show(x9q, "X9qLib.TIFFCorrect", x9q.TIFFCorrect(args.Length > 1 ? args[1] : "check.tif", System.IO.Path.GetTempFileName(), 1));
-            Console.WriteLine("X9LibClassic.TestBalance: {0}", new X9LibClassic().TestBalance(args.Length > 0 ? args[0] : "sample.x9"));
-            Console.WriteLine("X9LibClassicCpp.TestBalance: {0}", new X9LibClassicCpp().TestBalance(args.Length > 0 ? args[0] : "sample.x9"));
+            X9LibClassic classic = new X9LibClassic();
+            classic.WorkingDirectory = System.IO.Path.GetTempPath();
+            Console.WriteLine("X9LibClassic.TestBalance: {0}", classic.TestBalance(args.Length > 0 ? args[0] : "sample.x9"));
+            X9LibClassicCpp classicCpp = new X9LibClassicCpp();
+            classicCpp.WorkingDirectory = System.IO.Path.GetTempPath();
+            Console.WriteLine("X9LibClassicCpp.TestBalance: {0}", classicCpp.TestBalance(args.Length > 0 ? args[0] : "sample.x9"));
         }
 
         static void Show(X9Lib x9, string call, X9Result result)

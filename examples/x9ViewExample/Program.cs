@@ -35,7 +35,8 @@ class MainForm : Form
     private readonly x9TreeView m_tree = new x9TreeView { Dock = DockStyle.Left, Width = 200 };
     private readonly FilePanel m_filePanel = new FilePanel { Dock = DockStyle.Fill };
     private readonly x9ListView m_list = new x9ListView { Dock = DockStyle.Left, Width = 330 };
-    private readonly MicrPanel m_micrPanel = new MicrPanel { Dock = DockStyle.Fill };
+    // At its own size beside the list: docked to fill, it lays its left boxes out at negative x.
+    private readonly MicrPanel m_micrPanel = new MicrPanel { Location = new Point(330, 0) };
     private readonly AnalyzeLog m_log = new AnalyzeLog { Dock = DockStyle.Fill };
     private readonly ZoomPictureBox m_zoom = new ZoomPictureBox { Dock = DockStyle.Fill, Message = "No image", SizeMode = PictureBoxSizeMode.CenterImage };
     private readonly Label m_status = new Label { Dock = DockStyle.Bottom, Height = 22 };

@@ -18,9 +18,6 @@ namespace x9View
         private static int s_status = NOT_OPEN;
         private static Form s_popup;
 
-        /// <summary>Result of the last ApiOpen: 0 when the engine is licensed, else its error code.</summary>
-        public static int Status => s_status;
-
         public static int ApiOpen(IntPtr parent)
         {
             int expDate = 0;

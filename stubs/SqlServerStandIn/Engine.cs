@@ -481,6 +481,8 @@ namespace SqlServerStandIn
                         }
                         return;
                     }
+                case AlterIndexStatement ai when ai.All && ai.AlterIndexType == AlterIndexType.Rebuild:
+                    { string table = Translator.Name(ai.OnName); NonQuery("REINDEX [" + table + "]", tr); Console.WriteLine("REINDEX [" + table + "]"); return; }
                 case AlterTableStatement: case CreateTypeStatement: case GrantStatement: case DenyStatement:
                     return; // constraints, grants: nothing to keep in SQLite
             }

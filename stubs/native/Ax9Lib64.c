@@ -2,8 +2,11 @@
  * Stand-in for the native X9 engine (Ax9Lib.dll / Ax9Lib64.dll), which can't be had here.
  * It answers as an unlicensed engine: every engine call returns the engine's
  * "license required" code (107, X9Result.LicenseRequired), ax9GetLicenseAvailability says
- * why, and ax9MessageText gives each code's text. It reads and writes no X9 file.
+ * why, and ax9MessageText gives each code's text. It reads and writes no X9 file. As an
+ * unlicensed engine leaves its text outputs empty, each call that has output buffers writes an
+ * empty string into each of them before it refuses.
  */
+#include <stdarg.h>
 #include <stdio.h>
 #include <string.h>
 
@@ -12,6 +15,21 @@
 #define NDATALENGTH_OFFSET 112 /* X9Parameters.nDataLength (int) */
 
 static const char *license_text = "No X9 engine license is installed on this machine.";
+
+/* Writes an empty string into each of the count output buffers that follow, then refuses. */
+static int refuse(int count, ...)
+{
+    va_list outs;
+    va_start(outs, count);
+    while (count-- > 0)
+    {
+        char *out = va_arg(outs, char *);
+        if (out != NULL)
+            *out = '\0';
+    }
+    va_end(outs);
+    return LICENSE_REQUIRED;
+}
 
 int ax9GetFileVersion(char *name, int *major1, int *major2, int *minor1, int *minor2)
 {
@@ -55,9 +73,40 @@ int x9TraceMessage(const char *msg) { return 0; }
 int x9TraceError(const char *msg) { return 0; }
 int X9FormatHasCreditImages(int format) { return 0; }
 
+/* The calls with output buffers, in the order of 006's Ax9Lib64 bindings. */
+int ax9GetAmplibFileVersionInfo(char *name) { return refuse(1, name); }
+int ax9HeaderInFile(void *param, const char *file, char *testFile, char *destRouting, char *originRouting,
+                    char *destName, char *originName, char *date, char *time, char *idModifier)
+{
+    return refuse(8, testFile, destRouting, originRouting, destName, originName, date, time, idModifier);
+}
+int ax9AccountParse(void *param, char *onus, int nOnus, char *auxOnus, int nAux, char *account, int nAccount,
+                    char *notAccount, int nNotAccount)
+{
+    return refuse(4, onus, auxOnus, account, notAccount);
+}
+int ax9MicrParse(const char *source, const char *translator, char *auxOnus, char *epc, char *route, char *onus, char *amount)
+{
+    return refuse(5, auxOnus, epc, route, onus, amount);
+}
+int ax9MicrParseold(const char *source, const char *translator, char *auxOnus, char *epc, char *route, char *onus, char *amount)
+{
+    return refuse(5, auxOnus, epc, route, onus, amount);
+}
+int ax9MicrMatch(const char *auxOnus, const char *epc, const char *route, const char *onus, const char *amount,
+                 const void *image, int imageLen, void *tough, void *conf, int *minConfidence, int *minTotal,
+                 int *reportAsterisk, int *corrected, char *newAuxOnus, char *newEpc, char *newRoute,
+                 char *newOnus, char *newAmount)
+{
+    return refuse(5, newAuxOnus, newEpc, newRoute, newOnus, newAmount);
+}
+int ax9ReadCamera(const void *image, int imageLen, const char *options, char *micrLine) { return refuse(1, micrLine); }
+int ax9AccountCheckTransParse(const char *onus, const char *auxOnus, char *account, char *check, char *transcode)
+{
+    return refuse(3, account, check, transcode);
+}
+
 /* Every other engine call: license required. */
-int ax9AccountCheckTransParse() { return LICENSE_REQUIRED; }
-int ax9AccountParse() { return LICENSE_REQUIRED; }
 int ax9Append937() { return LICENSE_REQUIRED; }
 int ax9AppendCsv() { return LICENSE_REQUIRED; }
 int ax9BadCharCorrectionEx() { return LICENSE_REQUIRED; }
@@ -72,21 +121,16 @@ int ax9DupFileTestAdd() { return LICENSE_REQUIRED; }
 int ax9ExchangeReady3() { return LICENSE_REQUIRED; }
 int ax9ExchangeReady4() { return LICENSE_REQUIRED; }
 int ax9FindPickEx() { return LICENSE_REQUIRED; }
-int ax9GetAmplibFileVersionInfo() { return LICENSE_REQUIRED; }
 int ax9GetAmplibLicenseInfo() { return LICENSE_REQUIRED; }
 int ax9GetField() { return LICENSE_REQUIRED; }
 int ax9GetFieldEx() { return LICENSE_REQUIRED; }
 int ax9GetFieldTOCEx() { return LICENSE_REQUIRED; }
 int ax9GetLicenseInfo() { return LICENSE_REQUIRED; }
 int ax9GroupAccount() { return LICENSE_REQUIRED; }
-int ax9HeaderInFile() { return LICENSE_REQUIRED; }
 int ax9ItemsInFile() { return LICENSE_REQUIRED; }
 int ax9LoadTOCEx() { return LICENSE_REQUIRED; }
 int ax9Merge() { return LICENSE_REQUIRED; }
 int ax9MergeFiles() { return LICENSE_REQUIRED; }
-int ax9MicrMatch() { return LICENSE_REQUIRED; }
-int ax9MicrParse() { return LICENSE_REQUIRED; }
-int ax9MicrParseold() { return LICENSE_REQUIRED; }
 int ax9NotCorrectablePickList() { return LICENSE_REQUIRED; }
 int ax9NotCorrectablePickListEx() { return LICENSE_REQUIRED; }
 int ax9Prepend937() { return LICENSE_REQUIRED; }
@@ -106,7 +150,6 @@ int ax9Read937WriteNsfBlob() { return LICENSE_REQUIRED; }
 int ax9Read937WriteNsfMit() { return LICENSE_REQUIRED; }
 int ax9Read937WriteNsfSit() { return LICENSE_REQUIRED; }
 int ax9Read937WriteSOP() { return LICENSE_REQUIRED; }
-int ax9ReadCamera() { return LICENSE_REQUIRED; }
 int ax9ReadCsvWrite937Ex() { return LICENSE_REQUIRED; }
 int ax9ReadMalWrite937() { return LICENSE_REQUIRED; }
 int ax9ReadMicr() { return LICENSE_REQUIRED; }

@@ -1,7 +1,11 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using MelsaRia.IRDPrint.x9Out;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Content;
+using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
@@ -34,7 +38,7 @@ namespace IRDPrint.Tests
         }
 
         [Fact]
-        public void Pdf_WritesOnePagePerDrawnPage()
+        public void Pdf_WritesOnePagePerDrawnPageWithItsTextLines()
         {
             string dir = Input.Folder(), item = Input.Tif(dir, "item.tif"), pdf = Path.Combine(dir, "out.pdf");
             x9PDF.GlobalReset();
@@ -44,14 +48,23 @@ namespace IRDPrint.Tests
             renderer.SetPaper(ampPAPER.LETTER, pclPAPER.LETTER, gdiPAPER.LETTER, 8.5f, 11f);
             renderer.StartPage();
             renderer.Bounds = new RectangleF(1, 1, 6, 2.75f);
-            renderer.Image(item, 0, false);
+            renderer.Image(item, 0, true);
             renderer.Rect(1, 4, 6, 0.1, 3, 0);
+            renderer.SetFont(16602, 10, ampFONT_ORIENTATION.Portrait, 0, ampFONT_SPACING.Proportional, ampFONT_STROKE.Dark, ampFONT_STYLE.Upright, "", 0);
+            renderer.SetCursor(10, 6);
+            renderer.Text("This is a LEGAL COPY of your check.\nYou can use it the same way.", ampALIGNMENT.Near, ampALIGNMENT.Near, ampALIGNMENT.Near, 0);
+            renderer.SetFont(2, 10, ampFONT_ORIENTATION.Portrait, 10, ampFONT_SPACING.Fixed, ampFONT_STROKE.Medium, ampFONT_STYLE.Upright, "", 0);
+            renderer.SetCursor(10, 6);
+            renderer.Text("ECE1 021000021", ampALIGNMENT.Far, ampALIGNMENT.Near, ampALIGNMENT.Near, 0);
             renderer.EndPage();
             renderer.StartPage();
             renderer.EndPage();
             Assert.Equal(0, renderer.EndDocument());
 
-            Assert.Equal(1, PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount);
+            PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
+            Assert.Equal(1, doc.PageCount);
+            Assert.Equal(new[] { "This is a LEGAL COPY of your check.", "You can use it the same way.", "ECE1 021000021" },
+                ContentReader.ReadContent(doc.Pages[0]).OfType<COperator>().Where(op => op.OpCode.Name == "Tj").Select(op => ((CString)op.Operands[0]).Value));
         }
 
         [Fact]

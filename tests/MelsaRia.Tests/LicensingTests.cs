@@ -49,6 +49,27 @@ namespace MelsaRia.Tests
         }
 
         [Fact]
+        public void X9LibMicrParseReportsTheEngineRefusalWithEmptyFields()
+        {
+            var x9 = new MelsaRia.X9Lib.X9Lib();
+            x9.WorkingDirectory = Path.GetTempPath();
+            string auxOnUs, epc, route, onUs, amount;
+
+            Assert.Equal(X9Result.LicenseRequired, x9.MicrParse("d021000021d 123456789c1001", "", out auxOnUs, out epc, out route, out onUs, out amount));
+            Assert.Contains("No X9 engine license", x9.LastMessage);
+            Assert.Equal("", auxOnUs + epc + route + onUs + amount);
+        }
+
+        [Fact]
+        public void X9qLibTIFFCorrectReachesTheImagingEngineAndReportsItsRefusal()
+        {
+            string source = Path.GetTempFileName();
+            string dest = Path.GetTempFileName();
+
+            Assert.Equal(AmpLibNetClasses.AmpLibAPI.ampERR_NOTENABLED, (int)new X9qLib().TIFFCorrect(source, dest, 1));
+        }
+
+        [Fact]
         public void X9LibMessageForOtherCodesComesFromTheEngineMessageText()
         {
             var x9 = new MelsaRia.X9Lib.X9Lib();

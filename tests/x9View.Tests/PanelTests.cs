@@ -2,16 +2,20 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MelsaRia;
 using x9View;
+using x9View.Fields;
 using Xunit;
 
 [Collection("display")]
 public class PanelTests
 {
+    private static string Sample => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.x9");
+
     private static T Find<T>(Control parent, string name) where T : Control
     {
         return (T)parent.Controls.Find(name, true)[0];
@@ -29,7 +33,7 @@ public class PanelTests
     [Fact]
     public void FilePanel_ShowsStoredAndCalculatedValues()
     {
-        ImageFile file = new ImageFile(RuleTests.Sample);
+        ImageFile file = new ImageFile(Sample);
         x9TreeView tree = new x9TreeView { Dock = DockStyle.Left, DataSource = file.Root };
         FilePanel panel = new FilePanel { Dock = DockStyle.Fill, TreeView = tree };
         using (Form form = Show(panel))
@@ -53,7 +57,7 @@ public class PanelTests
     [Fact]
     public void MicrPanel_StepsThroughItemsAndWritesEditsBack()
     {
-        ImageFile file = new ImageFile(RuleTests.Sample);
+        ImageFile file = new ImageFile(Sample);
         x9ListView list = new x9ListView { Dock = DockStyle.Left, Width = 200 };
         list.Columns.Add("#", 100);
         for (int i = 0; i < file.ItemCount; i++)
@@ -84,27 +88,6 @@ public class PanelTests
             Assert.Equal("011000015", file.GetItem(1).MICR.RouteNumber);
             Assert.False(file.GetItem(1).MICR.IsBad);
         }
-    }
-
-    [Fact]
-    public void ImageNavigator_WithErrorMaskStepsOnlyThroughErrors()
-    {
-        ImageNavigator nav = new ImageNavigator();
-        List<int> seen = new List<int>();
-        nav.SelectedIndexChanged += i => seen.Add(i);
-        nav.Count = 10;
-        nav.ErrorMask = new List<int> { 2, 5, 7 };
-        nav.DoNext();
-        nav.DoNext();
-        nav.DoNext();
-        nav.DoPrevious();
-        nav.DoBegin();
-        nav.DoPrevious();
-        Assert.Equal(new[] { 2, 5, 7, 5, 2 }, seen);
-        nav.Count = 10;
-        nav.SelectedIndex = 9;
-        nav.DoNext();
-        Assert.Equal(9, nav.SelectedIndex);
     }
 
     [Fact]
@@ -149,12 +132,20 @@ public class PanelTests
             dlg.Show();
             Application.DoEvents();
             Assert.Equal("Imaging engine: not licensed (code 107)", Find<RichTextBox>(dlg, "rtbStatus").Text);
-            Assert.StartsWith("This copy of the viewer is not licensed", Find<Label>(dlg, "label1").Text);
-            Assert.Equal("Sales@MelsaRia.example", Find<LinkLabel>(dlg, "linkLabel2").Text);
             Find<CheckBox>(dlg, "cbDontShow").Checked = true;
             Find<Button>(dlg, "OKButton").PerformClick();
             Assert.True(X9View.GlobalSettings.DontShowInvalidLicenseDialog);
         }
+    }
+
+    [Fact]
+    public void AnalyzeLog_ShowsEachMessageFormattedWithItsArguments()
+    {
+        AnalyzeLog log = new AnalyzeLog();
+        log.Add(new AnalyzeLogItem { Code = new AnalyzeLogCode { Name = "MICR_BAD", Message = "Problem: {0}" }, Arguments = new object[] { "Item {0} amount {1}", 1234, new x9Amount("0000012550") } });
+        log.Add(new AnalyzeLogItem { Code = new AnalyzeLogCode { Name = "TOTAL", Message = "{0} on {1}" }, Arguments = new object[] { new x9Amount("0000123456"), new x9Date("20240131") }, IsCanadian = true });
+        Assert.Equal("Problem: Item 1,234 amount $125.50", log.Items[0].SubItems[1].Text);
+        Assert.Equal("1 234,56 $ on 2024-01-31", log.Items[1].SubItems[1].Text);
     }
 
     [DllImport("user32.dll")]

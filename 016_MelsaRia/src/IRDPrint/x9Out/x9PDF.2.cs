@@ -13,6 +13,12 @@ namespace MelsaRia.IRDPrint.x9Out
 	/// </summary>
 	public class x9PDF : x9Out, IDisposable
 	{
+		static x9PDF()
+		{
+			// Off Windows PDFsharp finds no fonts of its own: see x9FontResolver.
+			PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new x9FontResolver();
+		}
+
 		public x9PDF(string s)
 		{
 			x9Trace.WriteLine("***** 4 *****");
