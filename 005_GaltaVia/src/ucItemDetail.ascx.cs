@@ -231,7 +231,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
                         cmbVendor.Text = iDetail.VendorIdentifier;
                     }
                     // The vendor can be edited only for a return item that arrived as incoming.
-                    cmbVendor.Enabled = (iDetail.ReturnItemID > 0 && iDetail.IsIncoming == true);
+                    cmbVendor.Enabled = (iDetail.ReturnItemID > 0 && iDetail.IsIncoming);
                 }
                 catch (Exception)
                 {
@@ -242,7 +242,7 @@ public partial class ucItemDetail : System.Web.UI.UserControl
 
                 // A return item that is not incoming was produced by the system, so the vendor box
                 // is hidden.
-                if (iDetail.ReturnItemID > 0 && iDetail.IsIncoming != true)
+                if (iDetail.ReturnItemID > 0 && !iDetail.IsIncoming)
                 {
                     lblVendor.Text = "Return item is a system output and is readonly";
                     cmbVendor.Visible = false;

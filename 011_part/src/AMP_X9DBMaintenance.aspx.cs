@@ -8,7 +8,7 @@ using MelsaRia.X9SQL.Maintain;
 public partial class AMP_X9DBMaintenance : AuthorizedPageBase
 {
     /// <summary>
-    /// Both handlers are empty; the page does nothing on load or purge.
+    /// Page_Load is empty; Purge runs the database purge.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -61,16 +61,8 @@ public partial class AMP_X9ExportImages : AuthorizedPageBase
             X9Export Exporter = new X9Export(connStr);
             ExportImagesTask ExportParams = new ExportImagesTask();
             ExportParams.CashLetterDate = dCashLetterDate;
-            // Queueing returns without a word when the task queue is off, so the page asks first.
-            if (MelsaRia.X9SQL.TaskQueue.IsServiceBrokerEnabled(connStr))
-            {
-                Exporter.QueueExtractImages(ExportParams);
-                myMP.PostMessage("Image Export process has been started.");
-            }
-            else
-            {
-                myMP.PostMessage("The task queue is disabled: the Image Export process was not started.");
-            }
+            Exporter.QueueExtractImages(ExportParams);
+            myMP.PostMessage("Image Export process has been started.");
 
             // now export to Oracle images database
             ExportImagesItem itm = new ExportImagesItem(dCashLetterDate);

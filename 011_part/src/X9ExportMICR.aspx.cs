@@ -146,16 +146,8 @@ public partial class X9ExportMICR : AuthorizedPageBase
             ExportParams.RemoveDuplicateItems = true;
             ExportParams.RemoveReturnedItems = true;
             ExportParams.RemoveMarkedForReturnItems = true;
-            // Queueing returns without a word when the task queue is off, so the page asks first.
-            if (MelsaRia.X9SQL.TaskQueue.IsServiceBrokerEnabled(ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString()))
-            {
-                Exporter.QueueGenerateICLFile(ExportParams);
-                myMP.PostMessage("File Export process has been started.");
-            }
-            else
-            {
-                myMP.PostMessage("The task queue is disabled: the File Export process was not started.");
-            }
+            Exporter.QueueGenerateICLFile(ExportParams);
+            myMP.PostMessage("File Export process has been started.");
             // The grid reloads in the not-exported view even if the exported view was showing.
             LoadGrid(false);
         }

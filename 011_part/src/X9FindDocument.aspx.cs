@@ -757,14 +757,14 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
         // only one is given, that one value is used with the caller's method. For example, a low
         // of "1000" with an empty high gives a single-value match on "1000".
         if (lowValue.Length > 0 && highValue.Length > 0)
-            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldOrder.NoOrder);
+            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldCompareMethod.Between, EFieldOrder.NoOrder);
         else
         {
             // Only one of the two can be non-empty at this point, so concatenating them just picks
             // whichever bound was filled in.
             strValue = lowValue + highValue;
             if (strValue.Length > 0)
-                idc = new ItemDetailCriteria(searchField, strValue, EFieldOrder.NoOrder);
+                idc = new ItemDetailCriteria(searchField, strValue, compareMethod, EFieldOrder.NoOrder);
         }
 
         // Both bounds empty gives null. Callers only add criteria after SearchValuesPresent, so
@@ -774,7 +774,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             // A ticked sort box switches the field from plain filtering to ordering the results by
             // it.
             if (SortBy) 
-                idc.Order = EFieldOrder.Ascending;
+                idc.FieldOrder = EFieldOrder.Ascending;
         }
         return idc;
     }

@@ -117,12 +117,6 @@ public partial class X9GenReturnICL : AuthorizedPageBase
             return;
         }
         X9Export Generator = Globals.NewX9Export();
-        // Queueing returns without a word when the task queue is off, so the page asks first.
-        if (!TaskQueue.IsServiceBrokerEnabled(Generator.DBConnectionString))
-        {
-            PostMessage("The task queue is disabled: Return File generation was not initiated.");
-            return;
-        }
         Generator.QueueGenerateReturnICLFile();
         PostMessage("Return File generation has been initiated. View the activity log for status information.");
         ucDBLogDisplay1.Filter();

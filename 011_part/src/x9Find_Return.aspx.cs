@@ -408,11 +408,11 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
                 // radio list items shifts this split.
                 if (rblStatus.SelectedIndex > 5)
                 {
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IngestedItemStatus, Convert.ToInt32(browseStatus).ToString(), EFieldOrder.NoOrder));
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.IngestedItemStatus, Convert.ToInt32(browseStatus).ToString()));
                 }
                 else
                 {
-                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, Convert.ToInt32(browseStatus).ToString(), EFieldOrder.NoOrder));
+                    criteriaList.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, Convert.ToInt32(browseStatus).ToString(), EFieldCompareMethod.Full));
                 }
             }
 
@@ -601,7 +601,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
         // example low "0210" with StartsWith matches any routing number beginning 0210.
         if ((lowValue.Length > 0) && (highValue.Length > 0))
         {
-            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldOrder.NoOrder);
+            idc = new ItemDetailCriteria(searchField, lowValue, highValue, EFieldCompareMethod.Between);
         }
         else
         {
@@ -610,7 +610,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
             s = string.Format("{0}{1}", lowValue, highValue);
             if (s.Length > 0)
             {
-                idc = new ItemDetailCriteria(searchField, s, EFieldOrder.NoOrder);
+                idc = new ItemDetailCriteria(searchField, s, compareMethod);
             }
         }
 
@@ -618,7 +618,7 @@ public partial class X9FindReturn : AuthorizedPageBase, System.Web.SessionState.
         {
             if (SortBy)
             {
-                idc.Order = EFieldOrder.Ascending;
+                idc.FieldOrder = EFieldOrder.Ascending;
             }
         }
 

@@ -35,6 +35,13 @@ namespace UtilityWeb
 				ErrorMessage=Err.Message;
 				return(false);
 			}
+			// Where a saved Web.config does not restart the application (Mono's ASP.NET), the
+			// configuration the requests read is kept apart from the one opened above: it takes the value too.
+			System.Configuration.KeyValueConfigurationCollection Live=System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(HttpRuntime.AppDomainAppVirtualPath).AppSettings.Settings;
+			if (Live[Key] == null)
+				Live.Add(Key, Value);
+			else
+				Live[Key].Value = Value;
 			return(true);
 		}
 

@@ -24,6 +24,7 @@
 <html>
 <head runat="server"><title>UtilityWeb example</title></head>
 <body>
+<script type="text/javascript" src="../Scripts/UtilityWeb.js"></script>
 <form id="form1" runat="server">
   <asp:Menu ID="mnuExample" runat="server" />
   <asp:ValidationSummary ID="vsErrors" runat="server" />

@@ -228,6 +228,44 @@ public class BrowseJobTests
     }
 
     [Fact]
+    public void ItemResearch_CheckNumberMatchesByItsLeadingDigits()
+    {
+        string name = Unique();
+        int fileID = Seed(name);
+        // the check number as a licensed engine parses it from the on-us field
+        using (var con = new System.Data.SqlClient.SqlConnection(Conn))
+        using (var cmd = new System.Data.SqlClient.SqlCommand("UPDATE _X937_25_Item SET CheckNum = @c WHERE ItemID = @i", con))
+        {
+            cmd.Parameters.AddWithValue("@c", "7" + name);
+            cmd.Parameters.AddWithValue("@i", FirstItemID(fileID));
+            con.Open();
+            cmd.ExecuteNonQuery();
+        }
+        var s = Search("/X9FindDocument.aspx", "btnFindCheckNum", "txtFindCheckNumLow", "7" + name.Substring(0, 4));
+        Assert.Contains("<td>1" + name + "/1001</td>", s.Html);
+    }
+
+    [Fact]
+    public void ItemResearch_RangeSearchListsItsItemsWithTheSummary()
+    {
+        Seed(Unique());
+        var s = Search("/X9FindDocument.aspx", "btnFindAmount", "txtFindAmountLow", "123.40", "txtFindAmountHigh", "123.50");
+        Assert.Contains("ItemAmount between 123.40 and 123.50", s.Html);
+        Assert.Contains("<td>123.45</td>", s.Html);
+    }
+
+    [Fact]
+    public void Browse_ListsEachCashLetterOnce()
+    {
+        string name = Unique();
+        Seed(name, null, 2);
+        var s = Admin();
+        s.Get("/AMP/X9BrowseDocument.aspx?M=Home");
+        Click(s, "hylFile", name + ".x937");
+        Assert.Equal(2, Regex.Matches(s.Html, ">CL" + name + "</a>").Count);
+    }
+
+    [Fact]
     public void ReturnsResearch_FiltersOnTheChosenStatus()
     {
         string marked = Unique();

@@ -82,6 +82,7 @@ public class ExportReportJobTests
         s.Get("/X9ExportMICR.aspx");
         string button = Regex.Match(s.Html, "name=\"([^\"]+)\" value=\"Generate\"[^>]*/></td><td>" + Regex.Escape(name) + "<").Groups[1].Value;
         Assert.NotEqual("", button);
+        Assert.Matches(Regex.Escape(name) + "</td>(<td>[^<]*</td>)*<td>\\$30\\.50</td>", s.Html);
         s.Post(new Dictionary<string, string> { { button, "Generate" } });
 
         Assert.Equal("File Export process has been started.", Message(s.Html, "File Export process has been started."));
@@ -118,14 +119,14 @@ public class ExportReportJobTests
         Scalar("UPDATE _X937_01_File SET FileExported = 1, ExportDttm = GETDATE() WHERE FileID = @id", "@id", fileId);
         var s = Admin();
         s.Get("/X9ExportImages.aspx");
-        string button = Regex.Match(s.Html, "name=\"([^\"]+)\" value=\"Export Images\"[^>]*/></td><td>" + Regex.Escape(date.ToShortDateString()) + "</td><td>" + Regex.Escape(name) + "<").Groups[1].Value;
+        string button = Regex.Match(s.Html, "name=\"([^\"]+)\" value=\"Export Images\"[^>]*/></td><td>" + Regex.Escape(date.ToString("d", Site.Culture)) + "</td><td>" + Regex.Escape(name) + "<").Groups[1].Value;
         Assert.NotEqual("", button);
         s.Post(new Dictionary<string, string> { { button, "Export Images" } });
 
         Assert.Equal("Image Export process has been started.", Message(s.Html, "Image Export process has been started."));
         Assert.Equal("Export to Oracle process has been started.", Message(s.Html, "Export to Oracle process has been started."));
         Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM _X9ToOracleRequest WHERE FileIDList = @l", "@l", fileId.ToString())));
-        var task = new ExportImagesTask { Task = XElement.Parse((string)Scalar("SELECT MessageXML FROM _TaskQueue WHERE MessageXML LIKE @p", "@p", "%\"" + date.ToShortDateString() + "\"%")) };
+        var task = new ExportImagesTask { Task = XElement.Parse((string)Scalar("SELECT MessageXML FROM _TaskQueue WHERE MessageXML LIKE @p", "@p", "%\"" + date.ToString("d", Site.Culture) + "\"%")) };
         Assert.Equal(date, task.CashLetterDate);
     }
 
@@ -137,13 +138,23 @@ public class ExportReportJobTests
         var s = Admin();
         s.Get("/X9Reports.aspx");
         Assert.Contains("<h3>File Summary</h3>", s.Html);
-        Assert.Contains("StartDate: " + DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek).ToShortDateString(), s.Html);
+        Assert.Contains("StartDate: " + DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek).ToString("d", Site.Culture), s.Html);
         Assert.Contains("BankName: X9 Returns", s.Html);
         Assert.Matches("<td>" + Regex.Escape(name) + "</td>", s.Html);
 
         s.Post(new Dictionary<string, string> { { s.Name("txtFromDate"), "1/1/2000" }, { s.Name("txtToDate"), "1/2/2000" }, { s.Name("btnApply"), "Apply" } });
-        Assert.Contains("StartDate: " + new DateTime(2000, 1, 1).ToShortDateString(), s.Html);
+        Assert.Contains("StartDate: " + new DateTime(2000, 1, 1).ToString("d", Site.Culture), s.Html);
         Assert.DoesNotContain(name, s.Html);
+    }
+
+    [Fact]
+    public void Reports_ABadDateShowsTheFiltersMessage()
+    {
+        var s = Admin();
+        s.Get("/X9Reports.aspx");
+        s.Post(new Dictionary<string, string> { { s.Name("txtFromDate"), "13/45/2000" }, { s.Name("btnApply"), "Apply" } });
+        Assert.EndsWith("/X9Reports.aspx", s.Url);
+        Assert.Contains("Please enter valid from and to dates.", s.Html);
     }
 
     [Fact]
@@ -167,7 +178,7 @@ public class ExportReportJobTests
         int files = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM _X937_01_File"));
         var s = Admin();
         s.Get("/AMP_X9UsageReport.aspx");
-        Assert.Contains("StartDate: " + new DateTime(DateTime.Now.Year - 1, 1, 1).ToShortDateString(), s.Html);
+        Assert.Contains("StartDate: " + new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("d", Site.Culture), s.Html);
         Match row = Regex.Match(s.Html, "<td>" + DateTime.Now.Year + "</td><td>" + ((DateTime.Now.Month + 2) / 3) + "</td><td>(\\d+)</td>");
         Assert.True(row.Success && int.Parse(row.Groups[1].Value) >= files, s.Html);
     }
@@ -194,7 +205,7 @@ public class ExportReportJobTests
         var s = Admin();
         s.Get("/SystemUsage.aspx");
         Match row = Regex.Match(s.Html, "<td>(\\d+)</td><td><a href=\"javascript:__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">Details</a></td><td>" +
-            Regex.Escape(DateTime.Today.ToShortDateString()) + "</td><td>" + Regex.Escape(Environment.UserName) + "</td><td>(\\d+)</td>");
+            Regex.Escape(DateTime.Today.ToString("d", Site.Culture)) + "</td><td>" + Regex.Escape(Environment.UserName) + "</td><td>(\\d+)</td>");
         Assert.True(row.Success, s.Html);
         s.PostBack(row.Groups[2].Value, "");
         Assert.Contains("Activity of <span", s.Html);

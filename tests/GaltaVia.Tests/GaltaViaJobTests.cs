@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Xunit;
 
 // One test per job of the web app's sign-in, users and settings, import and error pages, each a request
@@ -105,6 +107,8 @@ public class GaltaViaJobTests
         s.Post(new Dictionary<string, string> { { s.Name("btnChangeLogoffTimer"), "Change" } });
         s.Post(new Dictionary<string, string> { { s.Name("txtLogoffTimer"), timer }, { s.Name("btnSaveLogoffTimer"), "Save" } });
         Assert.Contains("<add key=\"LogoffTimer\" value=\"" + timer + "\" />", File.ReadAllText(Path.Combine(SiteDir, "Web.config")));
+        s.Get("/AMP_X9DefineUsers.aspx?m=site");
+        Assert.Matches("lblLogoffTimer\"[^>]*>" + timer + "<", s.Html);
     }
 
     [Fact]
@@ -130,7 +134,7 @@ public class GaltaViaJobTests
     }
 
     [Fact]
-    public void ImportICL_PutsTheUploadedFileIntoTheDropImportFolder()
+    public void ImportICL_PutsTheUploadedFileIntoTheFolderTheServiceWatches()
     {
         string name = "gv" + DateTime.Now.Ticks + ".x9";
         string file = Path.Combine(Path.GetTempPath(), name);
@@ -139,6 +143,8 @@ public class GaltaViaJobTests
         s.Get("/ImportICL.aspx");
         s.Post(new Dictionary<string, string> { { s.Name("btnUpload"), "Import" } }, file, s.Name("fupImport"));
         Assert.Contains("Import process has been initiated.", s.Html);
-        Assert.Equal(new byte[] { 0xF0, 0xF1, 1, 2, 3 }, File.ReadAllBytes("/tmp/GaltaVia/Import/" + name));
+        string watch = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../projects/X9SQLService/App.config"))
+            .Descendants("add").First(e => (string)e.Attribute("key") == "InboundX937WatchDir").Attribute("value").Value;
+        Assert.Equal(new byte[] { 0xF0, 0xF1, 1, 2, 3 }, File.ReadAllBytes(Path.Combine(watch, name)));
     }
 }

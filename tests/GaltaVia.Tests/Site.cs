@@ -12,6 +12,8 @@ using System.Web;
 class Site
 {
     public const string Root = "http://127.0.0.1:8090";
+    /// <summary>The site's culture (its Web.config's globalization): dates and amounts as the pages show them.</summary>
+    public static readonly System.Globalization.CultureInfo Culture = new System.Globalization.CultureInfo("en-US");
     readonly CookieContainer jar = new CookieContainer();
     public string Html = "", Url = "";
 

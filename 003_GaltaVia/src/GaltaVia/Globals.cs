@@ -171,7 +171,7 @@ namespace GaltaVia
                     case RoleSetting.SuperUser:
                         return Roles.IsUserInRole("SuperUser");
                     case RoleSetting.Admin:
-                        return Roles.IsUserInRole("Admin");
+                        return Roles.IsUserInRole("Administrator");
                     default:
                         break;
                 }

@@ -41,8 +41,9 @@ namespace MelsaRia.X9SQL.Query
 	}
 
 	/// <summary>
-	/// One condition on a field: equal to a value, in a list of values, or within a range (either
-	/// end may be left out); an ordered criterion also sorts the results.
+	/// One condition on a field: equal to a value (or matching its leading or trailing part, by
+	/// CompareMethod), in a list of values, or within a range (either end may be left out); an
+	/// ordered criterion also sorts the results.
 	/// </summary>
 	[Serializable]
 	public abstract class BaseCriteria<F>
@@ -54,6 +55,7 @@ namespace MelsaRia.X9SQL.Query
 		public string HighValue { get; set; }
 		public bool IsRange { get; set; }
 		public EFieldOrder Order { get; set; }
+		public EFieldCompareMethod CompareMethod { get; set; }
 
 		protected BaseCriteria() { }
 		protected BaseCriteria(F tag, string strEqualValue, EFieldOrder order)
@@ -71,6 +73,7 @@ namespace MelsaRia.X9SQL.Query
 		protected BaseCriteria(F tag, string lowvalue, string highvalue, EFieldOrder order)
 		{
 			FieldTag = tag;
+			EqualValue = "";
 			LowValue = lowvalue;
 			HighValue = highvalue;
 			IsRange = true;
@@ -85,6 +88,7 @@ namespace MelsaRia.X9SQL.Query
 			HighValue = c.HighValue;
 			IsRange = c.IsRange;
 			Order = c.Order;
+			CompareMethod = c.CompareMethod;
 		}
 
 		public abstract bool OkToOrderBy { get; }
@@ -138,6 +142,11 @@ namespace MelsaRia.X9SQL.Query
 			}
 			if (EqualValue == null)
 				return string.Format("{0} IS NULL", DBField);
+			if (CompareMethod == EFieldCompareMethod.Left || CompareMethod == EFieldCompareMethod.Right)
+			{
+				args.Add(CompareMethod == EFieldCompareMethod.Left ? EqualValue + "%" : "%" + EqualValue);
+				return string.Format("{0} LIKE {1}", DBField, QueryBase.WherePlaceholder(args.Count - 1));
+			}
 			return string.Format("{0} = {1}", DBField, arg(EqualValue));
 		}
 	}
@@ -163,15 +172,15 @@ namespace MelsaRia.X9SQL.Query
 		}
 
 		/// <summary>
-		/// SELECT with the page's TOP unless all rows are asked for.
+		/// SELECT DISTINCT, with the page's TOP unless all rows are asked for.
 		/// </summary>
 		protected string GetSelectClause(object parms)
 		{
 			if (QueryOptions == null)
 				QueryOptions = new QueryOptions();
 			if (QueryOptions.ProcTop < QueryOptions.MaxTop)
-				return string.Format("SELECT TOP ({0}) {1}", QueryOptions.ProcTop, GetSelectFields(parms));
-			return "SELECT " + GetSelectFields(parms);
+				return string.Format("SELECT DISTINCT TOP ({0}) {1}", QueryOptions.ProcTop, GetSelectFields(parms));
+			return "SELECT DISTINCT " + GetSelectFields(parms);
 		}
 
 		protected string GetWhereClause(List<BaseCriteria<F>> criteria)
@@ -195,8 +204,6 @@ namespace MelsaRia.X9SQL.Query
 			Validate(criteria);
 			DBConnection = strConnection;
 			StringBuilder sql = new StringBuilder(GetSelectClause(null));
-			if (bDistinct)
-				sql.Insert("SELECT".Length, " DISTINCT");
 			sql.Append("\n");
 			sql.Append(GetFromClause(criteria, null));
 			sql.Append("\n");

@@ -24,7 +24,7 @@ namespace MelsaRia.X9SQL.Query
 		public bool FileExists { get; set; }
 		public bool? FileExported { get; set; }
 		public bool? ImagesExported { get; set; }
-		public bool? IsIncoming { get; set; }
+		public bool IsIncoming { get; set; }
 		public bool? HasImageInFile { get; set; }
 		public decimal? BundleAmount { get; set; }
 		public decimal? CashLetterAmount { get; set; }
@@ -139,6 +139,7 @@ namespace MelsaRia.X9SQL.Query
 	public class ItemDetailCriteria : BaseCriteria<EItemDetailField>
 	{
 		public ItemDetailSQLParms SQLParms { get; set; }
+		public EFieldOrder FieldOrder { get { return Order; } set { Order = value; } }
 
 		public ItemDetailCriteria() : base() { SQLParms = new ItemDetailSQLParms(); }
 		public ItemDetailCriteria(EItemDetailField tag, string strEqualValue, EFieldOrder order)
@@ -147,6 +148,10 @@ namespace MelsaRia.X9SQL.Query
 			: base(tag, EqualValueList, order) { SQLParms = new ItemDetailSQLParms(); }
 		public ItemDetailCriteria(EItemDetailField tag, string lowvalue, string highvalue, EFieldOrder order)
 			: base(tag, lowvalue, highvalue, order) { SQLParms = new ItemDetailSQLParms(); }
+		public ItemDetailCriteria(EItemDetailField tag, string strEqualValue, EFieldCompareMethod compareMethod = EFieldCompareMethod.Full, EFieldOrder order = EFieldOrder.NoOrder)
+			: this(tag, strEqualValue, order) { CompareMethod = compareMethod; }
+		public ItemDetailCriteria(EItemDetailField tag, string lowvalue, string highvalue, EFieldCompareMethod compareMethod, EFieldOrder order = EFieldOrder.NoOrder)
+			: this(tag, lowvalue, highvalue, order) { CompareMethod = compareMethod; }
 		public ItemDetailCriteria(ItemDetailCriteria c)
 			: base(c) { SQLParms = new ItemDetailSQLParms(c.SQLParms); }
 

@@ -93,13 +93,14 @@ namespace MelsaRia.X9SQL.Query
     public enum EFieldCompareMethod
     {
         /// <summary>
-        /// Full compares the whole value, Left and Right compare a leading or trailing part, and
-        /// Numeric compares as a number.
+        /// Full compares the whole value, Left and Right compare a leading or trailing part,
+        /// Numeric compares as a number, and Between compares with a low and a high value.
         /// </summary>
         Full,
         Left,
         Right,
         Numeric,
+        Between,
     }
 
     public enum ELogEntryField

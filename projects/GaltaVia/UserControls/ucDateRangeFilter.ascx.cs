@@ -1,5 +1,6 @@
-// Added: the date range filter the pages use (from and to dates); it tells its page when the range
-// is applied. A range ends at the end of its last day.
+// Added: the date range filter the pages use (from and to dates); it tells its page when a valid
+// range is applied, and otherwise shows its own message and keeps the range in force. A range ends
+// at the end of its last day.
 using System;
 using System.Globalization;
 
@@ -18,7 +19,7 @@ public partial class ucDateRangeFilter : System.Web.UI.UserControl
     public string FromDate
     {
         get { return txtFromDate.Text.Trim(); }
-        set { txtFromDate.Text = value; }
+        set { txtFromDate.Text = value; ViewState["FromDate"] = value; }
     }
 
     /// <summary>The to date; a date without a time means the end of that day.</summary>
@@ -32,7 +33,7 @@ public partial class ucDateRangeFilter : System.Web.UI.UserControl
                 return d.AddDays(1).AddSeconds(-1).ToString(CultureInfo.CurrentCulture);
             return s;
         }
-        set { txtToDate.Text = value; }
+        set { txtToDate.Text = value; ViewState["ToDate"] = value; }
     }
 
     public DateTime? FromDateTime { get { return ParseDate(FromDate); } }
@@ -76,6 +77,16 @@ public partial class ucDateRangeFilter : System.Web.UI.UserControl
             ErrorMessage = "Please enter valid from and to dates.";
         else if (FromDateTime > ToDateTime)
             ErrorMessage = "The from date must not be after the to date.";
+        lblError.Text = ErrorMessage;
+        if (ErrorMessage.Length > 0)
+        {
+            // the range in force stays
+            txtFromDate.Text = (string)ViewState["FromDate"] ?? "";
+            txtToDate.Text = (string)ViewState["ToDate"] ?? "";
+            return;
+        }
+        ViewState["FromDate"] = txtFromDate.Text;
+        ViewState["ToDate"] = txtToDate.Text;
         if (NotifyParentHandler != null)
             NotifyParentHandler(this, EventArgs.Empty);
     }
