@@ -123,7 +123,8 @@ namespace MelsaRia.X9SQL.Query
 		/// </summary>
 		internal string GetCondition(List<object> args)
 		{
-			Func<string, string> arg = s => { args.Add(ToValue(s)); return QueryBase.WherePlaceholder(args.Count - 1); };
+			Func<object, string> param = v => { args.Add(v); return QueryBase.WherePlaceholder(args.Count - 1); };
+			Func<string, string> arg = s => param(ToValue(s));
 			if (EqualValueList != null)
 			{
 				if (EqualValueList.Count == 0)
@@ -142,11 +143,11 @@ namespace MelsaRia.X9SQL.Query
 			}
 			if (EqualValue == null)
 				return string.Format("{0} IS NULL", DBField);
-			if (CompareMethod == EFieldCompareMethod.Left || CompareMethod == EFieldCompareMethod.Right)
-			{
-				args.Add(CompareMethod == EFieldCompareMethod.Left ? EqualValue + "%" : "%" + EqualValue);
-				return string.Format("{0} LIKE {1}", DBField, QueryBase.WherePlaceholder(args.Count - 1));
-			}
+			// a LIKE pattern stays text whatever the field's type
+			if (CompareMethod == EFieldCompareMethod.Left)
+				return string.Format("{0} LIKE {1}", DBField, param(EqualValue + "%"));
+			if (CompareMethod == EFieldCompareMethod.Right)
+				return string.Format("{0} LIKE {1}", DBField, param("%" + EqualValue));
 			return string.Format("{0} = {1}", DBField, arg(EqualValue));
 		}
 	}
