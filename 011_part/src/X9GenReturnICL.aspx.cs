@@ -166,9 +166,9 @@ public partial class X9GenReturnICL : AuthorizedPageBase
         {
             foreach (ItemDetail itm in items)
             {
-                // When not processing with vendors, an item is flagged if its reason code is a
-                // single space or its return routing number, trimmed, is not exactly 9 characters.
-                if (itm.ReturnReasonChar == " " || itm.ReturnRoutingNum.Trim().Length != 9)
+                // When not processing with vendors, an item is flagged if its reason code is unset
+                // (null or blank) or its return routing number, trimmed, is not exactly 9 characters.
+                if (string.IsNullOrWhiteSpace(itm.ReturnReasonChar) || itm.ReturnRoutingNum.Trim().Length != 9)
                 {
                     alerts.Add(itm);
                 }

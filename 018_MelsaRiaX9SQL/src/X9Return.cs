@@ -964,9 +964,9 @@ namespace MelsaRia.X9SQL
             }
             if (_item.ItemID > 0)
             {
-                // " " is the unset reason. Reason and routing number are required only for forward
-                // items.
-                if (_item.ReturnReasonChar == " ")
+                // A null or blank reason is unset. Reason and routing number are required only for
+                // forward items.
+                if (string.IsNullOrWhiteSpace(_item.ReturnReasonChar))
                 {
                     return EReturnableResult.NoReturnReason;
                 }
