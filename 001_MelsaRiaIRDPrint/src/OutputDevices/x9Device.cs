@@ -160,9 +160,9 @@ namespace MelsaRia.IRDPrint.OutputDevices
             try
             {
                 ird.Validate();
-                // The void images must exist before the TIF pass. m_isQualifiedReturn still holds
-                // its value from any earlier job, so the void height can follow the last job, not
-                // this one.
+                // The void images must exist before the TIF pass. m_isQualifiedReturn is set from
+                // this job first, so the void height follows this job.
+                m_isQualifiedReturn = ird.IsQualifiedReturn;
                 CreateVoidIrds();
                 x9IRD tifIrd = new x9IRD(ird.File);
                 x9TIF_File TIFfile = new x9TIF_File();
