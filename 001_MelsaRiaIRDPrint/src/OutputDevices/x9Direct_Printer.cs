@@ -56,6 +56,12 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                 // source alone. Only a named tray is forced.
                 if(!ps.SourceName.ToLower().Contains("auto") && !ps.SourceName.ToLower().Contains("default")
                     && !string.IsNullOrEmpty(ps.SourceName)) {
+                    foreach(System.Drawing.Printing.PaperSource src in e.PageSettings.PrinterSettings.PaperSources) {
+                        if(string.Equals(src.SourceName, ps.SourceName, StringComparison.OrdinalIgnoreCase)) {
+                            ps = src;
+                            break;
+                        }
+                    }
                     e.PageSettings.PaperSource = ps;
                 }
 
