@@ -27,14 +27,14 @@ namespace System
             get
             {
                 // Length counts both ends, so Begin == End is one item and End < Begin is empty.
-                return Length <= 0;
+                return End < Begin;
             }
         }
 
         public int Length
         {
             // Inclusive count, e.g. Begin 2, End 5 gives 4. With the default range this overflows
-            // to Int32.MinValue, so IsEmpty reports true for it.
+            // to Int32.MinValue; IsEmpty compares the ends directly instead.
             get { return End - Begin + 1; }
         }
     }
