@@ -74,7 +74,7 @@ namespace MelsaRia.IRDPrint
             // A PDF is recognized only by its first four bytes. A shorter file reads fewer bytes
             // and fails the comparison.
             Byte[] PDFHeader = new Byte[] {0x25, 0x50, 0x44, 0x46}; // '%', 'P', 'D', 'F'
-            using (BinaryReader reader = new BinaryReader(new FileStream(filename, FileMode.Open)))
+            using (BinaryReader reader = new BinaryReader(new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
                 Byte[] startBytes = reader.ReadBytes(PDFHeader.Length);
                 if (startBytes.SequenceEqual(PDFHeader))
@@ -120,7 +120,7 @@ namespace MelsaRia.IRDPrint
             Byte[] TIFF_LittleEndian = new Byte[] {0x49, 0x49, 0x2A, 0}; // 'II'
             Byte[] TIFF_BigEndian = new Byte[] {0x4D, 0x4D, 0, 0x2A}; // 'MM'
 
-            using (BinaryReader reader = new BinaryReader(new FileStream(filename, FileMode.Open)))
+            using (BinaryReader reader = new BinaryReader(new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
                 var startBytes = reader.ReadBytes(TIFF_LittleEndian.Length);
                 if (startBytes.SequenceEqual(TIFF_LittleEndian) || startBytes.SequenceEqual(TIFF_BigEndian))
