@@ -134,8 +134,8 @@ namespace MelsaRia.IRDPrint
         }
 
         /// <summary>
-        /// The description and size passed in apply only when gdiID has no table row. A matching
-        /// row replaces them, and for USER that is always the 8.5 x 8.5 row.
+        /// The description and size passed in apply when gdiID is USER or has no table row.
+        /// Otherwise a matching row replaces them.
         /// </summary>
         public x9Form_Implementation(gdiPAPER gdiID, string description, SizeF size)
         {
@@ -146,7 +146,7 @@ namespace MelsaRia.IRDPrint
             GDI = gdiID;
             foreach (PAPER paper in s_paper)
             {
-                if (paper.gdiID == gdiID)
+                if (paper.gdiID == gdiID && gdiID != gdiPAPER.USER)
                 {
                     m_name = paper.description;
                     m_dimensions = paper.dimensions;
