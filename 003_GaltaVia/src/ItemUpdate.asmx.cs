@@ -76,6 +76,10 @@ public class ItemUpdate : System.Web.Services.WebService
         {
             return false;
         }
+        catch (ArgumentException)
+        {
+            return false;
+        }
     }
 
     [WebMethod]
