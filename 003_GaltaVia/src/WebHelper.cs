@@ -45,7 +45,7 @@ public static class WebHelper
 
     public static string GetStatusValue(RadioButtonList rblStatus)
     {
-        return WebHelper.GetStatusValue((BrowseEventArgs.BrowseStatus)Convert.ToInt32(rblStatus.SelectedValue));
+        return WebHelper.GetStatusValue((BrowseEventArgs.BrowseStatus)Convert.ToInt32(WebHelper.GetBrowseStatusFromValue(rblStatus)));
     }
 
     public static string GetStatusValue(BrowseEventArgs.BrowseStatus s)
