@@ -74,9 +74,9 @@ public partial class ucBrowseFiles : System.Web.UI.UserControl
         }
 
 
-        // FileExported is read with .Value, so a row whose FileExported is null throws here, even
-        // for a file still loading.
-        bool Exported = FS.FileExported.Value;
+        // A row whose FileExported is null, such as a file still loading, is treated as not
+        // exported.
+        bool Exported = FS.FileExported ?? false;
         // A row links only once its load is complete, and an exported file links only while
         // AllowSelectReturned is true.
         bool Selectable = (FS.FileLoadIsComplete && (AllowSelectReturned || !Exported));
