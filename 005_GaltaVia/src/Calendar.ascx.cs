@@ -12,7 +12,7 @@ public partial class ucCalendar : System.Web.UI.UserControl
     private string _SelectedDate;
     public string SelectedDate 
     { 
-        get { return _SelectedDate; }
+        get { return _SelectedDate ?? (string)ViewState["SelectedDate"]; }
 
         set 
         { 
@@ -34,6 +34,7 @@ public partial class ucCalendar : System.Web.UI.UserControl
                     Calendar.VisibleDate = Calendar.SelectedDate;
                 }
                 _SelectedDate = Calendar.SelectedDate.ToShortDateString();
+                ViewState["SelectedDate"] = _SelectedDate;
             }
                 }
     }
@@ -92,6 +93,7 @@ public partial class ucCalendar : System.Web.UI.UserControl
         if (this.Visible == true)
         {
             _SelectedDate = Calendar.SelectedDate.ToShortDateString();
+            ViewState["SelectedDate"] = _SelectedDate;
             this.Visible = false;
             NotifyParent();
         }
