@@ -19,8 +19,8 @@ public partial class PrintButton : System.Web.UI.UserControl
     /// </summary>
     public void Print()
     {
-        // Report, type and the added parameters go into the query string as they are, with no URL
-        // encoding, so values containing & or = change the query.
+        // Report and type go into the query string as they are, with no URL encoding; added
+        // parameter values are URL encoded in AddParameter.
         ScriptManager.RegisterStartupScript(this, this.GetType(), "LaunchReport", 
             string.Format("top.HideProgress();ShowModalIFrame('{0}?Title=Print&Modal=true&ReportType={1}&Export=true&Height=750&Width=900&Report={2}{3}', 900, 750);",
             this.Page.ResolveClientUrl("~/ReportViewer.aspx"),
@@ -46,7 +46,7 @@ public partial class PrintButton : System.Web.UI.UserControl
         WebReportParameters = string.Format("{0}&{1}={2}",
             this.WebReportParameters,
             ParameterName,
-            ParameterValue);
+            HttpUtility.UrlEncode(ParameterValue ?? string.Empty).Replace("'", "%27"));
     }
     string imageUrl = "~/images/Aluminum/btnPrint.png";
     string WebReportParameters;
