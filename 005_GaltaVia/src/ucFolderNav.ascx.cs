@@ -27,6 +27,10 @@ public partial class ucFolderNav : System.Web.UI.UserControl
 		DirectoryInfo dir;
 		// Path is relative to FileSystemRoot and joined with a backslash.
 		dir = new DirectoryInfo(this.FileSystemRoot + "\\" + Path);
+		if (!dir.Exists && !this.CreateSubDirectory)
+		{
+			return false;
+		}
 		if (!dir.Exists && this.CreateSubDirectory)
 		{
 			// A missing directory is created under the root only when CreateSubDirectory is true.
@@ -112,7 +116,7 @@ public partial class ucFolderNav : System.Web.UI.UserControl
 
 			// An icon is shown only when Images/<ext>.gif exists. Otherwise a 16-pixel blank image
 			// keeps the names aligned.
-			if (CheckExtensionExists(File.Extension.Substring(1)))
+			if (File.Extension.Length > 0 && CheckExtensionExists(File.Extension.Substring(1)))
 			{
 				Image IconExtension;
 				IconExtension = new Image();			
