@@ -630,9 +630,9 @@ public partial class ucItemDetail : System.Web.UI.UserControl
             iItem = X9data.GetNextItem(iItem, iFile, IngestedItemStatus);
 
 
-        // Navigation stops only when both lookups return -1; a skipped zero ID does not count as
+        // Navigation stops when neither ID points to an item; a skipped zero ID counts as
         // exhausted.
-        if (iRItem == -1 && iItem == -1)
+        if (iRItem <= 0 && iItem <= 0)
         {
             ShowError(string.Format("There are no other items {0} ",  Globals.ItemStatusText(IngestedItemStatus)));
             return false;
