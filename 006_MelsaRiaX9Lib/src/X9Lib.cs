@@ -268,6 +268,9 @@ namespace MelsaRia.X9Lib
             ExceptionMessage = "";
             KeepExtensionForLog = false;
             LastResult = X9Result.Success;
+            ProgressStatus = X9ProgressStatus.Go;
+            if (formProgress != null)
+                formProgress.cancelled = false;
             StartDateTime = DateTime.Now;
             oNative.ax9SetWorkDir(WorkingDirectory);
             string testpath = GetExecutingDirectory();
@@ -2323,7 +2326,10 @@ namespace MelsaRia.X9Lib
                 p.nItem = item;
 
                 StringBuilder sb;
-                axString.InitStr(304, ref p.szAuxFileName, out sb);
+                if (string.IsNullOrEmpty(auxFileName))
+                    axString.InitStr(304, ref p.szAuxFileName, out sb);
+                else
+                    axString.InitStr(auxFileName, 304, ref p.szAuxFileName, out sb);
 
                 LogX9Parameters(fileName, p);
 
@@ -2386,7 +2392,10 @@ namespace MelsaRia.X9Lib
                 p.nItem = item;
 
                 StringBuilder sb;
-                axString.InitStr(304, ref p.szAuxFileName, out sb);
+                if (string.IsNullOrEmpty(auxFileName))
+                    axString.InitStr(304, ref p.szAuxFileName, out sb);
+                else
+                    axString.InitStr(auxFileName, 304, ref p.szAuxFileName, out sb);
 
                 LogX9Parameters(fileName, p);
 
@@ -3272,9 +3281,9 @@ namespace MelsaRia.X9Lib
                     this.Finish(fileName, ref result);
                     return result;
                 }
-                conversions.convertToChar = (srcEncoding == 0) ? srcEnc : default(X9CharType);
-                conversions.convertToByte = (srcByteOrder == 0) ? srcOrder : default(X9ByteOrder);
-                conversions.convertTiffToByte = (tifByteOrder == 0) ? tifOrder : default(X9ByteOrder);
+                conversions.convertToChar = (srcEncoding == 0) ? srcEnc : srcEncoding;
+                conversions.convertToByte = (srcByteOrder == 0) ? srcOrder : srcByteOrder;
+                conversions.convertTiffToByte = (tifByteOrder == 0) ? tifOrder : tifByteOrder;
             }
             else
             {
@@ -5223,6 +5232,8 @@ namespace MelsaRia.X9Lib
                 return result;
             }
 
+            string savedDestinationFile = DestinationFile;
+            int savedVersionDest61 = VersionDestRecord61;
             try
             {
                 if (String.IsNullOrWhiteSpace(DestinationFile))
@@ -5257,8 +5268,11 @@ namespace MelsaRia.X9Lib
                         result = x9.Balance(DestinationFile);
                         // The rebuilt file replaces any existing file at the requested
                         // destination.
-                        if (File.Exists(destFile)) File.Delete(destFile);
-                        File.Move(DestinationFile, destFile);
+                        if (!string.Equals(DestinationFile, destFile, StringComparison.OrdinalIgnoreCase))
+                        {
+                            if (File.Exists(destFile)) File.Delete(destFile);
+                            File.Move(DestinationFile, destFile);
+                        }
                     }
                     VersionDestRecord61 = temp;
                 }
@@ -5266,6 +5280,8 @@ namespace MelsaRia.X9Lib
             }
             catch (Exception ex)
             {
+                DestinationFile = savedDestinationFile;
+                VersionDestRecord61 = savedVersionDest61;
                 result = X9Result.CsvSourceFormatError;
                 HandleException(ex, ref result);
             }
