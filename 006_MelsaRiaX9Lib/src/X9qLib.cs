@@ -791,7 +791,9 @@ namespace MelsaRia.X9Lib
 							if (nReturn != 0)
 							{
 								oAmpLib.ampFreeImage(ref pwWork);
+								pwWork = (System.IntPtr)0;
 								oAmpLib.ampFreeImage(ref pwSrc);
+								pwSrc = (System.IntPtr)0;
 								return nReturn;
 							}
 							// pwSrc is freed and then recreated as a bitonal work image, so that
@@ -800,6 +802,7 @@ namespace MelsaRia.X9Lib
 							nReturn = oAmpLib.ampFreeImage(ref pwSrc);
 							if (nReturn == 0)
 							{
+								pwSrc = (System.IntPtr)0;
 								// Create pwSrc where it is the target of ops
 								nOW = 0;
 								nOH = 0;
@@ -883,6 +886,7 @@ namespace MelsaRia.X9Lib
 							nReturn = oAmpLib.ampFreeImage(ref pwSrc);
 							if (nReturn == 0)
 							{
+								pwSrc = (System.IntPtr)0;
 								nOW = 0;
 								nOH = 0;
 								nReturn = oAmpLib.ampCreateWorkImage(ref pwSrc, ref nOW, ref nOH);
@@ -895,6 +899,7 @@ namespace MelsaRia.X9Lib
 								if (nReturn != 0)
 								{
 									oAmpLib.ampFreeImage(ref pwGray);
+									pwGray = (System.IntPtr)0;
 									return nReturn;
 								}
 							}
