@@ -1099,6 +1099,14 @@ public class AmpLibAPI {
     static extern int GlobalUnlock(int hMem);
     [DllImport("kernel32", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true)]
     static extern int GlobalFree(int hMem);
+    [DllImport("kernel32", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true)]
+    static extern IntPtr GlobalAlloc(int wFlags, UIntPtr dwBytes);
+    [DllImport("kernel32", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true)]
+    static extern IntPtr GlobalLock(IntPtr hMem);
+    [DllImport("kernel32", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true)]
+    static extern int GlobalUnlock(IntPtr hMem);
+    [DllImport("kernel32", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true)]
+    static extern IntPtr GlobalFree(IntPtr hMem);
 
     #endregion
 
@@ -2282,34 +2290,34 @@ public class AmpLibAPI {
         AsciiOffset = BarOutSize * Strings.Len(barout[0]);
 
         // Allocate global memory for the bar code result array and the detected bar code area
-        BarOutOffset = (IntPtr)GlobalAlloc(AmpLibAPI.AmpNeutral, AsciiOffset);
+        BarOutOffset = GlobalAlloc(AmpLibAPI.AmpNeutral, (UIntPtr)(uint)AsciiOffset);
         if (BarOutOffset == IntPtr.Zero) {
       return AmpLibAPI.ampERR_NOMEM;
     }
-        DecodeBufferOffset = (IntPtr)GlobalAlloc(AmpLibAPI.AmpNeutral, AmpLibAPI.BC_PDF417);
+        DecodeBufferOffset = GlobalAlloc(AmpLibAPI.AmpNeutral, (UIntPtr)(uint)AmpLibAPI.BC_PDF417);
         if (DecodeBufferOffset == IntPtr.Zero) {
-      GlobalUnlock((int)BarOutOffset);
-      GlobalFree((int)BarOutOffset);
+      GlobalUnlock(BarOutOffset);
+      GlobalFree(BarOutOffset);
       return AmpLibAPI.ampERR_NOMEM;
     }
-        DecodeBufferAddr = (IntPtr)GlobalLock((int)DecodeBufferOffset);
-        BarOutAddr = (IntPtr)GlobalLock((int)BarOutOffset);
+        DecodeBufferAddr = GlobalLock(DecodeBufferOffset);
+        BarOutAddr = GlobalLock(BarOutOffset);
 
         // Call the barcode read api ampRead
         iRet = ampReadBar(ref pWorkImage, ref pBarArgs, ref BarOutAddr, ref DecodeBufferAddr, ref pBarPageInfo);
         if (iRet != AmpLibAPI.ampERR_SUCCESS) {
-      GlobalUnlock((int)DecodeBufferOffset);
-      GlobalUnlock((int)BarOutOffset);
-      GlobalFree((int)DecodeBufferOffset);
-      GlobalFree((int)BarOutOffset);
+      GlobalUnlock(DecodeBufferOffset);
+      GlobalUnlock(BarOutOffset);
+      GlobalFree(DecodeBufferOffset);
+      GlobalFree(BarOutOffset);
       return iRet;
     }
         NumBars = pBarPageInfo.BarsRead;
         if (NumBars == 0) {
-      GlobalUnlock((int)DecodeBufferOffset);
-      GlobalUnlock((int)BarOutOffset);
-      GlobalFree((int)DecodeBufferOffset);
-      GlobalFree((int)BarOutOffset);
+      GlobalUnlock(DecodeBufferOffset);
+      GlobalUnlock(BarOutOffset);
+      GlobalFree(DecodeBufferOffset);
+      GlobalFree(BarOutOffset);
       return AmpLibAPI.ampERR_SUCCESS;
     }
         pstrBarValues = new string[NumBars + 1];
@@ -2327,10 +2335,10 @@ public class AmpLibAPI {
         pstrBarValues[i] = Strings.Left(szAscii, pBarCodeInfo.TextLen);
       }
     }
-        GlobalUnlock((int)DecodeBufferOffset);
-        GlobalUnlock((int)BarOutOffset);
-        GlobalFree((int)DecodeBufferOffset);
-        GlobalFree((int)BarOutOffset);
+        GlobalUnlock(DecodeBufferOffset);
+        GlobalUnlock(BarOutOffset);
+        GlobalFree(DecodeBufferOffset);
+        GlobalFree(BarOutOffset);
 
         return iRet;
     }
@@ -2601,7 +2609,7 @@ public class AmpLibAPI {
 
     public static void ampFreeDIBHandle(ref IntPtr HDIB)
     {
-        GlobalFree((int)HDIB);
+        GlobalFree(HDIB);
     }
 
     public static int ampDeBackEx(IntPtr pWorkImage, IntPtr pDestImage, int threshold, int subcode, ref int pnRemoved)
