@@ -833,11 +833,14 @@ namespace AmpLibNetClasses {
             IntPtr dwBufferAddress = System.Runtime.InteropServices.Marshal.AllocHGlobal(nBufferSize);
             System.Runtime.InteropServices.Marshal.Copy(byteBuffer, 0, dwBufferAddress, byteBuffer.Length);
 
-            // The unmanaged copy lives only for this call. If LoadImageBuffer throws, the
-            // FreeHGlobal below is skipped.
-            int functionReturnValue = LoadImageBuffer(dwBufferAddress, options, fileType, imageIndex, nBufferSize);
-
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(dwBufferAddress);
+            // The unmanaged copy lives only for this call. It is freed even if LoadImageBuffer
+            // throws.
+            int functionReturnValue;
+            try {
+                functionReturnValue = LoadImageBuffer(dwBufferAddress, options, fileType, imageIndex, nBufferSize);
+            } finally {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(dwBufferAddress);
+            }
 
             return functionReturnValue;
         }
