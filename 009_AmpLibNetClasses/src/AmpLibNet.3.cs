@@ -109,10 +109,14 @@ namespace AmpLibNetClasses
             int bufferSize = checked(Marshal.SizeOf((object)byteBuffer[0]) * byteBuffer.Length);
             IntPtr bufferPtr = Marshal.AllocHGlobal(bufferSize);
             Marshal.Copy(byteBuffer, 0, bufferPtr, byteBuffer.Length);
-            int result = 
-              SaveImageBuffer((int)bufferPtr, bufferSize, options, fileType, ref pdwBufferUsed);
-            Marshal.Copy(bufferPtr, byteBuffer, 0, byteBuffer.Length);
-            Marshal.FreeHGlobal(bufferPtr);
+            int result;
+            try {
+              result = 
+                SaveImageBuffer((int)bufferPtr, bufferSize, options, fileType, ref pdwBufferUsed);
+              Marshal.Copy(bufferPtr, byteBuffer, 0, byteBuffer.Length);
+            } finally {
+              Marshal.FreeHGlobal(bufferPtr);
+            }
             return result;
         }
 
@@ -401,12 +405,12 @@ namespace AmpLibNetClasses
                                     DbgPrint(" Gray depth   = " + bitDepth + "\r\n");
                                 }
                                 // Bilevel rows are packed 8 pixels per byte; other depths use 4
-                                // bytes per pixel. Math.Round rounds halves to even, so a max
-                                // width of 1700 gives 212.5, rounded to 212, while 800 at 4 bytes
+                                // bytes per pixel. Math.Ceiling rounds a partial byte up, so a max
+                                // width of 1700 gives 212.5, raised to 213, while 800 at 4 bytes
                                 // gives 3200.
                                 if (bitDepth == 1)
                                 {
-                                    pdwBytePitch = checked((int)Math.Round(maxWidth / 8.0));
+                                    pdwBytePitch = checked((int)Math.Ceiling(maxWidth / 8.0));
                                 }
                                 else
                                 {
@@ -477,8 +481,8 @@ namespace AmpLibNetClasses
 
         /// <summary>
         /// Filters the work image into a new image and copies that image back over the work image.
-        /// The copy-back and free run even when the check or the filter failed, and the filter's
-        /// status is what gets returned.
+        /// The copy-back runs only when the check and the filter succeed, the free always runs,
+        /// and the filter's status is what gets returned.
         /// </summary>
         public int FilterImage(string filterStyle, string filterSubcode, int threshold)
         {
@@ -514,7 +518,10 @@ namespace AmpLibNetClasses
                     throw new Exception("ampImage: FilterImage - invalid argument");
                 }
             }
-            status = AmpLibAPI.ampCopyImage(ref pDestImage, ref m_pWorkImage);
+            if (result == 0)
+            {
+                status = AmpLibAPI.ampCopyImage(ref pDestImage, ref m_pWorkImage);
+            }
             if (status != 0)
             {
                 throw new Exception("ampImage: FilterImage - copy image error");
