@@ -269,7 +269,7 @@ namespace AmpLibNetClasses
                             MICRInfo.resultchar[nCharCount] = System.Convert.ToByte(0);
                             // PassStep is reused here as the last character index for the scoring
                             // loop; when lastchar is 0 the loop body never runs.
-                            PassStep = MICRInfo.lastchar - 1;
+                            PassStep = Math.Min(MICRInfo.lastchar, MICRInfo.resultchar.Length) - 1;
                             nCharCount = 0;
                             for (; nCharCount <= PassStep; nCharCount++)
                             {
@@ -520,7 +520,7 @@ namespace AmpLibNetClasses
                                             WhiteSpace = 0;
                                             // nWorkHres is reused as the loop bound here; its
                                             // resolution value is no longer needed at this point.
-                                            nWorkHres = MICRInfo2.lastchar - 1;
+                                            nWorkHres = Math.Min(MICRInfo2.lastchar, MICRInfo2.resultchar.Length) - 1;
                                             nCharCount = 0;
                                             for (; nCharCount <= nWorkHres; nCharCount++)
                                             {
@@ -659,8 +659,10 @@ namespace AmpLibNetClasses
 
             nSetupMICRParam(ref m_ampMICRInfo);
 
-            // Only the first character of the application directory is passed on, as written.
-            m_AMPVerify.amptpSetAppDirectory(m_micr_szAppDirectory[0].ToString());
+            // The application directory is passed on to the verifier; when none is set the
+            // verifier keeps its default install directory.
+            if (!string.IsNullOrEmpty(m_micr_szAppDirectory))
+                m_AMPVerify.amptpSetAppDirectory(m_micr_szAppDirectory);
             if (nMode > 1)
             {
                 Ampret = 47;
