@@ -55,7 +55,8 @@ namespace AmpLibNetClasses
       nSetupMICRParam(ref m_ampMICRInfo);
 
       // Initialize AMPVerify
-      m_AMPVerify.amptpSetAppDirectory(m_micr_szAppDirectory[0].ToString());
+      if (!string.IsNullOrEmpty(m_micr_szAppDirectory))
+        m_AMPVerify.amptpSetAppDirectory(m_micr_szAppDirectory);
 
       // Verify Hardware only if correct mode selected.
       // Right now only MODE_FULL and MODE_IRD are supported.
