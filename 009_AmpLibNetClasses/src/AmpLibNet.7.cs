@@ -75,7 +75,6 @@ namespace AmpLibNetClasses
 
 			// setup working structure
 			m_ampMICRInfo.ZeroMemory();
-			m_micr_szAppDirectory = BytesToString(m_ampMICRInfo.infile);
 
 			sampCARINFO.ZeroMemory();
 
@@ -140,7 +139,7 @@ namespace AmpLibNetClasses
 			ampMICRInfo.Initialize();
 			workingMICRInfo.ZeroMemory();
 			ampMICRInfo.ZeroMemory();
-			StringToBytes((m_micr_szAppDirectory + @"\\storage.dat"), ref ampMICRInfo.infile);
+			StringToBytes(sStorageFile, ref ampMICRInfo.infile);
 			StringToBytes("", ref ampMICRInfo.outfile);
 
 			// pTempImage points at the caller's work image and is only read from here. With no
@@ -538,13 +537,15 @@ namespace AmpLibNetClasses
 				else if ((nFrontOutput >= 0) & (nFrontOutput <= 9))
 				{
 					// Any existing image in the output slot is freed and replaced with a new
-					// bi-level work image. The slot is updated only when creation succeeds.
+					// bi-level work image. The slot is cleared once its image is freed and set
+					// again only when creation succeeds.
 					outFront = m_pImageArray[nFrontOutput];
 					if (outFront != (IntPtr)0)
 					{
 						nRC = AmpLibAPI.ampFreeImage(ref outFront);
 						if (nRC == 0)
 						{
+							m_pImageArray[nFrontOutput] = (IntPtr)0;
 							xsize = 0;
 							ysize = 0;
 							nRC = AmpLibAPI.ampCreateWorkImage(ref outFront, ref xsize, ref ysize);
@@ -581,6 +582,7 @@ namespace AmpLibNetClasses
 							nRC = AmpLibAPI.ampFreeImage(ref outRear);
 							if (nRC == 0)
 							{
+								m_pImageArray[nBackOutput] = (IntPtr)0;
 								xsize = 0;
 								ysize = 0;
 								nRC = AmpLibAPI.ampCreateWorkImage(ref outRear, ref xsize, ref ysize);
