@@ -998,11 +998,11 @@ namespace AmpLibNetClasses
                 uint dwError = checked((uint)Information.Err().LastDllError);
 
                 // Create any missing directories before writing a text file in them
-                string szDirectory = Path.GetDirectoryName(m_szDebugTraceFile);
-                if (!System.IO.Directory.Exists(szDirectory))
-                    System.IO.Directory.CreateDirectory(szDirectory);
                 try
                 {
+                    string szDirectory = Path.GetDirectoryName(m_szDebugTraceFile);
+                    if (!string.IsNullOrEmpty(szDirectory) && !System.IO.Directory.Exists(szDirectory))
+                        System.IO.Directory.CreateDirectory(szDirectory);
                     // The open might fail on a permissions issue
                     var output = new BinaryWriter(File.Open(m_szDebugTraceFile, FileMode.Append));
                     output.Write(strMessage.ToCharArray(), 0, strMessage.Length);
