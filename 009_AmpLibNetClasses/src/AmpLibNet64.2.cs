@@ -119,11 +119,11 @@ namespace AmpLibNetClasses
                 }
                 else if ((nDestinationBuffer >= 0) & (nDestinationBuffer <= 9))
                 {
-                    // A numbered slot that is already occupied is freed and cleared first, so the
+                    // A numbered slot that is already occupied, and is not the source, is freed and cleared first, so the
                     // slot never keeps a dangling handle. If the free fails, the slot stays empty
                     // and no new image is created.
                     lpDestinationImage = m_pImageArray[nDestinationBuffer];
-                    if (lpDestinationImage != (IntPtr)0)
+                    if ((lpDestinationImage != (IntPtr)0) & (nSourceBuffer != nDestinationBuffer))
                     {
                         // The return of ampFreeImage gates the re-creation. A non-zero status here
                         // skips both the create call and the prep.
@@ -158,7 +158,7 @@ namespace AmpLibNetClasses
                             }
                         }                    
                     }
-                    else if (lpDestinationImage == (IntPtr)0)
+                    else
                     {
                         if (hPixelDepth == 1)
                         {
@@ -214,6 +214,10 @@ namespace AmpLibNetClasses
                     // source into destination. prepMicr carries the edge, resolution and rotate
                     // inputs and returns SkewDetected.
                     status = AmpLibAPI.ampPrepMicr(ref lpSourceImage, ref lpDestinationImage, ref prepMicr);
+                    if ((nSourceBuffer == nDestinationBuffer) & (nDestinationBuffer != -1))
+                    {
+                        AmpLibAPI.ampFreeImage(ref lpSourceImage);
+                    }
                 }
             }
 
@@ -380,7 +384,7 @@ namespace AmpLibNetClasses
                 else if ((nDestinationBuffer >= 0) & (nDestinationBuffer <= 9))
                 {
                     lpDestinationImage = m_pImageArray[nDestinationBuffer];
-                    if (lpDestinationImage != (IntPtr)0)
+                    if ((lpDestinationImage != (IntPtr)0) & (nSourceBuffer != nDestinationBuffer))
                     {
                         status = AmpLibAPI.ampFreeImage(ref lpDestinationImage);
                         m_pImageArray[nDestinationBuffer] = (IntPtr)0;
@@ -405,7 +409,7 @@ namespace AmpLibNetClasses
                             }
                         }                    
                     }
-                    else if (lpDestinationImage == (IntPtr)0)
+                    else
                     {
                         if (hPixelDepth == 8)
                         {
@@ -452,6 +456,10 @@ namespace AmpLibNetClasses
                     // One native call does the edge enhancement, binarizing and glyph search. The
                     // glyph box and count come back through the ref locals.
                     status = AmpLibAPI.ampSobelEdgePrepEx(ref lpSourceImage, ref lpDestinationImage, ref ampPrepEdge, nImageType, ref gVirtualCoord, nMinDx, nMinDy, nMinGlyphs, nTypeGlyphs, ref nFoundGlyphCount, ref nGlyphX, ref nGlyphY, ref nGlyphDX, ref nGlyphDY, ref nStrengthLeftOut, ref nStrengthRightOut, ref nStrengthTopOut, ref nStrengthBottomOut);
+                    if ((nSourceBuffer == nDestinationBuffer) & (nDestinationBuffer != -1))
+                    {
+                        AmpLibAPI.ampFreeImage(ref lpSourceImage);
+                    }
                 }
             }
 
@@ -623,7 +631,7 @@ namespace AmpLibNetClasses
                 else if ((nDestinationBuffer >= 0) & (nDestinationBuffer <= 9))
                 {
                     lpDestinationImage = m_pImageArray[nDestinationBuffer];
-                    if (lpDestinationImage != (IntPtr)0)
+                    if ((lpDestinationImage != (IntPtr)0) & (nSourceBuffer != nDestinationBuffer))
                     {
                         status = AmpLibAPI.ampFreeImage(ref lpDestinationImage);
                         m_pImageArray[nDestinationBuffer] = (IntPtr)0;
@@ -648,7 +656,7 @@ namespace AmpLibNetClasses
                             }
                         }
                     }
-                    else if (lpDestinationImage == (IntPtr)0)
+                    else
                     {
                         if (hPixelDepth == 8)
                         {
@@ -696,6 +704,10 @@ namespace AmpLibNetClasses
                     // PrepInfo and pVirtualCoord are passed straight through, so the engine's
                     // updates to the structure, such as SkewDetected, reach the caller.
                     status = AmpLibAPI.ampSobelEdgePrepEx(ref lpSourceImage, ref lpDestinationImage, ref PrepInfo, nImageType, ref pVirtualCoord, nMinDx, nMinDy, nMinGlyphs, nTypeGlyphs, ref pnFoundGlyphs, ref pnGlyphX, ref pnGlyphY, ref pnGlyphDX, ref pnGlyphDY, ref pnStrengthLeftOut, ref pnStrengthRightOut, ref pnStrengthTopOut, ref pnStrengthBottomOut);
+                    if ((nSourceBuffer == nDestinationBuffer) & (nDestinationBuffer != -1))
+                    {
+                        AmpLibAPI.ampFreeImage(ref lpSourceImage);
+                    }
                 }
             }
 
@@ -880,9 +892,8 @@ namespace AmpLibNetClasses
                     MICRInfo.resultchar[l] = (byte)0;
                     lineLength = 0;
                     charCount = 0;
-                    // The loop runs to lastchar - 1 unclamped. The clamp above only guards the
-                    // terminator write.
-                    int endVal = checked(MICRInfo.lastchar - 1);
+                    // The loop runs to lastchar - 1, kept within the buffer length.
+                    int endVal = checked(Math.Min(MICRInfo.lastchar, MICRInfo.resultchar.Length) - 1);
                     l = 0;
                     for (; l <= endVal; l = checked(l + 1))
                     {
