@@ -139,6 +139,7 @@ namespace AmpLibNetClasses
                             }
                             else
                             {
+                                m_pImageArray[nFrontOutput] = (System.IntPtr)0;
                                 nXres = 0;
                                 nYres = 0;
                                 nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nXres, ref nYres);
@@ -150,7 +151,7 @@ namespace AmpLibNetClasses
                                 else
                                 {
                                     // The slot is written only after a successful create, so
-                                    // m_pImageArray always points at a live image or the old one,
+                                    // m_pImageArray always points at a live image or is cleared,
                                     // never at a half-built one.
                                     m_pImageArray[nFrontOutput] = pFrontOutput;
                                 }
@@ -206,6 +207,7 @@ namespace AmpLibNetClasses
                             }
                             else
                             {
+                                m_pImageArray[nBackOutput] = (System.IntPtr)0;
                                 nXres = 0;
                                 nYres = 0;
                                 nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nXres, ref nYres);
@@ -267,6 +269,7 @@ namespace AmpLibNetClasses
                             }
                             else
                             {
+                                m_pImageArray[nFrontGrayOutput] = (System.IntPtr)0;
                                 nXres = 0;
                                 nYres = 0;
                                 nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pFrontGrayOutput, ref nXres, ref nYres);
@@ -324,6 +327,7 @@ namespace AmpLibNetClasses
                             }
                             else
                             {
+                                m_pImageArray[nBackGrayOutput] = (System.IntPtr)0;
                                 nXres = 0;
                                 nYres = 0;
                                 nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pBackGrayOutput, ref nXres, ref nYres);
@@ -704,6 +708,7 @@ namespace AmpLibNetClasses
                         }
                         else
                         {
+                            m_pImageArray[nFrontOutput] = (System.IntPtr)0;
                             nXres = 0;
                             nYres = 0;
                             nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nXres, ref nYres);
@@ -761,6 +766,7 @@ namespace AmpLibNetClasses
                         }
                         else
                         {
+                            m_pImageArray[nBackOutput] = (System.IntPtr)0;
                             nXres = 0;
                             nYres = 0;
                             nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nXres, ref nYres);
