@@ -197,19 +197,15 @@ namespace AmpLibNetClasses
                                 else
                                 {
                                     // With PCS and black threshold both 0 the native defaults
-                                    // apply. m_nPixelBitDepth is set to 1 before the result is
-                                    // known and is not reset on failure.
+                                    // apply. m_nPixelBitDepth is set to 1 only once the threshold
+                                    // succeeds.
                                     int nAmplibResult = AmpLibAPI.ampThresholdImage(m_pWorkImage, tmpImage, 0, dblPCS, dblAbsoluteBlackThreshold, 0);
-                                    m_nPixelBitDepth = 1;
 
-                                    amplibpixelBitDepth = m_nPixelBitDepth;
+                                    amplibpixelBitDepth = 1;
                                     if (nAmplibResult != 0)
                                     {
-                                        // On a failed threshold both images are freed and the
-                                        // working handle is cleared, so the caller is left with no
-                                        // image loaded. m_bImageIsLoaded is not cleared here.
-                                        AmpLibAPI.ampFreeImage(ref m_pWorkImage);
-                                        m_pWorkImage = (IntPtr)0x00000000;
+                                        // On a failed threshold only the new image is freed; the
+                                        // working image and its cached depth are kept.
                                         AmpLibAPI.ampFreeImage(ref tmpImage);
                                         amplibpixelBitDepth = -1;
                                     }
@@ -217,6 +213,7 @@ namespace AmpLibNetClasses
                                     {
                                         AmpLibAPI.ampFreeImage(ref m_pWorkImage);
                                         m_pWorkImage = tmpImage;
+                                        m_nPixelBitDepth = 1;
                                     }
                                 }
                             }
