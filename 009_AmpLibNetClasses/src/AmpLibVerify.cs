@@ -959,11 +959,11 @@ namespace AmpLibNetClasses
 
                         fvInfo.resultchar[lenRead] = 0;
 
-                        // This loop runs to lastchar - 1 rather than the clamped lenRead. Bytes
+                        // This loop runs to the clamped lenRead - 1. Bytes
                         // equal to 42 are counted as held, bytes equal to 0x20 are skipped, and
                         // every other byte is counted. The difference between the two counts is
                         // used at the first-pass comparison below.
-                        for (L = 0; L <= fvInfo.lastchar - 1; L++)
+                        for (L = 0; L <= lenRead - 1; L++)
                         {
                             byVal = fvInfo.resultchar[L];
                             switch (byVal)
