@@ -19,18 +19,36 @@ namespace AmpLibNetClasses.MelsaRia
         public int Code;
         /// <summary>
         /// Shared lookup from result code to readable text. It is static, so every instance reads
-        /// the same table, and it stays null until the parameterless constructor has run.
+        /// the same table, and the static constructor builds it before first use.
         /// </summary>
         static Dictionary<int, string> s_errorCodes;
         /// <summary>
-        /// Assigning the static table from an instance constructor means the code-to-text lookup
-        /// only becomes available after at least one instance has been built this way.
+        /// Builds the table once, before any instance reads it.
+        /// </summary>
+        static Exception()
+        {
+            new Exception();
+        }
+        /// <summary>
+        /// Table whose Add keeps the first text given for a code instead of throwing on a repeat.
+        /// </summary>
+        private class CodeTable : Dictionary<int, string>
+        {
+            public new void Add(int key, string value)
+            {
+                if (!ContainsKey(key))
+                    base.Add(key, value);
+            }
+        }
+        /// <summary>
+        /// Builds the shared code-to-text table. The static constructor calls this once, so the
+        /// table exists before any message is built.
         /// </summary>
         public Exception():base()
         {
             // Keys are the native library's result codes, so an entry's number must not change.
             // Gaps in the sequence are codes that have no text here.
-            s_errorCodes = new Dictionary<int, string>{
+            s_errorCodes = new CodeTable{
                 { 0, "Operation was successful" },
                 { 1, "Unable to allocate memory" },
                 { 3, "Specified image does not exist" },
@@ -149,8 +167,7 @@ namespace AmpLibNetClasses.MelsaRia
         }
         /// <summary>
         /// The message is built before the body runs, and the static table is read right then. For
-        /// example, code 24 gives "ERROR: 24 : I/O error" once the table exists; an unknown code,
-        /// or a table that is still null, gives just "ERROR: 24".
+        /// example, code 24 gives "ERROR: 24 : I/O error"; an unknown code gives just "ERROR: 24".
         /// </summary>
         public Exception(ref string _api, int _code):base("ERROR: " + _code + (s_errorCodes != null && s_errorCodes.ContainsKey(_code)? " : " + s_errorCodes[_code] : ""))
         {
