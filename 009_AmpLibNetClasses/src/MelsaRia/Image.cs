@@ -326,19 +326,24 @@ namespace AmpLibNetClasses.MelsaRia
         }
 
         /// <summary>
-        /// Retries the vote through the library's IRD routine. repairedImage stays null unless
-        /// destImage is non-zero after the call, and the native result code is returned as-is.
+        /// Retries the vote through the library's IRD routine. The engine writes into a destination
+        /// made here; repairedImage holds it on success and is null otherwise. The native result
+        /// code is returned as-is.
         /// </summary>
         public int VoteIRDRetry([In()]ref ampMICRINFO hardwareResult, [In()]ref ampMICRINFO softwareResult, out Image repairedImage, [Out()]out ampMICRINFO voteResult)
         {
             repairedImage = null;
             voteResult = default(ampMICRINFO);
             IntPtr destImage = IntPtr.Zero;
-            int ampResult = ampVoteIRDRetry(m_workImage.Ptr, destImage, ref softwareResult, ref hardwareResult, ref voteResult);
-            if (destImage != IntPtr.Zero)
-            {
+            int width = 0, height = 0;
+            int ampResult = AmpLibAPI.ampCreateWorkImage(ref destImage, ref width, ref height);
+            if (ampResult != 0)
+                return ampResult;
+            ampResult = ampVoteIRDRetry(m_workImage.Ptr, destImage, ref softwareResult, ref hardwareResult, ref voteResult);
+            if (ampResult == 0)
                 repairedImage = new Image(destImage);
-            }
+            else
+                AmpLibAPI.ampFreeImage(ref destImage);
             return ampResult;
         }
 
@@ -350,11 +355,15 @@ namespace AmpLibNetClasses.MelsaRia
             repairedImage = null;
             voteResult = default(ampMICRINFO);
             IntPtr destImage = IntPtr.Zero;
-            int ampResult = ampVoteMicrRetry(m_workImage.Ptr, destImage, ref softwareResult, ref hardwareResult, ref voteResult);
-            if (destImage != IntPtr.Zero)
-            {
+            int width = 0, height = 0;
+            int ampResult = AmpLibAPI.ampCreateWorkImage(ref destImage, ref width, ref height);
+            if (ampResult != 0)
+                return ampResult;
+            ampResult = ampVoteMicrRetry(m_workImage.Ptr, destImage, ref softwareResult, ref hardwareResult, ref voteResult);
+            if (ampResult == 0)
                 repairedImage = new Image(destImage);
-            }
+            else
+                AmpLibAPI.ampFreeImage(ref destImage);
             return ampResult;
         }
     }
