@@ -64,6 +64,7 @@ public class SystemUsage : System.Web.UI.Page, IRequiresSessionState
 			LoadData();
 		}
 		
+		InSetup = false;
 		base.OnLoad(e);
 	}
 	
