@@ -77,7 +77,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
 
         // The grid's data key is the user name, and the selected user is not kept between
         // postbacks, so every handler that needs it loads it again from gvUsers.SelectedValue.
-        user = Membership.GetUser(gvUsers.SelectedValue);
+        user = Membership.GetUser(gvUsers.SelectedValue.ToString());
 
         txtUserName.Text = user.UserName;
         txtEmail.Text = user.Email;
@@ -139,7 +139,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
             return;
         }
 
-        user = Membership.GetUser(gvUsers.SelectedValue);
+        user = Membership.GetUser(gvUsers.SelectedValue.ToString());
 
         // The old password is read back from the provider because ChangePassword needs it; this
         // only works when the membership provider allows password retrieval.
@@ -157,7 +157,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
 
     protected void btnSaveChanges_Click(object sender, EventArgs e)
     {
-        user = Membership.GetUser(gvUsers.SelectedValue);
+        user = Membership.GetUser(gvUsers.SelectedValue.ToString());
         // An address already held by another account is refused, but keeping the user's own
         // current address is allowed; the box is reset to the stored email before returning.
         if (!string.IsNullOrEmpty(Membership.GetUserNameByEmail(txtEmail.Text.ToString())) && txtEmail.Text.ToString() != user.Email)
@@ -197,7 +197,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
 
     protected void btnDeleteUser_Click(object sender, EventArgs e)
     {
-        user = Membership.GetUser(gvUsers.SelectedValue);
+        user = Membership.GetUser(gvUsers.SelectedValue.ToString());
         //remove user from roles
 
         foreach (ListItem item in cblRoles.Items)
@@ -218,7 +218,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
     protected void AddRolesToUser(MembershipUser user)
     {
         // The array grows by one slot per ticked role, so i always equals newroles.Length after
-        // each add; with nothing ticked an empty array is passed on.
+        // each add; with nothing ticked no roles are added.
         string[] newroles = new string[0];
         int i = 0;
 
@@ -231,7 +231,8 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
                 i++;
             }
         }
-        Roles.AddUserToRoles(user.UserName, newroles);
+        if (newroles.Length > 0)
+            Roles.AddUserToRoles(user.UserName, newroles);
     }
 
     /// <summary>
@@ -287,7 +288,7 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
         }
 
         // Name and email uniqueness are checked here before CreateUser so the user sees a specific
-        // message; the status from CreateUser is not looked at afterwards.
+        // message; the status from CreateUser is checked afterwards for any other refusal.
         if (Membership.GetUser(txtNewUserName.Text.ToString()) != null)
         {
             lblErrorMessage.Text = "User Name Already Exists.";
@@ -309,6 +310,12 @@ public partial class AMP_X9DefineUsers : AuthorizedPageBase
         // Every account gets the same fixed question and answer, since the page offers no field
         // for them.
         Membership.CreateUser(userName, password, email, "2+2?", "4", chkNewActive.Checked, out newUserStatus);
+        if (newUserStatus != MembershipCreateStatus.Success)
+        {
+            lblErrorMessage.Text = "The user could not be created: " + newUserStatus.ToString();
+            lblErrorMessage.Visible = true;
+            return;
+        }
         //all done add roles.
 
         MembershipUser newUser = Membership.GetUser(userName);

@@ -5,7 +5,7 @@
   <asp:Button ID="btnAdministration" runat="server" Text="Site Settings" OnClick="btnAdministration_Click" />
   <asp:Button ID="btnRefresh" runat="server" Text="Refresh" Visible="false" OnClick="btnRefresh_Click" />
   <asp:Panel ID="pnlUserManagement" runat="server">
-    <asp:GridView ID="gvUsers" runat="server" AutoGenerateColumns="false" DataKeyNames="ProviderUserKey" OnSelectedIndexChanged="gvUsers_SelectedIndexChanged">
+    <asp:GridView ID="gvUsers" runat="server" AutoGenerateColumns="false" DataKeyNames="UserName" OnSelectedIndexChanged="gvUsers_SelectedIndexChanged">
       <Columns>
         <asp:CommandField ShowSelectButton="true" SelectText="Edit" />
         <asp:BoundField DataField="UserName" HeaderText="User" />
