@@ -1,5 +1,6 @@
 namespace UtilityWeb;
 using System;
+using System.Web;
 using System.Web.UI.WebControls;
 
 /// <summary>
@@ -74,27 +75,27 @@ public class DJCheckBox : CheckBox {
             // With AutoPostBack, the postback call runs only after the user confirms. Refusing
             // returns false and cancels the click.
             if (AutoPostBack) {
-                oc += string.Format("if (this.checked) {{ if (confirm('{0}')) {{{1}}} else {{ return false }}}};", AfterCheckedConfirm, doPostBack);
+                oc += string.Format("if (this.checked) {{ if (confirm('{0}')) {{{1}}} else {{ return false }}}};", HttpUtility.JavaScriptStringEncode(AfterCheckedConfirm), doPostBack);
             } else {
                 // Returning the confirm result lets a refusal cancel the click. It also ends the
                 // script, so later parts for that direction never run.
-                oc += string.Format("if (this.checked) {{ return confirm('{0}')}};", AfterCheckedConfirm);
+                oc += string.Format("if (this.checked) {{ return confirm('{0}')}};", HttpUtility.JavaScriptStringEncode(AfterCheckedConfirm));
             }
         }
         if (AfterUncheckedConfirm.Length > 0) {
             if (AutoPostBack) {
-                oc += string.Format("if (!this.checked) {{ if (confirm('{0}')) {{{1}}} else {{ return false }}}};", AfterUncheckedConfirm, doPostBack);
+                oc += string.Format("if (!this.checked) {{ if (confirm('{0}')) {{{1}}} else {{ return false }}}};", HttpUtility.JavaScriptStringEncode(AfterUncheckedConfirm), doPostBack);
             } else {
-                oc += string.Format("if (!this.checked) {{ return confirm('{0}') }};", AfterUncheckedConfirm);
+                oc += string.Format("if (!this.checked) {{ return confirm('{0}') }};", HttpUtility.JavaScriptStringEncode(AfterUncheckedConfirm));
             }
         }
         // Alerts and the progress call come after the confirms, so they run only when no earlier
         // branch has returned.
         if (AfterCheckedAlert.Length > 0) {
-            oc += string.Format("if (this.checked) {{ alert('{0}'); }};", AfterCheckedAlert);
+            oc += string.Format("if (this.checked) {{ alert('{0}'); }};", HttpUtility.JavaScriptStringEncode(AfterCheckedAlert));
         }
         if (AfterUncheckedAlert.Length > 0) {
-            oc += string.Format("if (!this.checked) {{ alert('{0}'); }};", AfterUncheckedAlert);
+            oc += string.Format("if (!this.checked) {{ alert('{0}'); }};", HttpUtility.JavaScriptStringEncode(AfterUncheckedAlert));
         }
         if (showProgressOnClick) {
             oc += "top.ShowProgress();";
