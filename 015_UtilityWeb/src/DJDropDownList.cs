@@ -3,7 +3,7 @@ using System;
 using System.Web.UI.WebControls;
 
 /// <summary>
-/// Unlike the other lists here, none of these settings are kept in ViewState.
+/// Unlike the other lists here, none of these public settings are kept in ViewState.
 /// </summary>
 public class DJDropDownList : DropDownList {
     private string _data;
@@ -25,8 +25,8 @@ public class DJDropDownList : DropDownList {
     }
 
     protected override void OnLoad(EventArgs e) {
-        // IsAutoBound is a plain field that resets on each request, so AutoDataBind rebinds on
-        // postbacks too.
+        // IsAutoBound is kept in ViewState, so AutoDataBind binds once and postbacks keep the
+        // posted selection.
         if (AutoDataBind && !IsAutoBound) {
             this.DataBind();
             IsAutoBound = true;
@@ -44,10 +44,12 @@ public class DJDropDownList : DropDownList {
     }
     private Boolean IsAutoBound {
         get {
-            return _isAutoBound;
+            object o = ViewState["IsAutoBound"];
+            return _isAutoBound || (o != null && (Boolean)o);
         }
         set {
             _isAutoBound = value;
+            ViewState["IsAutoBound"] = value;
         }
     }
     public Boolean IgnoreSelectedValueNoItems {
