@@ -142,11 +142,11 @@ public class DJPanel : Panel {
 
         //Create hidden fields that store the current status of the inner panels displays
         inpOne = new HiddenField();
-        // These fixed IDs must be unique in the naming container. Panel is not a naming container,
-        // so two DJPanels in one container would both create inpOne and inpTwo.
-        inpOne.ID = "inpOne";
+        // These IDs must be unique in the naming container. Panel is not a naming container,
+        // so each ID includes this panel's ID.
+        inpOne.ID = string.Format("inpOne{0}", this.ID);
         inpTwo = new HiddenField();
-        inpTwo.ID = "inpTwo";
+        inpTwo.ID = string.Format("inpTwo{0}", this.ID);
 
         //Add header toggle event handlers
         if (userCanToggle) {
@@ -182,6 +182,7 @@ public class DJPanel : Panel {
         this.Controls.Add(pnlFooter);
 
         base.CreateChildControls();
+        base.OnInit(e);
     }
 
     protected override void OnLoad(EventArgs e) {
@@ -204,6 +205,17 @@ public class DJPanel : Panel {
                 pnlFooter.InnerHtml = string.Format("<img id=\"{0}Toggle\" src=\"{1}\" align=\"top\" height=\"7\" width=\"16\" vspace=\"0\" border=\"0\" />", pnlFooter.ClientID, Page.ResolveClientUrl("~/Images/UtilityWeb/btnFooterArrowDownGreyLight.png"));
             }
         } else {
+            //Start from the collapsed appearance; expanded panels override it below
+            pnlHeader.Attributes["class"] = (userCanToggle) ? "PanelHeader" : "PanelHeaderLocked";
+            pnlFooter.Attributes["class"] = (userCanToggle) ? "PanelFooter" : "PanelFooterLocked";
+            if (userCanToggle) {
+                divHeaderToggle.InnerHtml = string.Format("<span id=\"{0}HeaderTitle\">Show Details</span>&nbsp;{1}",
+                                                          pnlHeader.ClientID,
+                                                          string.Format("<img id=\"{0}HeaderToggle\" src=\"{1}\" align=\"absmiddle\" height=\"7\" width=\"16\" vspace=\"0\" border=\"0\" class=\"PanelToggle\"/>", pnlHeader.ClientID, Page.ResolveClientUrl("~/Images/UtilityWeb/btnFooterArrowDownGrey.png")));
+                pnlFooter.InnerHtml = string.Format("<img id=\"{0}Toggle\" src=\"{1}\" align=\"top\" height=\"7\" width=\"16\" vspace=\"0\" border=\"0\" />", pnlFooter.ClientID, Page.ResolveClientUrl("~/Images/UtilityWeb/btnFooterArrowDownGreyLight.png"));
+            } else {
+                divHeaderToggle.InnerHtml = string.Empty;
+            }
             //Save the sub panel display state
             Panel thePanel = null;
             // FindControl searches this panel's naming container, so the inner panels must be in
@@ -255,10 +267,11 @@ public class DJPanel : Panel {
                                                                   string.IsNullOrEmpty(PanelTwoID) ? "" : ResolveControlName(PanelTwoID),
                                                                   string.IsNullOrEmpty(PanelTwoID) ? "" : inpTwo.ClientID,
                                                                   userCanToggle.ToString().ToLower()));
+        base.OnLoad(e);
     }
 
     protected override void OnPreRender(EventArgs e) {
-
+        base.OnPreRender(e);
     }
 
     private void SetDisplayValues() {
