@@ -84,11 +84,11 @@ namespace UtilityWeb
         {
           case "Decimal":
             this.Style["text-align"] = "right";
-            this.Attributes["onkeypress"] = "return validVal(event,/[0-9.]/);";
+            this.Attributes["onkeypress"] = "return NoEnter() && validVal(event,/[0-9.]/);";
             break;
           case "Integer":
             this.Style["text-align"] = "right";
-            this.Attributes["onkeypress"] = "return validVal(event,/[-0-9]/);";
+            this.Attributes["onkeypress"] = "return NoEnter() && validVal(event,/[-0-9]/);";
             break;
           case "Date":
             break;
@@ -104,8 +104,9 @@ namespace UtilityWeb
       Attributes["onmouseover"] = string.Format("HLTextBox('{0}')", ClientID);
       Attributes["onmouseout"] = string.Format("UnHLTextBox('{0}')", ClientID);
 
-      // Add is used instead of the indexer, so it fails if ValidInput already set onkeypress.
-      Attributes.Add("onkeypress", "return NoEnter();");
+      // Enter is blocked only when ValidInput has not already set onkeypress.
+      if (Attributes["onkeypress"] == null)
+        Attributes.Add("onkeypress", "return NoEnter();");
 
       if (string.IsNullOrEmpty(LookUpDiv))
       {
