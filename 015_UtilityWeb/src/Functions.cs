@@ -123,7 +123,7 @@ namespace UtilityWeb
 				for (int j=0;j<data.Columns.Count;j++)
 				{
 					TC=new TableCell();
-					TC.Text=data.Rows[i][j].ToString();
+					TC.Text=HttpUtility.HtmlEncode(data.Rows[i][j].ToString());
 					TR.Cells.Add(TC);
 				}
 				tbl.Rows.Add(TR);
