@@ -377,7 +377,7 @@ namespace MelsaRia.IRDPrint.x9Out {
             if (!InputCrop.IsEmpty) {
                 aux.Intersect(InputCrop);
                 x9Trace.WriteLine("  cropped on input: " + aux);
-                Crop(InputCrop);
+                Crop(aux);
             }
 
             /* ROTATING */
