@@ -637,7 +637,7 @@ namespace MelsaRia.IRDPrint.x9Out
                     textBox = new RectangleF(Bounds.X, Bounds.Bottom, Bounds.Height, Bounds.Width);
                     break;
                 case ampROTATION.Angle180:
-                    textBox = new RectangleF(Bounds.Right, Bounds.Y, Bounds.Width, Bounds.Height);
+                    textBox = new RectangleF(Bounds.Right, Bounds.Bottom, Bounds.Width, Bounds.Height);
                     break;
                 case ampROTATION.Angle270:
                     textBox = new RectangleF(Bounds.Right, Bounds.Top, Bounds.Height, Bounds.Width);
@@ -727,8 +727,9 @@ namespace MelsaRia.IRDPrint.x9Out
                     new CharacterRange(0, line.Length)
                 };
                 tSF.SetMeasurableCharacterRanges(characterRanges);
-                // With m_font null this call throws, as does DrawString below; callers must set a
-                // font before drawing text.
+                // With m_font null no line is drawn; callers must set a font before drawing text.
+                if (m_font == null)
+                    break;
                 RectangleF YRect = Graphics.MeasureCharacterRanges(line, m_font, rectTxt, tSF)[0].GetBounds(Graphics);
                 x9Trace.WriteLine("  nnn: " + YRect);
                 hOffset = blockPosition.X;
