@@ -326,7 +326,7 @@ namespace MelsaRia.IRDPrint.x9Out
       else
       {
         WriteIPCL( false );
-        using ( FileStream fs = new FileStream( path, FileMode.Open ) )
+        using ( FileStream fs = new FileStream( path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite ) )
         {
           WriteIPCL( "\x1b%" + fs.Length + "A" );
           Byte[] ba = new Byte[fs.Length];
@@ -414,7 +414,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
         result = OpenPrinter( m_parameters, out m_hPrinter, ref pd );
 
-        if ( 0 == result && GetLastError() == 5 ) // ERROR_ACCESS_DENIED
+        if ( 0 == result && Marshal.GetLastWin32Error() == 5 ) // ERROR_ACCESS_DENIED
         {
           pd.DesiredAccess = 0x00000008; // PRINTER_ACCESS_USE
           result = OpenPrinter( m_parameters, out m_hPrinter, ref pd );
@@ -620,7 +620,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
         case ampROTATION.Angle180:
         {
-          m_textBox = new RectangleF( m_bounds.Right, m_bounds.Y, m_bounds.Width, m_bounds.Height );
+          m_textBox = new RectangleF( m_bounds.Right, m_bounds.Bottom, m_bounds.Width, m_bounds.Height );
           m_deltas.X = -1f / (float)m_cpi;
           m_deltas.Y = -1f / (float)m_lpi;
           break;
