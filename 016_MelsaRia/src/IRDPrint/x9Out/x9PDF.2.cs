@@ -457,7 +457,7 @@ namespace MelsaRia.IRDPrint.x9Out
 						m_textBox = new System.Drawing.RectangleF(m_bounds.X, m_bounds.Y, m_bounds.Width, m_bounds.Height);
 						break;
 					case ampROTATION.Angle180:
-						m_textBox = new System.Drawing.RectangleF(m_bounds.Right, m_bounds.Y, m_bounds.Width, m_bounds.Height);
+						m_textBox = new System.Drawing.RectangleF(m_bounds.Right, m_bounds.Bottom, m_bounds.Width, m_bounds.Height);
 						break;
 					case ampROTATION.Angle90:
 						m_textBox = new System.Drawing.RectangleF(m_bounds.X, m_bounds.Bottom, m_bounds.Height, m_bounds.Width);
@@ -474,8 +474,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
 		public void SetFont(int id)
 		{
-			// If the id is not found, m_font is null. Text and WriteText then throw when they call
-			// it.
+			// If the id is not found, m_font is null, and Text then draws nothing.
 			if (!m_fontTable.TryGetValue(id.ToString(), out m_font))
 			{
 				m_font = null;
@@ -616,6 +615,8 @@ namespace MelsaRia.IRDPrint.x9Out
 			x9Trace.WriteLine("x9PDF::Text: " + text);
 			x9Trace.WriteLine("  bounds: " + m_textBox);
 			x9Trace.WriteLine("  rotation: " + m_angle);
+			if (m_font == null)
+				return 0;
 
 			m_dirtyPage = true;
 			string[] lines = text.Split(new char[]{'\n'});
