@@ -66,8 +66,8 @@ namespace MelsaRia.IRDPrint.x9Out
 
                 g.DrawString(s, m_font, XBrushes.Black, (double)m_cursor.X, (double)nTop / nDPI);
             }
-            // The width is divided by the DPI so the cursor stays in the same units as Cursor.X.
-            m_cursor.X += ((float)size.Width) / nDPI;
+            // The measured width is already in the same units as Cursor.X.
+            m_cursor.X += (float)size.Width;
         }
 
         public float MeasureString(XGraphics g, string s)
