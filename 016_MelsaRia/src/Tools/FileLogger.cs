@@ -389,9 +389,8 @@ namespace MelsaRia.Tools
         /// </summary>
         public void LogMessage()
         {
-            // Nulls become "" before writing. Only Benchmark is cleared afterwards, so Subject,
-            // SetName, TechyInfo and ContextHandle carry over to the next entry; a warning logged
-            // after an error with techy info reuses that info.
+            // Nulls become "" before writing. Benchmark and TechyInfo are cleared afterwards, so
+            // only Subject, SetName and ContextHandle carry over to the next entry.
             if (string.IsNullOrEmpty(LogDirectory))
             { LogDirectory = ""; }
 
@@ -416,6 +415,7 @@ namespace MelsaRia.Tools
                 LogMessage(LogDirectory, ContextHandle, LogType, Subject, SetName, ContextHandle, Message, Benchmark, TechyInfo);
 
             Benchmark = "";
+            TechyInfo = "";
         }
 
         /// <summary>
