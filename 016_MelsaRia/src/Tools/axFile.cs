@@ -302,6 +302,14 @@ namespace MelsaRia.Tools
                             catch (IOException ex)
                             {
                                 error = ex.Message;
+
+                                // check if the file exists every once in a while in case it doesn't and we're stuck here waiting...
+                                if ((r > 0) && ((r % 100) == 0) && (!File.Exists(strFileName)))
+                                {
+                                    bExists = false;
+                                    break;
+                                }
+
                                 Thread.Sleep(nSleepMs);
                             }
                             finally
