@@ -37,6 +37,7 @@ namespace MelsaRia.Tools.Threading
             m_Q.Clear();
             m_Threads = new List<Thread>();
             m_bStop = false;
+            m_bWait = false;
 
             for (int i = 0; i < nThreads; ++i)
             {
@@ -201,9 +202,9 @@ namespace MelsaRia.Tools.Threading
                     {
                         if (m_Q.Count == 0)
                         {
-                            // when thread pool is being waited on and Q is empty,
+                            // when thread pool is being waited on or stopped and Q is empty,
                             // break the while( true )..
-                            if (m_bWait)
+                            if (m_bWait || m_bStop)
                                 break;
 
                             // look, no work to do, unlock Q and wait for work to be enqueued..
