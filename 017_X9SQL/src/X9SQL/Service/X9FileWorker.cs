@@ -15,13 +15,14 @@ namespace X9SQL.Service
         #region member variables
 
         public string m_strErrorMessage = "";
-        private string m_strStats = "";
+        [ThreadStatic] private static string m_strStats;
+        [ThreadStatic] private static string m_strLoadError;
         private LargeTaskThreadPool m_ThreadPool;
         private ServiceSettings m_oConfigSettings;
         private bool m_bIsInitialized = false;
         private FileSystemWatcher m_fswInboundX9WatchFolder;
         private FileSystemWatcher m_fswOutboundX9WatchFolder;
-        private XmlDocument m_oDuplicateXml;
+        [ThreadStatic] private static XmlDocument m_oDuplicateXml;
         private DBLogger m_DBLog;
         private System.Timers.Timer m_InboundTimer;
 
@@ -527,17 +528,17 @@ namespace X9SQL.Service
             }
 
             Benchmark oBm = new Benchmark();
-            m_DBLog.Subject = Path.GetFileName(strNewFile);
+            DBLogger oFileLog = new DBLogger(m_oConfigSettings.m_strDBConnection, Path.GetFileName(strNewFile));
             m_strStats = "";
 
             // Ensure the file is closed
             if (!axFile.PauseUntilFileComplete(strNewFile, 1000, 36000, false))
             {
-                m_DBLog.LogErrorMessage("Failed to open new Inbound X9 file. Abort processing of this file.");
+                oFileLog.LogErrorMessage("Failed to open new Inbound X9 file. Abort processing of this file.");
                 return;
             }
 
-            m_DBLog.LogInformationMessage("Received new Inbound X9 file.");
+            oFileLog.LogInformationMessage("Received new Inbound X9 file.");
 
             int nItems;
             int nDuplicates;
@@ -554,7 +555,7 @@ namespace X9SQL.Service
             }
             else
             {
-                m_DBLog.LogWarningMessage("The report directory (" + ConfigSettings.m_strInboundX937ReportDir + ") does not exist or is inaccessible.  The duplicate XML document can not be created.)");
+                oFileLog.LogWarningMessage("The report directory (" + ConfigSettings.m_strInboundX937ReportDir + ") does not exist or is inaccessible.  The duplicate XML document can not be created.)");
             }
 
             // The XML is written only when the report directory exists; otherwise strXMLTarget
@@ -573,7 +574,7 @@ namespace X9SQL.Service
                 int durationPos = strTrimmedStats.IndexOf("Duplicate Image Details:");
                 if (durationPos >= 0)
                     strTrimmedStats = strTrimmedStats.Substring(0, durationPos);
-                m_DBLog.Benchmark = string.Format("{0} {1}", oBm.Duration, strTrimmedStats);
+                oFileLog.Benchmark = string.Format("{0} {1}", oBm.Duration, strTrimmedStats);
 
 
                 System.Text.StringBuilder strBuf = new System.Text.StringBuilder();
@@ -583,13 +584,13 @@ namespace X9SQL.Service
                 {
                     // The three month statistics are only for the log message; if they cannot be
                     // read, a placeholder text is used and loading still counts as a success.
-                    MelsaRia.X9SQL.Database.FileLoadLogInfo oLogInfo = MelsaRia.X9SQL.Database.DbFileLoadLog.GetFileLogInfo(new MelsaRia.X9SQL.SqlOptions(GlobalSettings.Connection, m_DBLog), DateTime.Now.AddMonths(-3));
+                    MelsaRia.X9SQL.Database.FileLoadLogInfo oLogInfo = MelsaRia.X9SQL.Database.DbFileLoadLog.GetFileLogInfo(new MelsaRia.X9SQL.SqlOptions(GlobalSettings.Connection, oFileLog), DateTime.Now.AddMonths(-3));
                     strThreeStats = "**3 Months " + oLogInfo.GetItemCountText() + "**";
                 }
                 catch(Exception e)
                 {
                     strThreeStats = "3 month load statistics are not available.";
-                    m_DBLog.LogErrorMessage(e, "Unable to retrieve file load information");
+                    oFileLog.LogErrorMessage(e, "Unable to retrieve file load information");
                 }
 
                 if (bIsReturnFile)
@@ -609,19 +610,19 @@ namespace X9SQL.Service
                         oItemSummary.NumItemsVendorMatchedWithImage,
                         oItemSummary.NumItemsVendorUnMatched,
                         strThreeStats,oItemSummary.NumItemsVendorMatchedWithSeqNumBOFD);
-                    m_DBLog.LogInformationMessage(strBuf.ToString());
+                    oFileLog.LogInformationMessage(strBuf.ToString());
 
                     MelsaRia.X9SQL.Notification.ReturnLoaded(nFileID);
                     if (m_oConfigSettings.m_LoadOptions.AutoGenReturnFileAfterIngest)
                     {
                         new X9Export(m_oConfigSettings.m_strDBConnection).GenerateReturnICLFile(m_oConfigSettings.ExportOptions);
-                        m_DBLog.LogInformationMessage("Generated Return ICL File(s)");
+                        oFileLog.LogInformationMessage("Generated Return ICL File(s)");
                     }
                 }
                 else
                 {
                     strBuf.AppendFormat("Successfully loaded X9 file. Items:{0} Duplicates:{1} {2}\n", nItems, nDuplicates, strThreeStats);
-                    m_DBLog.LogInformationMessage(strBuf.ToString());
+                    oFileLog.LogInformationMessage(strBuf.ToString());
 
                     MelsaRia.X9SQL.Notification.ForwardLoaded(nFileID);
 
@@ -638,15 +639,15 @@ namespace X9SQL.Service
                         oTask.RemoveReturnedItems = true;
                         oTask.RemoveMarkedForReturnItems = true;
                         x9e.QueueGenerateICLFile(oTask);
-                        m_DBLog.LogInformationMessage("Queued Generating ICL File");
+                        oFileLog.LogInformationMessage("Queued Generating ICL File");
                     }
                 }
             }
             else
             {
                 System.Text.StringBuilder strBuf = new System.Text.StringBuilder();
-                strBuf.AppendFormat("{0}", this.m_strErrorMessage);
-                m_DBLog.LogErrorMessage(this.m_strErrorMessage);
+                strBuf.AppendFormat("{0}", m_strLoadError);
+                oFileLog.LogErrorMessage(m_strLoadError);
 
                 // The vendor ID is taken from the file name alone. When it is blank the generic
                 // load-error notification is sent instead of the vendor one.
@@ -678,28 +679,29 @@ namespace X9SQL.Service
             try
             {
                 m_strStats = "";
+                m_oDuplicateXml = null;
 
                 if (m_oConfigSettings.m_strDBConnection == string.Empty)
                 {
-                    m_strErrorMessage = "Empty database connection string.";
+                    m_strErrorMessage = m_strLoadError = "Empty database connection string.";
                     return nFileID;
                 }
 
                 if (!Directory.Exists(m_oConfigSettings.m_strInboundX937ArchiveDir))
                 {
-                    m_strErrorMessage = "Invalid Inbound X9 Archive directory (" + m_oConfigSettings.m_strInboundX937ArchiveDir + ").";
+                    m_strErrorMessage = m_strLoadError = "Invalid Inbound X9 Archive directory (" + m_oConfigSettings.m_strInboundX937ArchiveDir + ").";
                     return nFileID;
                 }
 
                 if (!Directory.Exists(m_oConfigSettings.m_strInboundX937WorkDir))
                 {
-                    m_strErrorMessage = "Invalid Inbound X9 Work directory (" + m_oConfigSettings.m_strInboundX937WorkDir + ").";
+                    m_strErrorMessage = m_strLoadError = "Invalid Inbound X9 Work directory (" + m_oConfigSettings.m_strInboundX937WorkDir + ").";
                     return nFileID;
                 }
 
                 if (!Directory.Exists(m_oConfigSettings.m_strInboundX937ErrorDir))
                 {
-                    m_strErrorMessage = "Invalid Inbound X9 Error directory (" + m_oConfigSettings.m_strInboundX937ErrorDir + ").";
+                    m_strErrorMessage = m_strLoadError = "Invalid Inbound X9 Error directory (" + m_oConfigSettings.m_strInboundX937ErrorDir + ").";
                     return nFileID;
                 }
 
@@ -734,9 +736,8 @@ namespace X9SQL.Service
                     System.Threading.Thread.Sleep(oOptions.WaitBetweenRetriesMs);
                 }
 
-                // The duplicate XML is kept in a field shared by all worker threads, so
-                // ProcessInboundFile may save a document that another thread's load wrote in the
-                // meantime.
+                // The duplicate XML is kept in a per-thread field, so ProcessInboundFile saves
+                // the document written by the load on its own thread.
                 m_oDuplicateXml = oX9.DuplicateXml;
 
                 if (oX9.LastOperationResult == ResultCode.Success)
@@ -754,8 +755,8 @@ namespace X9SQL.Service
                         m_DBLog.LogErrorMessage(em);
                     }
 
-                    m_strErrorMessage = "";
-                    // m_strStats is also shared between threads and is read by ProcessInboundFile
+                    m_strErrorMessage = m_strLoadError = "";
+                    // m_strStats is kept per thread and is read by ProcessInboundFile
                     // after this method returns.
                     m_strStats = oX9.LoadStatistics.ToString();
                     nItems = oX9.LoadStatistics.ItemsSaved;
@@ -763,7 +764,7 @@ namespace X9SQL.Service
                 }
                 else
                 {
-                    m_strErrorMessage = oX9.ErrorMessage;
+                    m_strErrorMessage = m_strLoadError = oX9.ErrorMessage;
                     try
                     {
                         axFile.MoveFile(strNewFile, m_oConfigSettings.m_strInboundX937ErrorDir);
@@ -781,7 +782,7 @@ namespace X9SQL.Service
             }
             catch (Exception e)
             {
-                m_strErrorMessage = e.Message;
+                m_strErrorMessage = m_strLoadError = e.Message;
                 nFileID = -1;
                 // A file already moved into the work directory goes on to the error directory.
                 if (strNewFile.StartsWith(m_oConfigSettings.m_strInboundX937WorkDir))
