@@ -20,6 +20,7 @@ namespace X9SQL.Service
         TaskWorker m_oTaskWorker;
         ServiceSettings m_oConfigSettings = null;
         DateTime? m_dtLastPurge = null;
+        private readonly object m_oPurgeLock = new object();
 
         public X9SQLService()
         {
@@ -139,8 +140,8 @@ namespace X9SQL.Service
                 // m_nFileThreads sets how many worker threads the task worker starts.
                 m_oTaskWorker.Start(m_oConfigSettings.m_nFileThreads);
 
-                // Elapsed fires every 15 seconds on a thread-pool thread. A new call is not held
-                // back while an earlier one is still running.
+                // Elapsed fires every 15 seconds on a thread-pool thread. A tick that comes while
+                // an earlier purge (or the start-up purge) is still running returns at once.
                 Timer oPurgeTimer = new Timer(15 * 1000);
 
                 oPurgeTimer.Elapsed += PurgeTimer_Elapsed;
@@ -178,8 +179,11 @@ namespace X9SQL.Service
 
                 // The database purge runs once at start, whatever IsTimeToPurge says. After this,
                 // the timer decides when a full purge runs.
-                X9Maintain.Purge(m_oConfigSettings.m_strDBConnection, m_oConfigSettings.PurgeOptions);
-                PurgeFilesOnDisk();
+                lock (m_oPurgeLock)
+                {
+                    X9Maintain.Purge(m_oConfigSettings.m_strDBConnection, m_oConfigSettings.PurgeOptions);
+                    PurgeFilesOnDisk();
+                }
 
                 m_oWatchDir.PollFolder(); // initial poll
             }
@@ -193,13 +197,17 @@ namespace X9SQL.Service
         }
 
         /// <summary>
-        /// Incomplete files are purged on every tick. The full purge, reindex and disk cleanup run
-        /// only when IsTimeToPurge returns true. It receives m_dtLastPurge by ref, so it can update
-        /// the last purge time.
+        /// Incomplete files are purged on every tick that finds no purge running. The full purge,
+        /// reindex and disk cleanup run only when IsTimeToPurge returns true. It receives
+        /// m_dtLastPurge by ref, so it can update the last purge time.
         /// </summary>
         private void PurgeTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             var oDBLogger = new DBLogger {Subject = "Purge"};
+            if (!System.Threading.Monitor.TryEnter(m_oPurgeLock))
+            {
+                return;
+            }
             try
             {
                 X9Maintain.PurgeIncompleteFiles(m_oConfigSettings.m_strDBConnection, m_oConfigSettings.PurgeOptions);
@@ -213,6 +221,10 @@ namespace X9SQL.Service
             catch(Exception oErr)
             {
                 oDBLogger.LogErrorMessage(oErr);
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(m_oPurgeLock);
             }
         }
 
