@@ -255,6 +255,7 @@ namespace MelsaRia.X9SQL.Export
                 // Vendors come from GlobalSettings, which reads through this connection, so the
                 // connection must be set before the list is enumerated.
                 GlobalSettings.Connection = DBConnectionString;
+                string callerReturnFolder = o.ReturnICLDestinationFolder;
 
                 foreach (Vendor vendor in GlobalSettings.Vendors)
                 {
@@ -262,9 +263,10 @@ namespace MelsaRia.X9SQL.Export
                     // list or file ID for the next vendor.
                     items.Clear();
                     nFileID = -1;
-                    // A vendor with no folder keeps whatever ReturnICLDestinationFolder was set
-                    // for the previous vendor or by the caller. A failure to create the folder is
-                    // only logged, and the later write reports the error.
+                    o.ReturnICLDestinationFolder = callerReturnFolder;
+                    // A vendor with no folder uses the ReturnICLDestinationFolder set by the
+                    // caller. A failure to create the folder is only logged, and the later write
+                    // reports the error.
                     if (!string.IsNullOrEmpty(vendor.Folder))
                     {
                         o.ReturnICLDestinationFolder = vendor.Folder;
@@ -355,6 +357,8 @@ namespace MelsaRia.X9SQL.Export
                         }
                     }
                 }
+                // The options may be the service's own, so the caller's folder is put back.
+                o.ReturnICLDestinationFolder = callerReturnFolder;
                 log.LogInformationMessage("Completed return file processing.");
             }
             catch (Exception e)
