@@ -976,8 +976,8 @@ namespace MelsaRia.X9SQL.ICL
 
         /// <summary>
         /// Record 34 is variable length, so the fields cannot be cut at fixed offsets the way the
-        /// base parser does. Offsets are summed as the loop goes. Fields that are not X937 fields
-        /// take no bytes, because nLen stays 0 for them.
+        /// base parser does. Offsets are summed as the loop goes. Apart from field 6, fields that
+        /// are not X937 fields take no bytes, because nLen stays 0 for them.
         /// </summary>
         public override void Parse(byte[] buf, int length, Encoding enc)
         {
@@ -989,7 +989,7 @@ namespace MelsaRia.X9SQL.ICL
             {
                 int nLen = 0;
                 this.m_arFields[i].StartPositionInFile = this.RecordStartPosition + nIndexPosition;
-                if (this.m_arFields[i].IsX937Field)
+                if (this.m_arFields[i].IsX937Field || i == 6)
                 {
                     // Field 6 holds the variable-length image archive sequence number. Its byte
                     // count is the value already parsed into field 5, so field 5 must come before
@@ -1232,7 +1232,7 @@ namespace MelsaRia.X9SQL.ICL
             this.m_strRecType = "40";
             this.m_strTableName = "_X937_40_AccountTotal";
             this.m_strIDName = "";
-            // The in-file widths add up to 78: 2+9+18+18+12+12+4+3.
+            // The in-file widths add up to 80: 2+9+18+18+12+14+4+3.
             this.m_arFields =
                 new X9SQLField[]
                     {
@@ -1242,7 +1242,7 @@ namespace MelsaRia.X9SQL.ICL
                         new X9SQLField(18, "N", true, "@LowAccount", System.Data.SqlDbType.VarChar), 
                         new X9SQLField(18, "N", true, "@HighAccount", System.Data.SqlDbType.VarChar), 
                         new X9SQLField(12, "N", true, "@TotalItemCount", System.Data.SqlDbType.Int), 
-                        new X9SQLField(12, "N", true, "@TotalItemAmt", System.Data.SqlDbType.Money), 
+                        new X9SQLField(14, "N", true, "@TotalItemAmt", System.Data.SqlDbType.Money), 
                         new X9SQLField(4, "ANS", false, "@UserField", System.Data.SqlDbType.VarChar), 
                         new X9SQLField(3, "B", false, "@Reserved", System.Data.SqlDbType.VarChar)
                     };
@@ -1350,7 +1350,7 @@ namespace MelsaRia.X9SQL.ICL
             this.m_strTableName = "_X937_41_NonHitTotal";
             this.m_strIDName = "";
             // The in-file widths add up to 80: 2+9+1+12+14+12+30. The amount field here is 14
-            // digits, compared with 12 in record 40.
+            // digits, the same as in record 40.
             this.m_arFields =
                 new X9SQLField[]
                     {
