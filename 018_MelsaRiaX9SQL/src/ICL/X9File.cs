@@ -370,7 +370,7 @@ namespace MelsaRia.X9SQL.ICL
                         }
                         else
                         {
-                            fsX937 = new FileStream(strFullFileName, FileMode.Open);
+                            fsX937 = new FileStream(strFullFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                         }
                     }
                     arContainers.Add(oFileHdr);
@@ -603,7 +603,7 @@ namespace MelsaRia.X9SQL.ICL
             LoadOptions o = new LoadOptions();
 
             //--- If we are not instructed to skip duplicates, then allows the load operation to load a file with the same file hash (duplicate)
-            o.AllowDuplicateFiles = bSkipDuplicateFiles;
+            o.AllowDuplicateFiles = !bSkipDuplicateFiles;
             o.CheckForDuplicateImages = bCheckForDuplicateImages;
 
             return LoadFileToDB(o);
@@ -1215,6 +1215,10 @@ namespace MelsaRia.X9SQL.ICL
             catch (Exception oX)
             {
                 m_strErrorMessage = "Error ending trasaction. " + oX.Message + ' ' + m_strErrorMessage;
+                if (LastOperationResult == ResultCode.Success)
+                {
+                    LastOperationResult = ResultCode.DBLoadingError;
+                }
             }
         }
 
@@ -1537,6 +1541,7 @@ namespace MelsaRia.X9SQL.ICL
             catch (Exception oX)
             {
                 m_strErrorMessage = oX.Message + ' ' + eLastRecType;
+                eRet = ResultCode.DBLoadingError;
                 //--- Rollback the entire operation for this file
                 if (sqlTrans != null)
                 {
@@ -2393,7 +2398,7 @@ namespace MelsaRia.X9SQL.ICL
             {
                 if (File.Exists(strFileName))
                 {
-                    oStream = new FileStream(strFileName, FileMode.Open);
+                    oStream = new FileStream(strFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
                     abyVLD = GetVariableLengthDataFromFile(oStream, nIndexInFile, nLengthToRead);
 
