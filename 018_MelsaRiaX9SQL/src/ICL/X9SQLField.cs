@@ -319,7 +319,10 @@ namespace MelsaRia.X9SQL.ICL
 
         public string DisplayFormattedData()
         {
-            // A null value is not caught here; it falls through to the switch.
+            // A value never set (a database NULL) comes back as null for every type, so
+            // Convert.ToInt32 reads it as 0; Money does not throw on it.
+            if (m_strData == null)
+                return null;
             if (m_strData == string.Empty)
                 return "";
             string strRetVal = "";
