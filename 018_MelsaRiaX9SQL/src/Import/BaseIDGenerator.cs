@@ -133,7 +133,7 @@ namespace MelsaRia.X9SQL.Import
         {
             X9SQLDataContext dc = new X9SQLDataContext(this.DBConnection);
 
-            return dc._fnLastBundleIDFromYesterday().Value;
+            return dc._fnLastBundleIDFromYesterday() ?? 0;
         }
        
 
@@ -191,7 +191,7 @@ namespace MelsaRia.X9SQL.Import
         {
             X9SQLDataContext dc = new X9SQLDataContext(this.DBConnection);
 
-            return dc._fnLastCLIDFromYesterday().Value;
+            return dc._fnLastCLIDFromYesterday() ?? 0;
         }
         public override string GenerateID()
         {
