@@ -86,9 +86,9 @@ namespace MelsaRia.X9SQL.Import
             LoadOptions o = new LoadOptions();
             o.Recursive = bRecursive;
             o.SourceDirectory = strSourceDirectory;
-            // The bSkipDuplicateFiles argument is stored as AllowDuplicateFiles exactly as passed,
-            // with no inversion.
-            o.AllowDuplicateFiles = bSkipDuplicateFiles;
+            // The bSkipDuplicateFiles argument is stored as AllowDuplicateFiles inverted, so
+            // skipping duplicates means they are not allowed.
+            o.AllowDuplicateFiles = !bSkipDuplicateFiles;
             o.CheckForDuplicateImages = bCheckForDuplicateImages;
             o.FinalFileRestingDirectory = strFinalFileRestingDirectory;
 
