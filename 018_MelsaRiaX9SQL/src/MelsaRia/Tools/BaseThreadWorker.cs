@@ -105,7 +105,8 @@ namespace MelsaRia.Tools
                 {
                     m_Log.LogErrorMessage(ex);
 
-                    // If we got an exception like deadlock, then try again
+                    // If we got an exception like deadlock, then wait a bit and try again
+                    Thread.Sleep(this.IdleWaitMs);
                 }
             }
         } // end MainLoop()
