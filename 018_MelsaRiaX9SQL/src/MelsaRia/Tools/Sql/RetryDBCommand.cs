@@ -84,7 +84,7 @@ namespace MelsaRia.Tools.Sql
                 {
                     try
                     {
-                        dc.ExecuteCommand(strSQL);
+                        iRes = dc.ExecuteCommand(strSQL);
                         break;
                     }
                     catch (Exception ex)
@@ -125,11 +125,12 @@ namespace MelsaRia.Tools.Sql
                         cm.CommandType = eType;
                         if (arParams != null)
                         {
+                            cm.Parameters.Clear();
                             foreach (SqlParameter sprm in arParams)
                                 cm.Parameters.Add(sprm);
                         }
 
-                        cn.Open();//connection
+                        if (cn.State != ConnectionState.Open) cn.Open();//connection
                         // Closing the returned reader also closes the connection, so the caller
                         // must close the reader.
                         dr = cm.ExecuteReader(CommandBehavior.CloseConnection);
@@ -158,6 +159,7 @@ namespace MelsaRia.Tools.Sql
                 // itself.
                 string strMsg = string.Format("Error getting data reader for {0}. {1}", strSQL, ex.Message);
                 Log.LogErrorMessage(strMsg);
+                cn.Dispose();
                 throw;
             }
 
