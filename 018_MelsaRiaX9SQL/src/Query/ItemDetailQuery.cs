@@ -36,7 +36,7 @@ namespace MelsaRia.X9SQL.Query
 				lReturns.Add(r);
 
 				// Item-only fields drop the returns SELECT. ReturnItemID and VendorIdentifier drop
-				// the items SELECT, so no UNION is written.
+				// the items SELECT unless an item-only field keeps it; no UNION is written then.
 				switch (d.FieldTag)
 				{
 					case EItemDetailField.ItemID:
@@ -63,7 +63,7 @@ namespace MelsaRia.X9SQL.Query
 			p.IsForImageDuplicates = false;
 
 			StringBuilder SQL = new StringBuilder();
-			if (!bHaveFilter)
+			if (!bHaveFilter || bUseItemTable)
 			{
 				SQL.Append(GetSelectClause(p));
 				SQL.Append("\n");
@@ -349,7 +349,7 @@ namespace MelsaRia.X9SQL.Query
 			}
 			else
 			{
-				m_SQL.AppendWithComma("CAST((CASE I.ManualReturnRoutingNum WHEN NULL THEN 1 ELSE 0 END) AS bit) AS IsManualReturnRoutingNum", ref SQLSelect);
+				m_SQL.AppendWithComma("CAST((CASE WHEN LEN(I.ManualReturnRoutingNum) = 9 THEN 1 ELSE 0 END) AS bit) AS IsManualReturnRoutingNum", ref SQLSelect);
 			}
             m_SQL.AppendWithComma("B.BusinessDt AS BusinessDate", ref SQLSelect);
             m_SQL.AppendWithComma("B.InstRoutingNum AS ECEInstitutionRoutingNum", ref SQLSelect);
