@@ -59,9 +59,9 @@ namespace MelsaRia.X9SQL.Query
                 m_nID > 0 &&
                 m_strRecordType != string.Empty)
             {
+                SqlDataReader sdr = null;
                 try
                 {
-                    SqlDataReader sdr = null;
                     ArrayList p = new ArrayList();
                     p.Add(new SqlParameter("@ID", m_nID));
                     p.Add(new SqlParameter("@RecordType", m_strRecordType));
@@ -85,13 +85,18 @@ namespace MelsaRia.X9SQL.Query
                         m_nBundleID = Convert.ToInt32(sdr["BundleID"]);
                         bRet = true;
                     }
-                    // Runs only when no exception came first; a throw above skips closing the
-                    // reader.
+                    // Runs only when no exception came first; after a throw above the finally
+                    // block closes the reader.
                     sdr.Close();
                     p.Clear();
                 }
                 catch (Exception)
                 {
+                }
+                finally
+                {
+                    if (sdr != null)
+                        sdr.Close();
                 }
             }
             return bRet;
