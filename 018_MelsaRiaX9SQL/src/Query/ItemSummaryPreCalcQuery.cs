@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using MelsaRia.X9SQL.ICL;
 using MelsaRia.X9SQL.Maintain;
 
@@ -106,11 +107,11 @@ namespace MelsaRia.X9SQL.Query
 				// before the " AND" that follows.
 				sb.Append("WHERE ");
 				if(dtFrom!=null)
-					sb.AppendFormat("F.RecdDttm >= '{0}'",dtFrom);
+					sb.AppendFormat(CultureInfo.InvariantCulture,"F.RecdDttm >= '{0:yyyy-MM-ddTHH:mm:ss}'",dtFrom);
 				if(dtFrom!=null&&dtTo!=null)
 					sb.Append(" AND ");
 				if(dtTo!=null)
-					sb.AppendFormat("F.RecdDttm <= '{0}'",
+					sb.AppendFormat(CultureInfo.InvariantCulture,"F.RecdDttm <= '{0:yyyy-MM-ddTHH:mm:ss}'",
 						(dtTo));
 				if(dtFrom!=null&&dtTo!=null&&nFileID!=null)
 					sb.Append(" AND ");
@@ -143,9 +144,9 @@ namespace MelsaRia.X9SQL.Query
 		public ItemSummary GetGrandItemSummary(DateTime? dtFrom, DateTime? dtTo) {
 			if(dtTo==null&&dtFrom==null)
 				throw new Exception("Both from and to dates cannot be null");
-	      // Brings the vendor precalculation up to date before reading; this also runs on every
+	      // Brings the file precalculation up to date before reading; this also runs on every
 	      // call.
-	      X9Maintain.RecalcItemSummary(DBConnection,EGroupBy.ByVendor);
+	      X9Maintain.RecalcItemSummary(DBConnection,EGroupBy.ByFile);
 			StringBuilder sb=new StringBuilder();
 			m_SQL.AppendWithNoComma(GetSumSelectClause(EGroupBy.ByFile,true),ref sb);
 			m_SQL.AppendWithNoComma("FROM ",ref sb);
@@ -253,11 +254,11 @@ namespace MelsaRia.X9SQL.Query
 				sb.Append("\n");
 				sb.Append("WHERE ");
 	      if(dtFrom!=null)
-	         sb.AppendFormat("F.RecdDttm >= '{0}'",dtFrom);
+	         sb.AppendFormat(CultureInfo.InvariantCulture,"F.RecdDttm >= '{0:yyyy-MM-ddTHH:mm:ss}'",dtFrom);
 	      if(dtFrom!=null&&dtTo!=null)
 	         sb.Append(" AND ");
 	      if(dtTo!=null)
-	         sb.AppendFormat("F.RecdDttm <= '{0}'",dtTo);
+	         sb.AppendFormat(CultureInfo.InvariantCulture,"F.RecdDttm <= '{0:yyyy-MM-ddTHH:mm:ss}'",dtTo);
 	      // The incoming filter begins with " AND", so it depends on a date condition having been
 	      // written before it.
 	      if(bIncomingFilesOnly)
