@@ -218,15 +218,15 @@ namespace MelsaRia.X9SQL.Query
 
         /// <summary>
         /// The {0} in the WHERE clause is a placeholder that ExecuteQuery fills from nCLID. It is
-        /// not filled by string formatting here. Unlike the other methods, this one passes
-        /// EGroupBy.ByBundle to GetSelectClause instead of a Parms object.
+        /// not filled by string formatting here. Like the other methods, this one passes a Parms
+        /// object set to EGroupBy.ByBundle to GetSelectClause.
         /// </summary>
         public List<ItemSummary> GetItemSummaryByBundle(string strConnection, QueryOptions o, int? nCLID )
         { 
 
             StringBuilder str = new StringBuilder();
          
-            str.Append(GetSelectClause(EGroupBy.ByBundle));
+            str.Append(GetSelectClause(new Parms { eBy = EGroupBy.ByBundle, IsForReturns = false }));
             str.Append("\n");
 
             str.AppendFormat("FROM {0} ",
