@@ -30,7 +30,7 @@ namespace MelsaRia.X9SQL
 			bool bBusy = DatabaseIsBusy(ex);
 			if ( bBusy )
 			{
-				if ( X9Settings.TraceSQL )
+				if ( X9Settings.TraceSQL && o.LogOn )
 					o.Log.LogWarningMessage("Trace why database is busy. " + ex.Message);
 			}
 			return bBusy;
@@ -65,7 +65,7 @@ namespace MelsaRia.X9SQL
 		/// <summary>
 		/// Runs the scalar command up to NumberOfTries times, sleeping between attempts while the
 		/// database is busy. Any other failure is logged through HandleException and rethrown. If
-		/// every attempt was busy, it returns null without throwing.
+		/// every attempt was busy, the last busy error is logged and rethrown the same way.
 		/// </summary>
 		public static Object ExecuteScalarWithRetry(this SqlCommand cmd, SqlOptions o)
 		{
@@ -85,9 +85,8 @@ namespace MelsaRia.X9SQL
 					{
 						if ( DatabaseIsBusy(ex, o) )
 						{
-							// i never exceeds NumberOfTries - 1 inside the loop, so a busy error
-							// never rethrows here and only ends when the attempts run out.
-							if ( i > o.NumberOfTries - 1 )
+							// On the last attempt a busy error is rethrown instead of sleeping again.
+							if ( i >= o.NumberOfTries - 1 )
 								throw;
 
 							// The first failed attempt is not logged, so only repeated busy errors
@@ -142,9 +141,9 @@ namespace MelsaRia.X9SQL
 					{
 						if ( cmd.Connection.State == System.Data.ConnectionState.Closed )
 						{
-							// This logs even when LogOn is false, so Log must be set whenever a
-							// closed connection can reach here.
-							o.Log.LogInformationMessage("Reopening connection");
+							// This logs only when LogOn is true, which guarantees Log is set.
+							if ( o.LogOn )
+								o.Log.LogInformationMessage("Reopening connection");
 							cmd.Connection.Open();
 						}
 						nResult = cmd.ExecuteNonQuery();
@@ -217,7 +216,8 @@ namespace MelsaRia.X9SQL
 					{
 						if ( cmd.Connection.State == System.Data.ConnectionState.Closed )
 						{
-							o.Log.LogInformationMessage("Reopening connection in ExecuteReaderWithRetry");
+							if ( o.LogOn )
+								o.Log.LogInformationMessage("Reopening connection in ExecuteReaderWithRetry");
 							cmd.Connection.Open();
 						}
 						dr = cmd.ExecuteReader();
@@ -227,9 +227,10 @@ namespace MelsaRia.X9SQL
 					{
 						if ( DatabaseIsBusy(ex, o) )
 						{
-							// The connection is closed after a busy error, so the next attempt
-							// reopens it through the Closed check.
-							cmd.Connection.Close();
+							// Outside a transaction the connection is closed after a busy error, so
+							// the next attempt reopens it through the Closed check.
+							if ( cmd.Transaction == null )
+								cmd.Connection.Close();
 							if ( i > o.NumberOfTries - 1 )
 								throw;
 
@@ -283,7 +284,7 @@ namespace MelsaRia.X9SQL
 					{
 						if ( DatabaseIsBusy(ex, o) )
 						{
-							if ( i > o.NumberOfTries - 1 )
+							if ( i >= o.NumberOfTries - 1 )
 								throw;
 
 							if ( i > 0 && o.LogOn )
