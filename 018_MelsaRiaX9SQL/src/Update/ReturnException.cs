@@ -1,6 +1,7 @@
 using MelsaRia.Tools.Extensions;
 using MelsaRia.X9SQL.ICL;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -49,7 +50,7 @@ namespace MelsaRia.X9SQL.Update
         {
             get
             {
-                if ((m_ReturnReason == null) || (m_ReturnReason.Trim() == "") || (m_ReturnReason.Length != 1))
+                if ((m_ReturnReason == null) || (m_ReturnReason.Trim() == ""))
                     return null;
                 return m_ReturnReason;
             }
@@ -160,7 +161,7 @@ namespace MelsaRia.X9SQL.Update
             sb.Append("\nWHERE ");
             if (HaveECEKey())
             {
-                sb.AppendFormat("B.BusinessDt = '{0}'", ECEBusinessDate.Value.ToShortDateString());
+                sb.AppendFormat("B.BusinessDt = '{0}'", ECEBusinessDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                 sb.AppendFormat("AND B.SequenceNum = '{0}'", SqlEscape(ECESequenceNum));
                 sb.AppendFormat("AND B.InstRoutingNum = '{0}'", SqlEscape(ECEInstitutionRoutingNum));
             }
@@ -168,7 +169,7 @@ namespace MelsaRia.X9SQL.Update
                 sb.Append(" AND ");
             if (HavePayorKey())
             {
-                sb.AppendFormat("Payor.EndorsingBankDt = '{0}'", PayorBusinessDate.Value.ToShortDateString());
+                sb.AppendFormat("Payor.EndorsingBankDt = '{0}'", PayorBusinessDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                 sb.AppendFormat("AND Payor.EndorsingSeqNum = '{0}'", SqlEscape(PayorSequenceNum));
             }
             sb.AppendFormat(" AND (I.ItemStatus = {0} OR I.ItemStatus = {1})", (int)EItemStatus.Presented, (int)EItemStatus.WaitingReview);
