@@ -33,7 +33,7 @@ namespace MelsaRia.X9SQL.Utils
 			//
 
 			SqlConnection conn = sqlConn;
-			// Open is called here, so the connection passed in must not already be open.
+			// Open is called here only when the connection passed in is not already open.
 			SqlCommand sqlCmd = new SqlCommand(strSQL, conn);
 			sqlCmd.CommandTimeout = 120;
 			sqlCmd.Transaction = sqlTrans;
@@ -50,11 +50,13 @@ namespace MelsaRia.X9SQL.Utils
 						sqlCmd.Parameters.Add(p);
 					}
 				}
-				conn.Open();
+				bool bOpened = conn.State != ConnectionState.Open;
+				if (bOpened)
+					conn.Open();
 
-				// CloseConnection makes closing the returned reader close the connection.
+				// CloseConnection makes closing the returned reader close a connection opened here.
 				// Disposing the command in finally does not close the reader.
-				sqlReader = sqlCmd.ExecuteReader(CommandBehavior.CloseConnection);
+				sqlReader = sqlCmd.ExecuteReader(bOpened ? CommandBehavior.CloseConnection : CommandBehavior.Default);
 			}
 			catch (Exception ex)
 			{
