@@ -297,9 +297,10 @@ namespace x9View
             m_file = f;
             if (m_file != null)
             {
-                // The error list is rebuilt from the new file. m_edits is kept as it is until
-                // panel_VisibleChanged rebuilds it.
+                // The error list is rebuilt from the new file, and m_edits starts empty because
+                // nothing in it has been fixed yet.
                 m_errors.Clear();
+                m_edits.Clear();
                 for (int i = 0; i < m_file.ItemCount; ++i)
                 {
                     x9Item item = m_file.GetItem(i);
