@@ -164,7 +164,7 @@ namespace MelsaRia
 
 				if ( strMessage != null )
 				{
-					Rectangle rcPic = pb.Bounds;
+					Rectangle rcPic = new Rectangle ( 0, 0, pb.Width, pb.Height );
 					rcPic.Inflate ( -20, -20 );
 					Font font = new Font ( "Comic Sans MS", 10 );
 					SizeF msg = g.MeasureString ( strMessage, font );
