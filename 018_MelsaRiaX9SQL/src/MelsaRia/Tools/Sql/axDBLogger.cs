@@ -274,6 +274,7 @@ namespace MelsaRia.Tools.Sql
                 );
 
             this.Benchmark = "";
+            this.TechyInfo = null;
         }
 
         /// <summary>
