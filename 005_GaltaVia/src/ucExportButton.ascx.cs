@@ -99,7 +99,7 @@ public partial class ExportButton : System.Web.UI.UserControl
          public void AddParameter(String ParameterName, String ParameterValue)
          {
              // Each call appends another pair, so parameters build up on this control instance.
-             WebReportParameters = string.Format("{0}&{1}={2}", WebReportParameters, ParameterName, ParameterValue);
+             WebReportParameters = string.Format("{0}&{1}={2}", WebReportParameters, ParameterName, HttpUtility.UrlEncode(ParameterValue ?? string.Empty));
          }
          
          #endregion
