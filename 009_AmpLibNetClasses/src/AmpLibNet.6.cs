@@ -155,9 +155,9 @@ namespace AmpLibNetClasses
                         // Terminates the result at lastchar so BytesToString stops there and
                         // leftovers from a longer earlier read are not returned.
                         MyMICRInfo.resultchar[nFirstChar] = 0;
-                        // Counts positions 0 through lastchar-1; if lastchar is 0 or negative the
+                        // Counts positions 0 through lastchar-1, kept within the buffer; if lastchar is 0 or negative the
                         // loop body never runs and both counts stay 0.
-                        nTotalWildCount = MyMICRInfo.lastchar - 1;
+                        nTotalWildCount = Math.Min(MyMICRInfo.lastchar, MyMICRInfo.resultchar.Length) - 1;
                         nIdx = 0;
                         while (nIdx <= nTotalWildCount)
                         {
@@ -346,7 +346,7 @@ namespace AmpLibNetClasses
                                     ReversedMICRInfo.resultchar[nFirstChar] = 0;
                                     nGoodChars = 0;
                                     nWildFaces = 0;
-                                    nBlankWildCount = ReversedMICRInfo.lastchar - 1;
+                                    nBlankWildCount = Math.Min(ReversedMICRInfo.lastchar, ReversedMICRInfo.resultchar.Length) - 1;
                                     nIdx = 0;
                                     while (nIdx <= nBlankWildCount)
                                     {
@@ -615,9 +615,6 @@ namespace AmpLibNetClasses
 	        DbgPrint("You have called ReadMICRRemit!\r\n");
 	      }
 	      m_ampMICRInfo.ZeroMemory();
-	      // The application directory is taken from the infile buffer right after zeroing it, so
-	      // it ends up as BytesToString of a cleared buffer.
-	      m_micr_szAppDirectory = BytesToString(m_ampMICRInfo.infile);
 	      MyCarInfo.ZeroMemory();
 	      string storageFilename = m_micr_szAppDirectory;
 	      int nStorageFilenameLength = storageFilename.Length; // Store the length to avoid recalculation
@@ -678,9 +675,7 @@ namespace AmpLibNetClasses
 	      ReversedMICRInfo.Initialize();
 	      MyMICRInfo.ZeroMemory();
 	      ReversedMICRInfo.ZeroMemory();
-	      // The reversed info's storage path is built separately from m_micr_szAppDirectory with
-	      // its own separator and is not the storageFilename built above.
-	      StringToBytes(m_micr_szAppDirectory + "\\\\storage.dat", ref ReversedMICRInfo.infile);
+	      StringToBytes(storageFilename, ref ReversedMICRInfo.infile);
 	      StringToBytes("", ref ReversedMICRInfo.outfile);
 	      pTestImage = m_pWorkImage;
 	      if (m_pWorkImage == (IntPtr)0)
