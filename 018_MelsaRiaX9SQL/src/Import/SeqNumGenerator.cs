@@ -48,9 +48,8 @@ namespace MelsaRia.X9SQL.Import
         public override int LastIdFromYesterday()
         {
             X9SQLDataContext db = new X9SQLDataContext(DBConnection);
-            // .Value throws if the function returns SQL NULL, for example when there is no row
-            // from the previous day.
-            return (db._fnLastItemIDFromYesterday().Value);
+            // SQL NULL, for example when there is no row from the previous day, counts as 0.
+            return (db._fnLastItemIDFromYesterday() ?? 0);
         }
 
         /// <summary>
