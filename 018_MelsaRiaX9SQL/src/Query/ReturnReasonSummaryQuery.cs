@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using static MelsaRia.X9SQL.Query.QueryBase;
 
@@ -24,9 +25,9 @@ namespace MelsaRia.X9SQL.Query
             m_SQL.AppendWithNoComma("	INNER JOIN _X937_01_File AS F ON F.FileID = C.FileID", ref sb);
             m_SQL.AppendWithNoComma("	WHERE F.IsIncoming = 1 AND I.IngestedItemStatus = 3", ref sb);
             if (dtFrom != null)
-                sb.AppendFormat("AND F.RecdDttm >= '{0}'", dtFrom);
+                sb.AppendFormat(CultureInfo.InvariantCulture, "AND F.RecdDttm >= '{0:yyyy-MM-ddTHH:mm:ss}'", dtFrom);
             if (dtTo != null)
-                sb.AppendFormat("AND F.RecdDttm <= '{0}'", dtTo);
+                sb.AppendFormat(CultureInfo.InvariantCulture, "AND F.RecdDttm <= '{0:yyyy-MM-ddTHH:mm:ss}'", dtTo);
             m_SQL.AppendWithNoComma("GROUP BY I.ReturnReason", ref sb);
             return sb.ToString();
         }
