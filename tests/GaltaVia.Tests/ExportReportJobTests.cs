@@ -212,6 +212,9 @@ public class ExportReportJobTests
         Assert.Contains(subject, s.Html);
         s.Post(new Dictionary<string, string> { { s.Name("btnClose"), "Close" } });
         Assert.DoesNotContain(subject, s.Html);
+        // A range with no log entries, applied on a postback, empties the summary.
+        s.Post(new Dictionary<string, string> { { s.Name("txtFromDate"), "1/1/2000" }, { s.Name("txtToDate"), "1/2/2000" }, { s.Name("btnApply"), "Apply" } });
+        Assert.DoesNotContain(">Details</a>", s.Html);
     }
 
     [Fact]

@@ -57,6 +57,20 @@ namespace IRDPrint.Tests
         }
 
         [Fact]
+        public void PdfJob_QualifiedReturnDrawsItsVoidIrdsAtTheQualifiedHeight()
+        {
+            string dir = Input.Folder();
+            x9IRD ird = Job(dir, Path.Combine(dir, "q.pdf"));
+            ird.IsQualifiedReturn = true;
+            x9Device device = x9Device.PdfFile();
+
+            device.Print(ird);
+
+            using (Bitmap voidFront = new Bitmap(device.VoidFrontPath))
+                Assert.Equal(429, voidFront.Height);
+        }
+
+        [Fact]
         public void TifJob_EngineAnswersLicenceRequired()
         {
             string dir = Input.Folder();

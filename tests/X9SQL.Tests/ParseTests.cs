@@ -141,5 +141,18 @@ namespace X9SQL.Tests
             Assert.Equal("123.52", X9SQLField.FormatValue(r85.RoutingNumberTotalAmount.Data, SqlDbType.Money));
             Assert.Equal("000002", r85.RoutingNumberItemCount.Data);
         }
+
+        [Fact]
+        public void AnAccountTotalsRecordKeepsItsFourteenDigitAmount()
+        {
+            X9FileBuilder b = X9FileBuilder.Standard();
+            b.Insert(14, "40", "987654320", X9FileBuilder.N(1, 18), X9FileBuilder.N(9, 18), X9FileBuilder.N(2, 12), X9FileBuilder.N(12345678901234, 14), "USER", "   ");
+
+            X9File f = ParseFile(b, "acct.x937");
+
+            X937Record40 r40 = f.Records.OfType<X937Record40>().Single();
+            Assert.Equal("123456789012.34", X9SQLField.FormatValue(r40.TotalItemAmount.Data, SqlDbType.Money));
+            Assert.Equal("USER", r40.UserField.Data);
+        }
     }
 }

@@ -40,5 +40,27 @@ namespace X9SQLService.Tests
             Assert.Empty(Directory.GetFiles(s.m_strOutboundX937ArchiveDir));
             Assert.Empty(Directory.GetFiles(s.m_strOutboundX937WorkDir));
         }
+
+        [Fact]
+        public void AReturnExceptionRowWithATwoLetterReasonIsInvalid()
+        {
+            var row = new MelsaRia.X9SQL.Update.ReturnException();
+            row.ParseCSV("\"123456780\",\"20240315\",\"1234\",\"\",\"\",\"2\",\"AB\",\"987654320\"");
+
+            System.Exception e = Assert.Throws<System.Exception>(() => row.Validate());
+            Assert.Contains("ReturnReason", e.Message);
+        }
+
+        [Fact]
+        public void AnInboundFileThatIsGoneIsGivenUpOnInsteadOfWaitedForThroughEveryTry()
+        {
+            string gone = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".x9");
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+
+            bool ready = MelsaRia.Tools.axFile.PauseUntilFileComplete(gone, 5, 100000, false, 0, 0);
+
+            Assert.False(ready);
+            Assert.True(watch.Elapsed.TotalSeconds < 30, "waited " + watch.Elapsed);
+        }
     }
 }
