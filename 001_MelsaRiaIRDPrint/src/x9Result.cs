@@ -142,7 +142,7 @@ namespace MelsaRia.IRDPrint
         /// </summary>
         public x9Result(int code)
         {
-            if (s_errorCodes.ContainsKey((int)code))
+            if (s_errorCodes.ContainsKey(code))
                 m_string = s_errorCodes[code];
             else
                 m_string = string.Format("unrecognized error, {0}", code);

@@ -266,8 +266,7 @@ namespace MelsaRia.IRDPrint
         /// </summary>
         public void Save()
         {
-            string result = JsonConvert.SerializeObject(this);
-            File.WriteAllText(Path.Combine(Path.GetDirectoryName(Application.UserAppDataPath),  "ampIRD.json"), result);
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(Application.UserAppDataPath),  "ampIRD.json"), JsonConvert.SerializeObject(this));
         }
     }
 }

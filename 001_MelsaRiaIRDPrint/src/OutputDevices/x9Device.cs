@@ -343,8 +343,8 @@ namespace MelsaRia.IRDPrint.OutputDevices
                                 PointF offsetPoint = new PointF(250, 25);
                                 graphics.DrawImage(img, offsetPoint);
                                 // Column 43 gives 850 - (537.5 + 31.25) = 281.25.
-                                float ewalletoffset = XMicrPosInchesX100(43, 850, 31.25F);
-                                PointF sampleOffsetPoint = new PointF(ewalletoffset, 316);
+                                float micrSampleX = XMicrPosInchesX100(43, 850, 31.25F);
+                                PointF sampleOffsetPoint = new PointF(micrSampleX, 316);
                                 String sample = "A979797979A";
                                 System.Drawing.Brush brush = new SolidBrush(Color.Black);
                                 RectangleF rect = new RectangleF(sampleOffsetPoint, new Size(200, 20));

@@ -85,13 +85,13 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                     // Back-side pages take the back offsets, so each side of the duplex sheet can
                     // be aligned on its own. The float offsets are truncated to whole hundredths
                     // of an inch.
-                    int front_Xoffset = (int)(IsFront ? m_front_Xoffset : m_back_Xoffset);
-                    int front_Yoffset = (int)(IsFront ? m_front_Yoffset : m_back_Yoffset);
+                    int sideXoffset = (int)(IsFront ? m_front_Xoffset : m_back_Xoffset);
+                    int sideYoffset = (int)(IsFront ? m_front_Yoffset : m_back_Yoffset);
 
                     // Graphics origin sits at the hard margin, so subtracting it anchors the image
                     // at the physical corner of the sheet, plus the configured offset.
-                    PointF irdLocation = new PointF(0 - pb.HardMarginLeft + front_Xoffset,
-                        0 - pb.HardMarginTop + front_Yoffset);
+                    PointF irdLocation = new PointF(0 - pb.HardMarginLeft + sideXoffset,
+                        0 - pb.HardMarginTop + sideYoffset);
 
                     if(m_isRNL) {
                         using(Image irdImg = GetIrd(m_imageIndex)) {

@@ -97,7 +97,7 @@ namespace MelsaRia.IRDPrint.OutputDevices {
                 // Reads the OEM value from the registry. The third argument is the fallback
                 // GetValue returns when the value is missing under an existing key.
                 printOptions.szCustomerId = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\MelsaRia", "OEM", "");
-                printOptions.nCompression = 3;
+                printOptions.nCompression = (int)CompressionType.G32D;
                 printOptions.nOutputDPI = ird.DPI;
 
                 // panel function

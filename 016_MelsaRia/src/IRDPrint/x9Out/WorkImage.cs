@@ -583,15 +583,15 @@ namespace MelsaRia.IRDPrint.x9Out {
             int x = (int)(r.X * m_xDPI + 0.5);
             int w = (int)(r.Width * m_xDPI + 0.5);
             int y = (int)(r.Y * m_yDPI + 0.5);
-            int z = (int)(r.Height * m_yDPI + 0.5);
-            x9Trace.WriteLine("x: " + x + ", y: " + y + ", w: " + w + ", h: " + z);
+            int height = (int)(r.Height * m_yDPI + 0.5);
+            x9Trace.WriteLine("x: " + x + ", y: " + y + ", w: " + w + ", h: " + height);
             x9Trace.WriteLine("m_dx: " + m_dx + ", m_dy: " + m_dy);
             // Skips the copy when the rectangle already covers the whole image.
-            if (x > 0 || y > 0 || w < m_dx || z < m_dy) {
+            if (x > 0 || y > 0 || w < m_dx || height < m_dy) {
                 if ((amp = m_amplib.AmpCreateWorkImage(out h, 0, 0)) != 0) {
                     x9Trace.WriteLine("AmpCreateWorkImage: " + amp);
                 }
-                else if ((amp = m_amplib.AmpSetImageMetrics(m_workImage, w, z, x, y)) != 0) {
+                else if ((amp = m_amplib.AmpSetImageMetrics(m_workImage, w, height, x, y)) != 0) {
                     x9Trace.WriteLine("AmpSetImageMetrics: " + amp);
                 }
                 else if ((amp = m_amplib.AmpCopyImage(m_workImage, h)) != 0) {
@@ -811,8 +811,8 @@ namespace MelsaRia.IRDPrint.x9Out {
             float w = (float)m_dx / m_xDPI;
             float h = (float)m_dy / m_yDPI;
             x9Trace.WriteLine("w: " + w + ", h: " + h);
-            int dstW = (int)((float)w * hScale * DPI);
-            int dstH = (int)((float)h * vScale * DPI);
+            int dstW = (int)(w * hScale * DPI);
+            int dstH = (int)(h * vScale * DPI);
             x9Trace.WriteLine("dstW: " + dstW + " == " + m_dx + "?");
             x9Trace.WriteLine("dstH: " + dstH + " == " + m_dy + "?");
             // Resampling is skipped when the pixel size already matches, but the resolution is

@@ -178,8 +178,7 @@ namespace MelsaRia.IRDPrint.x9Out
         /// </summary>
         protected ImageCodecInfo GetEncoder(ImageFormat format)
         {
-            ImageCodecInfo[] codecs = ImageCodecInfo.GetImageDecoders();
-            foreach (ImageCodecInfo codec in codecs)
+            foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageDecoders())
             {
                 if (codec.FormatID == format.Guid)
                 {
@@ -261,10 +260,10 @@ namespace MelsaRia.IRDPrint.x9Out
                     {
                         Graphics.DrawImage(output, (float)x, (float)y);
                     }
-                    catch (Exception x9access)
+                    catch (Exception ex)
                     {
                         // may generate an exception ("A generic error occurred in GDI")
-                        x9Trace.WriteLine(x9access);
+                        x9Trace.WriteLine(ex);
                     }
                     if (bVOID)
                     {
@@ -274,9 +273,9 @@ namespace MelsaRia.IRDPrint.x9Out
                         FontFamily FF = new FontFamily("Arial");
                         // Font size is the smaller of the width/2.44 and height/0.74 ratios, so
                         // the word fits both dimensions of the image.
-                        float hd = ((float)theBitmap.DX / (float)theBitmap.xDPI) / 2.44F;
-                        float wd = ((float)theBitmap.DY / (float)theBitmap.yDPI) / 0.74F;
-                        float size = hd < wd ? hd : wd;
+                        float sizeByWidth = ((float)theBitmap.DX / (float)theBitmap.xDPI) / 2.44F;
+                        float sizeByHeight = ((float)theBitmap.DY / (float)theBitmap.yDPI) / 0.74F;
+                        float size = sizeByWidth < sizeByHeight ? sizeByWidth : sizeByHeight;
                         GP.AddString("VOID", FF, 0, size, new PointF((float)x, (float)y), SF);
                         RectangleF rect = GP.GetBounds();
                         GraphicsState save = Graphics.Save();
@@ -395,7 +394,7 @@ namespace MelsaRia.IRDPrint.x9Out
                     }
                 }
                 else
-                    result = 200;
+                    result = (int)ampERR.FOLDEREXISTS;
             }
             else
             {

@@ -286,8 +286,8 @@ namespace MelsaRia.IRDPrint.x9Out
       {
         WorkImage workImage = new WorkImage( path, index );
         workImage.InputCrop = m_inpDimensions;
-        workImage.OutputLocation = new PointF( (float)m_bounds.X, (float)m_bounds.Y );
-        workImage.CanvasSize = new SizeF( (float)m_bounds.Width, (float)m_bounds.Height );
+        workImage.OutputLocation = new PointF( m_bounds.X, m_bounds.Y );
+        workImage.CanvasSize = new SizeF( m_bounds.Width, m_bounds.Height );
         float pageWidth = m_curPAPER.W - m_leftMargin * 2f;
         float pageHeight = m_curPAPER.H - m_topMargin * 2f;
         workImage.PrintablePage = new RectangleF( m_leftMargin, m_topMargin, pageWidth, pageHeight );
@@ -758,8 +758,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
         if ( m_hPrinter != IntPtr.Zero )
         {
-          string jobCommand = "\u001b&" + m_currentTray + "T" ;
-          WriteIPCL( jobCommand );
+          WriteIPCL( "\u001b&" + m_currentTray + "T" );
         }
       }
     }
@@ -785,7 +784,7 @@ namespace MelsaRia.IRDPrint.x9Out
     {
       if ( (IntPtr.Zero != m_hPrinter) && (0 == StartPagePrinter( m_hPrinter )) )
       {
-        return 60;
+        return (int)ampERR.PRINTFAIL;
       }
 
       if ( 0 == m_side )
@@ -925,7 +924,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
         if ( 0 == jobID )
         {
-          return 60;
+          return (int)ampERR.PRINTFAIL;
         }
       }
 
@@ -1013,8 +1012,8 @@ namespace MelsaRia.IRDPrint.x9Out
       PointF[] relPos = new PointF[lines];
       Double totalHeight = 0.0;
       Int32 maxLength = 0;
-      Double cpi = 1.0 / m_cpi;
-      Double lpi = 1.0 / m_lpi;
+      Double charWidth = 1.0 / m_cpi;
+      Double lineHeight = 1.0 / m_lpi;
 
       for ( Int32 i = 0; i < lines; i++ )
       {
@@ -1031,8 +1030,8 @@ namespace MelsaRia.IRDPrint.x9Out
         split[i] = s;
       }
 
-      Double rectWidth = (Double)maxLength * cpi;
-      Double rectHeight = (Double)lines * lpi;
+      Double rectWidth = (Double)maxLength * charWidth;
+      Double rectHeight = (Double)lines * lineHeight;
       float xOffset = 0f;
       float yOffset = 0f;
 
@@ -1077,12 +1076,12 @@ namespace MelsaRia.IRDPrint.x9Out
         {
           case ampALIGNMENT.Center: 
           {
-            relPos[i].X += (float)(((rectWidth - (lineLengths[i] * cpi))) / 2);
+            relPos[i].X += (float)(((rectWidth - (lineLengths[i] * charWidth))) / 2);
             break;
           }
           case ampALIGNMENT.Far:
           {
-            relPos[i].X += (float)((rectWidth - (lineLengths[i] * cpi)));
+            relPos[i].X += (float)((rectWidth - (lineLengths[i] * charWidth)));
             break;
           }
         }
@@ -1090,7 +1089,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
       for ( Int32 i = 0; i < lines; i++ )
       {
-        relPos[i].Y += (float)(lpi);
+        relPos[i].Y += (float)(lineHeight);
         WriteText( split[i], relPos[i] );
       }
 
@@ -1139,8 +1138,7 @@ namespace MelsaRia.IRDPrint.x9Out
     {
       if ( m_hPrinter != IntPtr.Zero )
       {
-        string s = new string( c, 1 );
-        return Write( s );
+        return Write( new string( c, 1 ) );
       }
 
       if ( null != m_fileStream )

@@ -155,8 +155,7 @@ namespace MelsaRia.IRDPrint.x9Out
 			{
 				try
 				{
-					string dir =  m_filename;
-					m_doc.Save(dir);
+					m_doc.Save(m_filename);
 					if (m_generateSemaphoreFiles)
 					{
 						// The marker file is created empty. Because it is created after Save, it
@@ -229,8 +228,8 @@ namespace MelsaRia.IRDPrint.x9Out
 
 				image = new WorkImage(path, index);
 				image.InputCrop = new System.Drawing.RectangleF((float)m_inpDimensions.X, (float)m_inpDimensions.Y, (float)m_inpDimensions.Width, (float)m_inpDimensions.Height);
-				image.OutputLocation = new System.Drawing.PointF((float)m_bounds.X, (float)m_bounds.Y);
-				image.CanvasSize = new System.Drawing.SizeF((float)m_bounds.Width, (float)m_bounds.Height);
+				image.OutputLocation = new System.Drawing.PointF(m_bounds.X, m_bounds.Y);
+				image.CanvasSize = new System.Drawing.SizeF(m_bounds.Width, m_bounds.Height);
 				image.PrintablePage = new System.Drawing.RectangleF(0.0f, 0.0f, m_pageWidth, m_pageHeight);
 				// A zero bounds width or height means the whole page is used as the canvas.
 				if ((image.CanvasSize.Width == 0) || (image.CanvasSize.Height == 0))

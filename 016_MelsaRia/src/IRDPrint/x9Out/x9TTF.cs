@@ -72,8 +72,7 @@ namespace MelsaRia.IRDPrint.x9Out
 
         public float MeasureString(XGraphics g, string s)
         {
-            XSize size = g.MeasureString(s, m_font);
-            return (float)size.Width;
+            return (float)g.MeasureString(s, m_font).Width;
         }
 
         public void Setup(int dpi, double cpi, double lpi, ampROTATION angle)

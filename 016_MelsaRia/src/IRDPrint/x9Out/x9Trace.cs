@@ -25,8 +25,7 @@ namespace MelsaRia.IRDPrint.x9Out
                     // An IntPtr.Size of 8 means a 64-bit process. Any other size loads the 32-bit
                     // library.
                     m_if = (IntPtr.Size != 8) ? (x9Trace_IF)new x9Trace_32() : new x9Trace_64();
-                    string folder = x9Folder.CurrentDirectory;
-                    Trace.WriteLine("Setup - " + folder);
+                    Trace.WriteLine("Setup - " + x9Folder.CurrentDirectory);
                 }
             }
         }

@@ -59,8 +59,7 @@ namespace MelsaRia.Tools.Extensions {
             if (!dt.HasValue) return 0;
             // A date in the future gives a negative count; the cast truncates toward zero, so 90
             // seconds gives 1.
-            var s = DateTime.Now - dt.Value;
-            return (int)s.TotalMinutes;
+            return (int)(DateTime.Now - dt.Value).TotalMinutes;
         }
 
         /// <summary>Is within the specified number of seconds after the compare datetime.</summary>
