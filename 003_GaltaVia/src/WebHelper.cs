@@ -68,10 +68,10 @@ public static class WebHelper
         bool bIsALLListItem = rblStatus.SelectedItem.Text.ToUpper() == BrowseEventArgs.StatusFilterText(BrowseEventArgs.BrowseStatus.All).ToUpper();
 
         ItemDetailCriteria stCriteria = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.ItemStatus);
-        ItemDetailCriteria isVoiding = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IngestedItemStatus);
+        ItemDetailCriteria ingestedStatusCriteria = criteriaList.Find(IDC => IDC.FieldTag == EItemDetailField.IngestedItemStatus);
 
         if (stCriteria != null) criteriaList.Remove(stCriteria);
-        if (isVoiding != null) criteriaList.Remove(isVoiding);
+        if (ingestedStatusCriteria != null) criteriaList.Remove(ingestedStatusCriteria);
 
         int itemStatus = Convert.ToInt32(GetItemStatusFromValue(rblStatus));
         if (!bIsALLListItem)
@@ -88,7 +88,6 @@ public static class WebHelper
     }
     public static int GetALLIndex()
     {
-        int allIndex = 5;
-        return allIndex;
+        return 5;
     }
 }

@@ -139,8 +139,7 @@ public partial class ucBrowseDups : System.Web.UI.UserControl
 
         Session["DrillFrom"] = "ViewDups";
         int ItemID = System.Convert.ToInt32(grdMatches.SelectedDataKey.Value);
-        string lblItemID = "";
-        NotifyParent(BrowseEventArgs.BrowseAction.ShowItem, ItemID, lblItemID);
+        NotifyParent(BrowseEventArgs.BrowseAction.ShowItem, ItemID, "");
     }
 
     public void DisplayItems(int DrillID, BrowseEventArgs.BrowseLevel Level, 

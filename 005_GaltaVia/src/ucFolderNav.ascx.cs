@@ -167,8 +167,7 @@ public partial class ucFolderNav : System.Web.UI.UserControl
 
     bool CheckExtensionExists(string Extension)
     {
-        FileInfo ImageFile = new FileInfo(Request.PhysicalApplicationPath + "Images\\" + Extension + ".gif");
-        return ImageFile.Exists;
+        return new FileInfo(Request.PhysicalApplicationPath + "Images\\" + Extension + ".gif").Exists;
     }
 	
 	public string ErrorMessage

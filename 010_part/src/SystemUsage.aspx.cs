@@ -120,8 +120,7 @@ public class SystemUsage : System.Web.UI.Page, IRequiresSessionState
 
 	private void grdUsage_PageIndexChanged(Object source, DataGridPageChangedEventArgs e)
 	{
-		int pageIndex = e.NewPageIndex;
-        LoadData(pageIndex);
+        LoadData(e.NewPageIndex);
 	}	
 	
 	private void rblRange_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -41,9 +41,7 @@ public partial class AMP_X9UsageReport : AuthorizedPageBase
     /// </summary>
     private DateTime GetStartDate()
     {
-        DateTime start;
-        start = new DateTime(DateTime.Now.Year - 1, 1, 1);
-        return start;
+        return new DateTime(DateTime.Now.Year - 1, 1, 1);
     }
 
     private List<ReportParameter> GrabDates()

@@ -422,8 +422,7 @@ public partial class X9BrowseDocument : AuthorizedPageBase
         {
             string connectionString = ConfigurationManager.ConnectionStrings["AX9SQLConnect"].ToString();
 
-            Int32 fileID = ID;
-            X9Maintain.DeleteFile(connectionString, fileID, true);
+            X9Maintain.DeleteFile(connectionString, ID, true);
             PostMessage("File has been removed.");
         }
         catch (Exception exc)

@@ -379,9 +379,9 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
             return false;
         }
 
-        // Despite its name, this flag is set when any field fails. The method returns its
-        // negation, so true means every field passed.
-        bool Valid = false;
+        // Set when any field fails. The method returns its negation, so true means every field
+        // passed.
+        bool anyInvalid = false;
 
         // Every typed field is checked here, not just those chosen by sof. An invalid value in an
         // unrelated box therefore blocks even a single-field search. Each failure posts its own
@@ -389,65 +389,65 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
         if (!RoutingNumberAppearsValid(txtFindRouting1Low.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!RoutingNumberAppearsValid(txtFindRouting1High.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!RoutingNumberAppearsValid(txtFindRouting2Low.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!RoutingNumberAppearsValid(txtFindRouting2High.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!DateAppearsValid(txtFindDateLow.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!DateAppearsValid(txtFindDateHigh.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!AmountAppearsValid(txtFindAmountLow.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!AmountAppearsValid(txtFindAmountHigh.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!SequenceNumberAppearsValid(txtFindFRBDINLow.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!SequenceNumberAppearsValid(txtFindFRBDINHigh.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!DateAppearsValid(txtFindFRBDINDateLow.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
         if (!DateAppearsValid(txtFindFRBDINDateHigh.Text.Trim(), false))
         {
             myMP.PostMessage(ErrorMessage);
-            Valid = true;
+            anyInvalid = true;
         }
 
-        return !Valid;
+        return !anyInvalid;
     }
 
     private bool AccountAppearsValid(string Account, bool Required)
@@ -837,8 +837,7 @@ public partial class AMP_X9FindDocument : AuthorizedPageBase
 
     protected void BrowseActionHandler(object sender, BrowseEventArgs BEA)
     {
-        BrowseEventArgs.BrowseAction action = BEA.Action;
-        switch (action)
+        switch (BEA.Action)
         {
             case BrowseEventArgs.BrowseAction.ShowItem:
                 ShowData(BEA.SelectedID, BEA.ReturnItemID);

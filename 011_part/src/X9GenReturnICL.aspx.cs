@@ -78,8 +78,8 @@ public partial class X9GenReturnICL : AuthorizedPageBase
         X9Query db = Globals.NewX9Query();
         List<ItemDetailCriteria> Criteria = new List<ItemDetailCriteria>();
         List<string> Vals = new List<string>();
-        Vals.Add(1.ToString());
-        Vals.Add(4.ToString());
+        Vals.Add(((int)EItemStatus.MarkedForReturned).ToString());
+        Vals.Add(((int)EItemStatus.InvalidForReturn).ToString());
         ItemDetailCriteria idc = new ItemDetailCriteria(EItemDetailField.ItemStatus, Vals, EFieldOrder.Ascending);
         Criteria.Add(idc);
         QueryOptions Options = new QueryOptions();
@@ -201,7 +201,7 @@ public partial class X9GenReturnICL : AuthorizedPageBase
         QueryOptions Options = new QueryOptions();
         X9Query db = Globals.NewX9Query();
         List<ItemDetailCriteria> Criteria = new List<ItemDetailCriteria>();
-        Criteria.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, 1.ToString(), EFieldOrder.NoOrder));
+        Criteria.Add(new ItemDetailCriteria(EItemDetailField.ItemStatus, ((int)EItemStatus.MarkedForReturned).ToString(), EFieldOrder.NoOrder));
         Options.QueryRows = EQueryRows.All;
         List<ItemDetail> items = new List<ItemDetail>();
         try

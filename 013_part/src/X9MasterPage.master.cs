@@ -43,7 +43,7 @@ public partial class X9MasterPage : System.Web.UI.MasterPage
     {
         get
         {
-            return (string)(ConfigurationManager.AppSettings["WebSiteLogo"]) ?? String.Empty;
+            return ConfigurationManager.AppSettings["WebSiteLogo"] ?? String.Empty;
         }
         set
         {
@@ -55,7 +55,7 @@ public partial class X9MasterPage : System.Web.UI.MasterPage
     {
         get
         {
-            return (string)(ConfigurationManager.AppSettings["CreatedBy"]) ?? String.Empty;
+            return ConfigurationManager.AppSettings["CreatedBy"] ?? String.Empty;
         }
         set
         {
@@ -67,7 +67,7 @@ public partial class X9MasterPage : System.Web.UI.MasterPage
     {
         get
         {
-            return (string)(ConfigurationManager.AppSettings["Creator"]) ?? String.Empty;
+            return ConfigurationManager.AppSettings["Creator"] ?? String.Empty;
         }
         set
         {
@@ -79,7 +79,7 @@ public partial class X9MasterPage : System.Web.UI.MasterPage
     {
         get
         {
-            return (string)(ConfigurationManager.AppSettings["CreatorURL"]) ?? String.Empty;
+            return ConfigurationManager.AppSettings["CreatorURL"] ?? String.Empty;
         }
         set
         {
@@ -198,10 +198,9 @@ public partial class X9MasterPage : System.Web.UI.MasterPage
         {
             PageURL = Page.ResolveUrl(PageURL);
         }
-        string retVal = Popup ?
+        return Popup ?
         String.Format("<a href=\"javascript:window.open('{0}{1}','','')\">{2}</a>", Prefix, PageURL, PageName) :
         String.Format("<a href='{0}{1}'>{2}</a>", Prefix, PageURL, PageName);
-        return retVal;
     }
 
 }

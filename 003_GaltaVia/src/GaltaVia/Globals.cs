@@ -88,8 +88,7 @@ namespace GaltaVia
             {
                 List<ReturnReasonItem> RRs = new List<ReturnReasonItem>();
 
-                List<_ReturnCodes> LRRs = GlobalSettings.ReturnCodes;
-                foreach (_ReturnCodes rc in LRRs)
+                foreach (_ReturnCodes rc in GlobalSettings.ReturnCodes)
                 {
                     RRs.Add(new ReturnReasonItem(GlobalSettings.GetReason(rc.Code), rc.Code.ToString()));
                 }
@@ -148,16 +147,16 @@ namespace GaltaVia
         {
             if (AuthType() == AuthTypeSetting.AD)
             {
-                IPrincipal principalClassImIm = HttpContext.Current.User;
+                IPrincipal principal = HttpContext.Current.User;
 
                 switch (Role)
                 {
                     case RoleSetting.User:
-                        return principalClassImIm.IsInRole(ConfigurationManager.AppSettings["UserGroup"]);
+                        return principal.IsInRole(ConfigurationManager.AppSettings["UserGroup"]);
                     case RoleSetting.SuperUser:
-                        return principalClassImIm.IsInRole(ConfigurationManager.AppSettings["SuperUserGroup"]);
+                        return principal.IsInRole(ConfigurationManager.AppSettings["SuperUserGroup"]);
                     case RoleSetting.Admin:
-                        return principalClassImIm.IsInRole(ConfigurationManager.AppSettings["AdminGroup"]);
+                        return principal.IsInRole(ConfigurationManager.AppSettings["AdminGroup"]);
                     default:
                         break;
                 }

@@ -16,7 +16,7 @@ namespace GaltaVia
         {
             // Zero when never set; the cast is kept inside so the unboxed value is a short.
             get { return (short)(ViewState["TabIndex"] ?? (short)0); }
-            set { ViewState["TabIndex"] = (short)value; }
+            set { ViewState["TabIndex"] = value; }
         }
 
         /// <summary>
