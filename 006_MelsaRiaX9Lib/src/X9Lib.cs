@@ -1620,7 +1620,7 @@ namespace MelsaRia.X9Lib
 
                 result = (X9Result)oNative.ax9PrintReady(fileName, ref p, ref p2);
 
-                data = p.szData.ToString();
+                data = p.szData;
                 dataLength = p.nDataLength;
             }
             catch (Exception ex)
@@ -1836,7 +1836,7 @@ namespace MelsaRia.X9Lib
                 // and bundle limit switched off, and images not converted, regardless of the
                 // instance properties. 937 data is written as EBCDIC with Motorola byte order and
                 // Intel-order TIFFs.
-                p.nVersion61Dest = 15; // UCD
+                p.nVersion61Dest = (int)X9RecordFormat.UCD;
                 p.bNonABAtoCredit = false;
                 p.nRepairThreshold = 0;
                 p.nMaxImageSize = 0;
@@ -1879,7 +1879,7 @@ namespace MelsaRia.X9Lib
                 }
 
                 // Reverse of ConvertToUCD: source version 15 is written as version 1.
-                p.nVersion61Sour = 15; //UCD
+                p.nVersion61Sour = (int)X9RecordFormat.UCD;
                 p.nVersion61Dest = 1; //Default937
                 p.bNonABAtoCredit = false;
                 p.nRepairThreshold = 0;
@@ -2532,7 +2532,7 @@ namespace MelsaRia.X9Lib
 
                 result = (X9Result)oNative.ax9GetField(fileName, ref p, ref p2);
 
-                data = p.szData.ToString();
+                data = p.szData;
             }
             catch (Exception ex)
             {
@@ -2753,7 +2753,7 @@ namespace MelsaRia.X9Lib
 
                 result = (X9Result)oNative.ax9DupFileTest(fileName, histName, ref p);
 
-                data = p.szData.ToString();
+                data = p.szData;
             }
             catch (Exception ex)
             {
@@ -2784,7 +2784,7 @@ namespace MelsaRia.X9Lib
 
                 result = (X9Result)oNative.ax9DupFileTestAdd(fileName, histName, ref p);
 
-                data = p.szData.ToString();
+                data = p.szData;
             }
             catch (Exception ex)
             {
@@ -3103,7 +3103,7 @@ namespace MelsaRia.X9Lib
 
                 result = (X9Result)oNative.ax9ExchangeReady(fileName, ref p, ref p2);
 
-                data = p.szData.ToString();
+                data = p.szData;
                 dataLength = p.nDataLength;
             }
             catch (Exception ex)
@@ -4206,11 +4206,11 @@ namespace MelsaRia.X9Lib
                     return result;
                 }
 
-                string nFileType = "";
+                string testFileIndicator = "";
                 LogX9Parameters(fileName, p);
 
                 result = (X9Result)oNative.ax9HeaderInFile(
-                    ref p, fileName, ref nFileType, ref immedDestRouting, ref immedOrigRouting, ref immedDestName,
+                    ref p, fileName, ref testFileIndicator, ref immedDestRouting, ref immedOrigRouting, ref immedDestName,
                     ref immedOrigName, ref fileCreationDate, ref fileCreationTime, ref fileIDModifier);
             }
             catch (Exception ex)
@@ -4882,7 +4882,7 @@ namespace MelsaRia.X9Lib
                 result = (X9Result)oNative.ax9GetFieldTOC(
                         fileName, ref p, ref p2, tocCount, pToc);
 
-                data = p.szData.ToString();
+                data = p.szData;
             }
             catch (Exception ex)
             {
@@ -5385,8 +5385,7 @@ namespace MelsaRia.X9Lib
 
         internal string GetExecutingDirectory()
         {
-            string currentExecutingDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            return currentExecutingDirectory;
+            return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         }
 
         public X9Result ParseAccountCheckTrans(string auxOnUs, string onUs,

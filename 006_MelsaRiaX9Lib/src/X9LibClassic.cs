@@ -765,7 +765,7 @@ namespace MelsaRia.X9Lib
 		{
 			ax9.EnableVerboseLogging = axConvert.IntToBool(traceEnableFlag);
 			ax9.LogFile = traceFile;
-			return (int)0;
+			return 0;
 		}
 
 		public int OutputTraceMessage(string traceMessage)

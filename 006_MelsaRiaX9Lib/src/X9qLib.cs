@@ -574,13 +574,13 @@ namespace MelsaRia.X9Lib
 				ClearX9Parameters(ref x9param);
 				X9ExchangeParameters x9ToughParameters = new X9ExchangeParameters();
 				ClearX9ExchangeParameters(ref x9ToughParameters);
-				StringBuilder workingDirBuilder;
+				StringBuilder dataBuilder;
 				X9Parameters2 x9param2;
 
 				// Start fills x9param and x9param2 through out parameters, which replaces the
 				// cleared x9param created above. When Start fails, the native check is skipped and
 				// Finish still runs.
-				eResult = Start(out x9param, out x9param2, out workingDirBuilder);				
+				eResult = Start(out x9param, out x9param2, out dataBuilder);				
 				if(eResult != X9Result.Success)
 				{
 					Finish(fileName, ref eResult);				
@@ -600,7 +600,7 @@ namespace MelsaRia.X9Lib
 				// ref. SetToughTIFFParameters reset it to 0 beforehand.
 				pnPickCount = x9ToughParameters.nPickCount;
 				
-				textResult = x9param.szData.ToString();
+				textResult = x9param.szData;
 				lengthResult = x9param.nDataLength;
 			}
 			catch(Exception e) { HandleException(e, ref eResult); }

@@ -87,7 +87,7 @@ namespace AmpLibNetClasses
                     {
                         throw new System.IO.FileNotFoundException("ampImage: SaveImageToMemoryTest - file not found");
                     }
-                    else if (result == 47 || result == 71)
+                    else if (result == AmpLibAPI.ampERR_INVARG || result == AmpLibAPI.ampERR_FTYPE)
                     {
                         throw new Exception("ampImage: SaveImageToMemoryTest - invalid argument");
                     }
@@ -239,7 +239,7 @@ namespace AmpLibNetClasses
                 {
                     throw new Exception("ampImage: SaveImageToMemory - file not found");
                 }
-                if (result == 47 || result == 71)
+                if (result == AmpLibAPI.ampERR_INVARG || result == AmpLibAPI.ampERR_FTYPE)
                 {
                     throw new Exception("ampImage: SaveImageToMemory - invalid argument");
                 }
@@ -333,9 +333,9 @@ namespace AmpLibNetClasses
                         {
                             // The engine takes this value by ref alongside the explicit source and
                             // destination sizes.
-                            int scalePercent = 50;
+                            int threshold = 50;
                             status = AmpLibAPI.ampScaleImage
-                            (ref m_pWorkImage, ref m_pScaledWorkImage, ref scalePercent, ref imgWidth, ref nDestWidth, ref imgHeight, ref nDestHeight);
+                            (ref m_pWorkImage, ref m_pScaledWorkImage, ref threshold, ref imgWidth, ref nDestWidth, ref imgHeight, ref nDestHeight);
                         }
                         else if (bitDepth == 1)
                         {
@@ -513,7 +513,7 @@ namespace AmpLibNetClasses
                         DbgPrint("FilterImage: ampFilterImage passed.\r\n");
                     }
                 }
-                else if (result == 47)
+                else if (result == AmpLibAPI.ampERR_INVARG)
                 {
                     throw new Exception("ampImage: FilterImage - invalid argument");
                 }
@@ -561,7 +561,7 @@ namespace AmpLibNetClasses
                         DbgPrint("FrameImage: ampFrameGrayImageEx passed.\r\n");
                     }
                 }
-                else if (result == 47)
+                else if (result == AmpLibAPI.ampERR_INVARG)
                 {
                     throw new Exception("ampImage: FrameImage - invalid argument");
                 }
@@ -732,7 +732,7 @@ namespace AmpLibNetClasses
                 {
                     DbgPrint("SaveImageToClipboard: Image does not exist\r\n");
                 }
-                result = 3;
+                result = AmpLibAPI.ampERR_NOIMAGE;
             }
             else
             {
@@ -1104,17 +1104,17 @@ namespace AmpLibNetClasses
                             // selects op 8.
                             if (nValue1 == 0)
                             {
-                                processOp = 6;
+                                processOp = GREYOP_LOTHRESH;
                                 status = AmpLibAPI.ampGreyImageProcess(ref m_pWorkImage, ref processOp);
                             }
                             else if (nValue1 == 1)
                             {
-                                processOp = 7;
+                                processOp = GREYOP_MEDTHRESH;
                                 status = AmpLibAPI.ampGreyImageProcess(ref m_pWorkImage, ref processOp);
                             }
                             else
                             {
-                                processOp = 8;
+                                processOp = GREYOP_HITHRESH;
                                 status = AmpLibAPI.ampGreyImageProcess(ref m_pWorkImage, ref processOp);
                             }
                             if (status == 0)

@@ -125,14 +125,13 @@ namespace AmpLibNetClasses
             // and copy the current image to a temp grayscale image.
             // We improve and convert the grayscale image to black and white.
 
-            int nMethodResult = 0;
             int nStatus;
             // These fields act both as input and as output. The width limits set here select which
             // runs are counted, and the totals are read back after the native call.
             var RunsInfo = new ampRUNSINFO();
             IntPtr pSourceImage, pBWWorkImage = IntPtr.Zero, pGrayWorkImage = IntPtr.Zero;
             int nXPixelSize = 0, nYPixelSize = 0;
-            int nXRes = 0, nYRes = 0, lpPixmapBitmapOffset = 0, lpPixmapBitmapSize = 0, nBytesPerPixel = 0;
+            int nXRes = 0, nYRes = 0, lpPixmapBitmapOffset = 0, lpPixmapBitmapSize = 0, nBitsPerPixel = 0;
 
             if (m_nDebugTraceEnable != 0)
             {
@@ -152,15 +151,14 @@ namespace AmpLibNetClasses
             if (pSourceImage == IntPtr.Zero)
             {
                 nStatus = 1; // Working image is empty
-                nMethodResult = nStatus;
-                return nMethodResult;
+                return nStatus;
             }
 
-            nStatus = ampGetGrayImageMetrics(ref pSourceImage, ref nXPixelSize, ref nYPixelSize, ref nXRes, ref nYRes, ref lpPixmapBitmapOffset, ref lpPixmapBitmapSize, ref nBytesPerPixel);
+            nStatus = ampGetGrayImageMetrics(ref pSourceImage, ref nXPixelSize, ref nYPixelSize, ref nXRes, ref nYRes, ref lpPixmapBitmapOffset, ref lpPixmapBitmapSize, ref nBitsPerPixel);
             // Fewer than 8 bytes per pixel counts as bilevel, so runs are counted directly on the
             // work image. Otherwise the image is first converted to black and white in temporary
             // images.
-            if (nBytesPerPixel < 8)
+            if (nBitsPerPixel < 8)
             {
                 nStatus = ampGetRunsInfo(ref pSourceImage, ref RunsInfo);
             }
@@ -237,8 +235,7 @@ namespace AmpLibNetClasses
                 DbgPrint("      Total Black Runs = " + nTotalBlackRuns + "\r\n");
             }
 
-            nMethodResult = nStatus;
-            return nMethodResult;
+            return nStatus;
         }
 
         public int CheckImageQuality(int nFrontInput, int nCornerSampleXSize, int nCornerSampleYSize,

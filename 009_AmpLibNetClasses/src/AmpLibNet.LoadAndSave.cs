@@ -240,7 +240,7 @@ namespace AmpLibNetClasses {
 
             // Copies exactly 17 characters, indexes 0 through 16. m_micr_szTranslator must hold at
             // least 17 characters, or indexing throws.
-            for (a = 0; a <= 16; a++) {
+            for (a = 0; a < CODEMAX; a++) {
                 ampMI.translator[a] = (byte)Strings.Asc(m_micr_szTranslator[a]);
             }
 
@@ -729,8 +729,8 @@ namespace AmpLibNetClasses {
 
                 // Gray work images get process 2 applied after creation. Bilevel ones skip it.
                 if (nError == (int)AmpLibAPI.ampStatus.e_ampSuccess & m_nPixelBitDepth == 8) {
-                    int nDirection = 2;
-                    nError = AmpLibAPI.ampGrayProcesses(ref m_pWorkImage, ref nDirection);
+                    int nGrayProcess = 2;
+                    nError = AmpLibAPI.ampGrayProcesses(ref m_pWorkImage, ref nGrayProcess);
                 }
                 nStatus = nError;
                 m_bImageIsLoaded = true;

@@ -28,8 +28,8 @@ namespace AmpLibNetClasses
             int nHeightROI = 0;
             int nReturnMode = 0;
             int nFirstChar = 0;
-            int nFirstGoodChar = 0;
-            int nLastWildFace = 0;
+            int nFirstPassGood = 0;
+            int nFirstPassRejects = 0;
             int nGoodChars = 0;
             int nWildFaces = 0;
             int nTotalGoodInit;
@@ -64,7 +64,7 @@ namespace AmpLibNetClasses
             StringToBytes("", ref m_ampMICRInfo.outfile);
             // Copies 17 translator characters, indexes 0 to 16, so m_micr_szTranslator must hold
             // at least 17 characters; a code above 255 overflows the checked byte cast and throws.
-            for (nIdx = 0; nIdx <= 16; nIdx++)
+            for (nIdx = 0; nIdx < CODEMAX; nIdx++)
                 m_ampMICRInfo.translator[nIdx] = checked((byte)Microsoft.VisualBasic.Strings.Asc(m_micr_szTranslator[nIdx]));
             if (m_micr_nDoRepair > 0)
             {
@@ -92,7 +92,7 @@ namespace AmpLibNetClasses
                 m_ampMICRInfo.UseTranslator = 0;
             }
             m_ampMICRInfo.NoBlanks = m_micr_nNoBlanks;
-            m_ampMICRInfo.Code = 1;
+            m_ampMICRInfo.Code = e_ampOCRE13B;
             m_ampMICRInfo.MinCon = m_micr_nMinCon;
             m_ampMICRInfo.NoRules = m_micr_nNoRules;
             m_ampMICRInfo.Rules = 0;
@@ -128,12 +128,12 @@ namespace AmpLibNetClasses
             {
                 nStatus = 0;
                 nComboOrientation = 1;
-                nFirstGoodChar = 0;
+                nFirstPassGood = 0;
                 nTotalGoodInit = TOTALGOODINIT;
                 nGoodChars = 0;
                 nWildFaces = 0;
                 nDiffChars = 0;
-                nLastWildFace = 0;
+                nFirstPassRejects = 0;
                 nReturnMode = 0;
                 // A combo value of -1 first reads the unprocessed image; otherwise only the
                 // prepared image is read.
@@ -164,23 +164,23 @@ namespace AmpLibNetClasses
                             byte ch = MyMICRInfo.resultchar[nIdx];
                             if (ch == 42) // '*' wild card char
                             {
-                                nLastWildFace = nLastWildFace + 1;
+                                nFirstPassRejects = nFirstPassRejects + 1;
                             }
                             else if (ch != 32) // Not blank space char
                             {
-                                nFirstGoodChar = nFirstGoodChar + 1;
+                                nFirstPassGood = nFirstPassGood + 1;
                             }
                             nIdx = nIdx + 1;
                         }
                         // Score of the unprocessed read is good characters minus wildcards; for
                         // example 20 good and 3 wildcards gives 17, which the processed read must
                         // match or beat to be chosen.
-                        nTotalGoodInit = nFirstGoodChar - nLastWildFace;
+                        nTotalGoodInit = nFirstPassGood - nFirstPassRejects;
                         // The processed retry is skipped when the first read already has more good
                         // characters than m_micr_nComboChars with no wildcards, or when it read
                         // nothing at all and neither filtering nor rotation would change the
                         // image.
-                        if (nFirstGoodChar > m_micr_nComboChars & nLastWildFace == 0 | nFirstGoodChar == 0 & nLastWildFace == 0 & m_micr_nMICRFilterEnable == 0 & m_micr_nRotate == 0)
+                        if (nFirstPassGood > m_micr_nComboChars & nFirstPassRejects == 0 | nFirstPassGood == 0 & nFirstPassRejects == 0 & m_micr_nMICRFilterEnable == 0 & m_micr_nRotate == 0)
                         {
                             nComboOrientation = 0;
                         }
@@ -628,7 +628,7 @@ namespace AmpLibNetClasses
 	      storageFilename = storageFilename + "storage.dat";
 	      StringToBytes(storageFilename, ref m_ampMICRInfo.infile);
 	      StringToBytes("", ref m_ampMICRInfo.outfile);
-	      for (int nIdx = 0; nIdx <= 16; nIdx++)
+	      for (int nIdx = 0; nIdx < CODEMAX; nIdx++)
 	        m_ampMICRInfo.translator[nIdx] = checked((byte)Microsoft.VisualBasic.Strings.Asc(m_micr_szTranslator[nIdx]));
 	      if (m_micr_nDoRepair > 0)
 	      {
@@ -656,7 +656,7 @@ namespace AmpLibNetClasses
 	        m_ampMICRInfo.UseTranslator = 0;
 	      }
 	      m_ampMICRInfo.NoBlanks = m_micr_nNoBlanks;
-	      m_ampMICRInfo.Code = 1;
+	      m_ampMICRInfo.Code = e_ampOCRE13B;
 	      m_ampMICRInfo.MinCon = m_micr_nMinCon;
 	      m_ampMICRInfo.NoRules = m_micr_nNoRules;
 	      m_ampMICRInfo.Rules = 0;

@@ -9,8 +9,8 @@ namespace AmpLibNetClasses
              ref string pReadMICR, ref int nReadCount, ref string pVerifyMICR, ref int nVerifyCount)
     {
       int nStatus;
-      int nHardwareLen;
-      int nReadLen;
+      int nAccountLen;
+      int nRouteLen;
       string strOutput = null;
       string strCheck = "";
       string strEPC = "";
@@ -64,7 +64,7 @@ namespace AmpLibNetClasses
       {
         // Only modes 0 and 1 are handled; any higher mode returns 47 without parsing or verifying
         // the input.
-        nStatus = 47;
+        nStatus = AmpLibAPI.ampERR_INVARG;
       }
       else
       {
@@ -72,7 +72,7 @@ namespace AmpLibNetClasses
         StringToBytes(pHardwareMICR, ref m_ampMHI.resultchar);
         // lastchar is the count of input characters, so for a 40-character line the terminating
         // zero goes at index 40.
-        m_ampMHI.lastchar = (Int32)pHardwareMICR.Length;
+        m_ampMHI.lastchar = pHardwareMICR.Length;
         m_ampMHI.resultchar[m_ampMHI.lastchar] = 0;
         
         if (m_nDebugTraceEnable != 0)
@@ -97,12 +97,12 @@ namespace AmpLibNetClasses
         else
         {
           // Input format error if all the fields are empty.
-          nHardwareLen = strAccount.Length;
+          nAccountLen = strAccount.Length;
           // The input counts as empty only when account, route, check and amount are all empty.
           // The EPC field is not part of this test, so a line with only an EPC still fails with
           // 47.
-          nReadLen = strRoute.Length;
-          if (nHardwareLen == 0 & nReadLen == 0 & (strCheck.Length == 0 & strAmount.Length == 0))
+          nRouteLen = strRoute.Length;
+          if (nAccountLen == 0 & nRouteLen == 0 & (strCheck.Length == 0 & strAmount.Length == 0))
           {
             if (m_nDebugTraceEnable != 0)
             {
@@ -110,7 +110,7 @@ namespace AmpLibNetClasses
             }
 
             // Skip Verify on input error.  Input error returns proper error.
-            nStatus = 47;
+            nStatus = AmpLibAPI.ampERR_INVARG;
           }
           else
           {
@@ -291,12 +291,12 @@ namespace AmpLibNetClasses
 
       // Return the results
       pReadMICR = BytesToString(m_ampMICRInfo.resultchar);
-      nReadCount = (Int32)m_ampMICRInfo.lastchar;
+      nReadCount = m_ampMICRInfo.lastchar;
       pVerifyMICR = BytesToString(m_ampMRI.resultchar);
-      nVerifyCount = (Int32)m_ampMRI.lastchar;
+      nVerifyCount = m_ampMRI.lastchar;
 
       // Return the status
-      return ((Int32)nStatus);
+      return (nStatus);
     }
 
     /// <summary>
@@ -367,8 +367,7 @@ namespace AmpLibNetClasses
     public void GetFieldVerifyResultData(ref int pnEngineLevel, ref int pnMinTotalConf)
     {
       m_AMPVerify.amptpGetVerifyOpEngineLevel(ref pnEngineLevel);
-      int nTotal = m_AMPVerify.amptpGetVerifyOpTotalConfidence();
-      pnMinTotalConf = nTotal;
+      pnMinTotalConf = m_AMPVerify.amptpGetVerifyOpTotalConfidence();
     }
 
     /// <summary>

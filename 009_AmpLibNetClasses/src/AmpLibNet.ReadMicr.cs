@@ -19,11 +19,11 @@ namespace AmpLibNetClasses
             int nPageY = 0;
             int nPageWidth = 0;
             int nPageHeight = 0;
-            int nDepth = 0;
-            int nPhotometric = 0;
+            int nNewWidth = 0;
+            int nNewHeight = 0;
             int nPlanes = 0;
-            int nBitsPerPixel = 0;
-            int nCompression = 0;
+            int nXResolution = 0;
+            int nYResolution = 0;
             int nRet;
             int nCharCount;
 
@@ -89,8 +89,8 @@ namespace AmpLibNetClasses
                 // Main Funtion Block
                 nRet = 0;
                 nReadFlag = 1;
-                int LastChar = 0;
-                int WhiteSpace = 0;
+                int nGoodChars = 0;
+                int nRejectChars = 0;
                 int ExceptionCount = TOTALGOODINIT;
 
                 int nExceptionCount = 0;
@@ -101,9 +101,9 @@ namespace AmpLibNetClasses
                 if (m_micr_nMICRScannerMode > 0 | m_micr_nMICRCameraMode > 0)
                 {
                     nSetupMICRParam(ref MICRInfo);
-                    nDepth = 0;
-                    nPhotometric = 0;
-                    nRet = AmpLibAPI.ampCreateWorkImage(ref pWorkImage, ref nDepth, ref nPhotometric);
+                    nNewWidth = 0;
+                    nNewHeight = 0;
+                    nRet = AmpLibAPI.ampCreateWorkImage(ref pWorkImage, ref nNewWidth, ref nNewHeight);
                     if (nRet == 0)
                     {
                         szImageSource = "";
@@ -201,15 +201,15 @@ namespace AmpLibNetClasses
                             }
                             if (nRet == 0)
                             {
-                                nDepth = 0;
-                                nPhotometric = 0;
+                                nNewWidth = 0;
+                                nNewHeight = 0;
                                 if (nWorkColors < 8)
                                 {
-                                    nRet = AmpLibAPI.ampCreateWorkImage(ref m_pWorkImage, ref nPhotometric, ref nDepth);
+                                    nRet = AmpLibAPI.ampCreateWorkImage(ref m_pWorkImage, ref nNewHeight, ref nNewWidth);
                                 }
                                 else
                                 {
-                                    nRet = AmpLibAPI.ampCreateGrayWorkImage(ref m_pWorkImage, ref nDepth, ref nPhotometric);
+                                    nRet = AmpLibAPI.ampCreateGrayWorkImage(ref m_pWorkImage, ref nNewWidth, ref nNewHeight);
                                 }
                             }
                             if (nRet == 0)
@@ -276,22 +276,22 @@ namespace AmpLibNetClasses
                                 byte ucVal = MICRInfo.resultchar[nCharCount];
                                 if (ucVal == (byte)'*')
                                 {
-                                    WhiteSpace++;
+                                    nRejectChars++;
                                 }
                                 else if (ucVal != (byte)' ')
                                 {
-                                    LastChar++;
+                                    nGoodChars++;
                                 }
                             }
                             // Score of a read is good characters minus rejects. Example: "123*45
                             // 67*" has 7 good and 2 rejects, giving 5. Spaces count toward
                             // neither.
-                            ExceptionCount = LastChar - WhiteSpace;
+                            ExceptionCount = nGoodChars - nRejectChars;
                             // The first read is accepted as final when it has more good characters
                             // than m_micr_nComboChars with no '*' rejects, or when it found
                             // nothing at all and neither filtering nor rotation could change the
                             // result; otherwise nReadFlag stays 1 and a second pass runs.
-                            if (LastChar > m_micr_nComboChars & WhiteSpace == 0 | (LastChar == 0 & WhiteSpace == 0 & m_micr_nMICRFilterEnable == 0 & m_micr_nRotate == 0))
+                            if (nGoodChars > m_micr_nComboChars & nRejectChars == 0 | (nGoodChars == 0 & nRejectChars == 0 & m_micr_nMICRFilterEnable == 0 & m_micr_nRotate == 0))
                             {
                                 nReadFlag = 0;
                             }
@@ -311,43 +311,43 @@ namespace AmpLibNetClasses
                         nRet = AmpLibAPI.ampGetGrayImageMetrics(ref pWorkImage2, ref RegionWidth, ref RegionHeight, ref RegionX, ref RegionY, ref nWorkHres, ref nWorkVres, ref nWorkColors);
                         if (nRet == 0)
                         {
-                            nRet = AmpLibAPI.ampGetImageResolution(ref pWorkImage2, ref nBitsPerPixel, ref nCompression);
+                            nRet = AmpLibAPI.ampGetImageResolution(ref pWorkImage2, ref nXResolution, ref nYResolution);
                         }
                         if (nRet == 0)
                         {
                             if (nWorkColors == 1)
                             {
-                                nRet = AmpLibAPI.ampCreateWorkImage(ref pWorkImage, ref nDepth, ref nPhotometric);
+                                nRet = AmpLibAPI.ampCreateWorkImage(ref pWorkImage, ref nNewWidth, ref nNewHeight);
                             }
                             else if (nWorkColors <= 8)
                             {
-                                nRet = AmpLibAPI.ampCreateGrayWorkImage(ref pWorkImage, ref nDepth, ref nPhotometric);
+                                nRet = AmpLibAPI.ampCreateGrayWorkImage(ref pWorkImage, ref nNewWidth, ref nNewHeight);
                             }
                             else
                             {
-                                nRet = AmpLibAPI.ampCreateColorWorkImage(ref pWorkImage, ref nDepth, ref nPhotometric, ref nPlanes);
+                                nRet = AmpLibAPI.ampCreateColorWorkImage(ref pWorkImage, ref nNewWidth, ref nNewHeight, ref nPlanes);
                             }
                             if (nRet == 0)
                             {
                                 // If prescale
-                                if ((m_micr_nMICRPrescale & -(nBitsPerPixel < 151 ? 1 : 0)) != 0)
+                                if ((m_micr_nMICRPrescale & -(nXResolution < 151 ? 1 : 0)) != 0)
                                 {
                                     if (m_micr_nMICRImagePrep != 0)
                                     {
-                                        nDepth = 0;
-                                        nPhotometric = 0;
+                                        nNewWidth = 0;
+                                        nNewHeight = 0;
                                         nPlanes = 0;
                                         if (nWorkColors == 1)
                                         {
-                                            nRet = AmpLibAPI.ampCreateWorkImage(ref pScaledImage, ref nDepth, ref nPhotometric);
+                                            nRet = AmpLibAPI.ampCreateWorkImage(ref pScaledImage, ref nNewWidth, ref nNewHeight);
                                         }
                                         else if (nWorkColors <= 8)
                                         {
-                                            nRet = AmpLibAPI.ampCreateGrayWorkImage(ref pScaledImage, ref nDepth, ref nPhotometric);
+                                            nRet = AmpLibAPI.ampCreateGrayWorkImage(ref pScaledImage, ref nNewWidth, ref nNewHeight);
                                         }
                                         else
                                         {
-                                            nRet = AmpLibAPI.ampCreateColorWorkImage(ref pScaledImage, ref nDepth, ref nPhotometric, ref nPlanes);
+                                            nRet = AmpLibAPI.ampCreateColorWorkImage(ref pScaledImage, ref nNewWidth, ref nNewHeight, ref nPlanes);
                                         }
                                         if (nRet == 0)
                                         {
@@ -516,8 +516,8 @@ namespace AmpLibNetClasses
                                                 nCharCount = Information.UBound(MICRInfo2.resultchar);
                                             }
                                             MICRInfo2.resultchar[nCharCount] = System.Convert.ToByte(0);
-                                            LastChar = 0;
-                                            WhiteSpace = 0;
+                                            nGoodChars = 0;
+                                            nRejectChars = 0;
                                             // nWorkHres is reused as the loop bound here; its
                                             // resolution value is no longer needed at this point.
                                             nWorkHres = Math.Min(MICRInfo2.lastchar, MICRInfo2.resultchar.Length) - 1;
@@ -527,14 +527,14 @@ namespace AmpLibNetClasses
                                                 byte ucVal = MICRInfo2.resultchar[nCharCount];
                                                 if (ucVal == (byte)'*')
                                                 {
-                                                    WhiteSpace++;
+                                                    nRejectChars++;
                                                 }
                                                 else if (ucVal != (byte)' ')
                                                 {
-                                                    LastChar++;
+                                                    nGoodChars++;
                                                 }
                                             }
-                                            nExceptionCount = LastChar - WhiteSpace;
+                                            nExceptionCount = nGoodChars - nRejectChars;
                                             // The second read must score at least as high as the
                                             // first to replace it; on a tie the second read wins.
                                             // When the first pass was skipped, ExceptionCount
@@ -566,19 +566,19 @@ namespace AmpLibNetClasses
                                                     }
                                                     if (nRet == 0)
                                                     {
-                                                        nDepth = 0;
-                                                        nPhotometric = 0;
+                                                        nNewWidth = 0;
+                                                        nNewHeight = 0;
                                                         // Fewer than 8 colors gets a bitonal work image and
                                                         // otherwise a gray one before the copy, so the
                                                         // replacement image has a type matching the
                                                         // processed image.
                                                         if (nWorkColors < 8)
                                                         {
-                                                            nRet = AmpLibAPI.ampCreateWorkImage(ref m_pWorkImage, ref nDepth, ref nPhotometric);
+                                                            nRet = AmpLibAPI.ampCreateWorkImage(ref m_pWorkImage, ref nNewWidth, ref nNewHeight);
                                                         }
                                                         else
                                                         {
-                                                            nRet = AmpLibAPI.ampCreateGrayWorkImage(ref m_pWorkImage, ref nDepth, ref nPhotometric);
+                                                            nRet = AmpLibAPI.ampCreateGrayWorkImage(ref m_pWorkImage, ref nNewWidth, ref nNewHeight);
                                                         }
                                                     }
                                                     if (nRet == 0)
@@ -607,7 +607,7 @@ namespace AmpLibNetClasses
 
             // The status is captured here so the trace and output steps below cannot change what
             // is returned.
-            int niRet9 = nRet;
+            int nResult = nRet;
             if (nRet == 0)
             {
                 m_micr_dblSkew = m_ampMICRInfo.Skew;
@@ -628,7 +628,7 @@ namespace AmpLibNetClasses
             // trusting pVal.
             pVal = BytesToString(m_ampMICRInfo.resultchar);
             nCount = m_ampMICRInfo.lastchar;
-            return niRet9;
+            return nResult;
         }
 
         /// <summary>
@@ -665,7 +665,7 @@ namespace AmpLibNetClasses
                 m_AMPVerify.amptpSetAppDirectory(m_micr_szAppDirectory);
             if (nMode > 1)
             {
-                Ampret = 47;
+                Ampret = AmpLibAPI.ampERR_INVARG;
             }
             else
             {
@@ -738,7 +738,7 @@ namespace AmpLibNetClasses
             }
 
             // Did we do any corrections
-            int niRet2 = Ampret;
+            int nResult = Ampret;
             if (Ampret == 0)
             {
                 m_micr_dblSkew = m_ampMICRInfo.Skew;
@@ -777,7 +777,7 @@ namespace AmpLibNetClasses
             nVerifyCount = m_ampMRI.lastchar;
 
             // Return with the result of verify
-            return niRet2;
+            return nResult;
         }
     }
 }

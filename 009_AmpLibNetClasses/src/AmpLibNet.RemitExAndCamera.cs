@@ -29,7 +29,7 @@ namespace AmpLibNetClasses
 			int nLeftOffset=0,nTopOffset=0,nMaxWidth=0,nMaxHeight=0,nPixelDepth=0;
 			AmpLibAPI.ampMICRINFO workingMICRInfo;
 			bool UsePrepImage;
-			int nImageChecksum;
+			int nResult;
 
 			sampCARINFO.Initialize();
 			nMicrCount = 0;
@@ -104,7 +104,7 @@ namespace AmpLibNetClasses
 			// Copies exactly 17 translator characters, at indices 0 to 16. If m_micr_szTranslator
 			// is shorter than 17 characters this throws IndexOutOfRangeException. The checked cast
 			// throws OverflowException for any character whose Asc value does not fit in a byte.
-			for (int i = 0; i <= 16; i++)
+			for (int i = 0; i < CODEMAX; i++)
 				m_ampMICRInfo.translator[i] = checked((byte)Strings.Asc(m_micr_szTranslator[i]));
 			if (m_micr_nDoRepair > 0)
 				m_ampMICRInfo.Dorepair = 1;
@@ -121,7 +121,7 @@ namespace AmpLibNetClasses
 			else
 				m_ampMICRInfo.UseTranslator = 0;
 			m_ampMICRInfo.NoBlanks = m_micr_nNoBlanks;
-			m_ampMICRInfo.Code = 1;
+			m_ampMICRInfo.Code = e_ampOCRE13B;
 			m_ampMICRInfo.MinCon = m_micr_nMinCon;
 			m_ampMICRInfo.NoRules = m_micr_nNoRules;
 			m_ampMICRInfo.Rules = 0;
@@ -403,8 +403,8 @@ namespace AmpLibNetClasses
 				}
 			}
 
-			// The status code, not a checksum, is kept here and returned to the caller.
-			nImageChecksum = nRC;
+			// The status code is kept here and returned to the caller.
+			nResult = nRC;
 			// extract common area values
 			if (nRC == 0)
 			{
@@ -465,7 +465,7 @@ namespace AmpLibNetClasses
 			pCheckNumber = m_remitNumber_szValue;
 			nCheckNumberCount = m_remitNumber_szValue.Length;
 
-			return nImageChecksum;
+			return nResult;
 		}
 
 		/// <summary>

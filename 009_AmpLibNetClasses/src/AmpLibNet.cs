@@ -721,7 +721,7 @@ namespace AmpLibNetClasses
             int nLeftOffset = 0;
             int nTopOffset = 0;
             int ampResult = 0;
-            int nRetb4Depth = 0;
+            int nBitDepth = 0;
 
             if (m_pWorkImage == IntPtr.Zero)
             {
@@ -730,20 +730,20 @@ namespace AmpLibNetClasses
                     DbgPrint("CheckWorkImage: Creating Work Image" + "\r\n");
                 }
 
-                int nOffsetX = 0;
-                int nOffsetY = 0;
+                int nMaxWidth = 0;
+                int nMaxHeight = 0;
                 if (m_nGrayImageEnable == 0)
                 {
-                    ampResult = AmpLibAPI.ampCreateWorkImage(ref m_pWorkImage, ref nOffsetX, ref nOffsetY);
+                    ampResult = AmpLibAPI.ampCreateWorkImage(ref m_pWorkImage, ref nMaxWidth, ref nMaxHeight);
                 }
                 else
                 {
-                    ampResult = AmpLibAPI.ampCreateGrayWorkImage(ref m_pWorkImage, ref nOffsetY, ref nOffsetX);
+                    ampResult = AmpLibAPI.ampCreateGrayWorkImage(ref m_pWorkImage, ref nMaxHeight, ref nMaxWidth);
                 }
             }
             else
             {
-                ampResult = AmpLibAPI.ampGetGrayImageMetrics(ref m_pWorkImage, ref nWidth, ref nHeight, ref nLeftOffset, ref nTopOffset, ref m_imageMaxWidth, ref m_imageMaxHeight, ref nRetb4Depth);
+                ampResult = AmpLibAPI.ampGetGrayImageMetrics(ref m_pWorkImage, ref nWidth, ref nHeight, ref nLeftOffset, ref nTopOffset, ref m_imageMaxWidth, ref m_imageMaxHeight, ref nBitDepth);
                 // On failure the cached metrics keep their previous values.
                 if (ampResult != 0)
                 {
@@ -753,7 +753,7 @@ namespace AmpLibNetClasses
                 m_imageHeight = nHeight;
                 m_imageLeftOffset = nLeftOffset;
                 m_imageTopOffset = nTopOffset;
-                m_nPixelBitDepth = nRetb4Depth;
+                m_nPixelBitDepth = nBitDepth;
             }
             return ampResult;
         }
@@ -904,7 +904,6 @@ namespace AmpLibNetClasses
 
         protected int nInitMicrInfo(ref AmpLibAPI.ampMICRINFO pInfo)
         {
-            int ampResult;
             string szAppDirectory = m_micr_szAppDirectory;
             if (m_nDebugTraceEnable != 0)
             {
@@ -945,7 +944,7 @@ namespace AmpLibNetClasses
                 pInfo.translator[i] = checked((byte)Strings.Asc(m_micr_szTranslator[i]));
                 i++;
             }
-            while (i <= 16);
+            while (i < CODEMAX);
 
             // Repair option nDoRepair (0) OFF or (!0) ON
             if (m_micr_nDoRepair > 0)
@@ -983,7 +982,7 @@ namespace AmpLibNetClasses
                 pInfo.Resolution = m_micr_nResolution;
             else
                 pInfo.Resolution = -1;
-            return ampResult = 0;
+            return 0;
         }
 
         /// <summary>
@@ -1104,7 +1103,7 @@ namespace AmpLibNetClasses
                     else
                     {
                         // 128 is the same value as e_ampOCRBALPHANUMSPEC.
-                        pampOCRInfo.Code = 128;
+                        pampOCRInfo.Code = e_ampOCRBALPHANUMSPEC;
                     }
                 }
                 if (m_micr_nMICRCMC7Enable > 0)

@@ -850,7 +850,7 @@ namespace AmpLibNetClasses
 
             lpWorkImage = m_pWorkImage;
 
-            int lineLength, charCount;
+            int nGoodChars, nRejectChars;
             byte oneByte; 
             int redactCount = 0;
 
@@ -862,8 +862,8 @@ namespace AmpLibNetClasses
             {
                 status = 0;
 
-                lineLength = 0;
-                charCount = 0;
+                nGoodChars = 0;
+                nRejectChars = 0;
 
                 nSetupMICRParam(ref MICRInfo);
 
@@ -890,8 +890,8 @@ namespace AmpLibNetClasses
                         l = checked(MICRInfo.resultchar.Length - 1);
                     }
                     MICRInfo.resultchar[l] = (byte)0;
-                    lineLength = 0;
-                    charCount = 0;
+                    nGoodChars = 0;
+                    nRejectChars = 0;
                     // The loop runs to lastchar - 1, kept within the buffer length.
                     int endVal = checked(Math.Min(MICRInfo.lastchar, MICRInfo.resultchar.Length) - 1);
                     l = 0;
@@ -899,19 +899,19 @@ namespace AmpLibNetClasses
                     {
                         oneByte = MICRInfo.resultchar[l];
                         // Byte 42 ('*') is counted separately, and spaces (32) are skipped. Every
-                        // other byte adds to lineLength.
+                        // other byte adds to nGoodChars.
                         if (oneByte == 42)
                         {
-                            charCount = checked(charCount + 1);
+                            nRejectChars = checked(nRejectChars + 1);
                         }
                         else if (oneByte != 32)
                         {
-                            lineLength = checked(lineLength + 1);
+                            nGoodChars = checked(nGoodChars + 1);
                         }
                     }
                     // This is the count of non-space characters excluding '*' characters. It is
                     // not stored or returned.
-                    int lengthMICR = checked(lineLength - charCount);
+                    int lengthMICR = checked(nGoodChars - nRejectChars);
                     // m_ampMICRInfo is replaced only on success. This keeps the getters and the
                     // skew fields consistent with the last good read.
                     m_ampMICRInfo = MICRInfo;

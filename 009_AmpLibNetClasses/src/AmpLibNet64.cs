@@ -29,21 +29,21 @@ namespace AmpLibNetClasses
             }
 
             //Check if any of the output buffers are the same
-            if ((nFrontOutput != ((int)-1)) && (nFrontOutput == nFrontGrayOutput
+            if ((nFrontOutput != -1) && (nFrontOutput == nFrontGrayOutput
                 || nFrontOutput == nBackGrayOutput))
             {
                 nRetVal = (int)AmpLibAPI.AmpLibErrors.AMPERR_ILLEGAL_GRAY_BUFFER;
             }
-            else if ((nBackOutput != ((int)-1)) && (nBackOutput == nFrontGrayOutput
+            else if ((nBackOutput != -1) && (nBackOutput == nFrontGrayOutput
                 || nBackOutput == nBackGrayOutput))
             {
                 nRetVal = (int)AmpLibAPI.AmpLibErrors.AMPERR_ILLEGAL_GRAY_BUFFER;
             }
-            else if ((nFrontOutput != ((int)-1)) && (nFrontOutput == nBackOutput))
+            else if ((nFrontOutput != -1) && (nFrontOutput == nBackOutput))
             {
                 nRetVal = (int)AmpLibAPI.AmpLibErrors.AMPERR_ILLEGAL_GRAY_BUFFER;
             }
-            else if ((nFrontGrayOutput != ((int)-1)) && (nFrontGrayOutput == nBackGrayOutput))
+            else if ((nFrontGrayOutput != -1) && (nFrontGrayOutput == nBackGrayOutput))
             {
                 nRetVal = (int)AmpLibAPI.AmpLibErrors.AMPERR_ILLEGAL_GRAY_BUFFER;
             }
@@ -85,11 +85,11 @@ namespace AmpLibNetClasses
                     }
 
                     //Input Buffers
-                    if (nFrontInput == (int)-1)
+                    if (nFrontInput == -1)
                     {
                         pFrontInput = m_pWorkImage;
                     }
-                    else if ((nFrontInput >= (int)0) && (nFrontInput <= (int)9))
+                    else if ((nFrontInput >= 0) && (nFrontInput <= 9))
                     {
                         pFrontInput = m_pImageArray[nFrontInput];
                     }
@@ -102,11 +102,11 @@ namespace AmpLibNetClasses
                         throw new System.Exception("ampImage: ReadCameraEx - illegal front input buffer.");
                     }
 
-                    if (nBackInput == (int)-1)
+                    if (nBackInput == -1)
                     {
                         pBackInput = (System.IntPtr)0;
                     }
-                    else if ((nBackInput >= (int)0) && (nBackInput <= (int)9))
+                    else if ((nBackInput >= 0) && (nBackInput <= 9))
                     {
                         pBackInput = m_pImageArray[nBackInput];
                     }
@@ -118,14 +118,14 @@ namespace AmpLibNetClasses
                         }
                         throw new System.Exception("ampImage: ReadCameraEx - illegal back input buffer.");
                     }
-                    int nXres;
-                    int nYres;
+                    int nMaxWidth;
+                    int nMaxHeight;
                     //Output buffers
-                    if (nFrontOutput == (int)-1)
+                    if (nFrontOutput == -1)
                     {
                         pFrontOutput = (System.IntPtr)0;
                     }
-                    else if ((nFrontOutput >= (int)0) && (nFrontOutput <= (int)9))
+                    else if ((nFrontOutput >= 0) && (nFrontOutput <= 9))
                     {
                         pFrontOutput = m_pImageArray[nFrontOutput];
 
@@ -140,9 +140,9 @@ namespace AmpLibNetClasses
                             else
                             {
                                 m_pImageArray[nFrontOutput] = (System.IntPtr)0;
-                                nXres = 0;
-                                nYres = 0;
-                                nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nXres, ref nYres);
+                                nMaxWidth = 0;
+                                nMaxHeight = 0;
+                                nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nMaxWidth, ref nMaxHeight);
                                 
                                 if (nRetVal != 0)
                                 {
@@ -159,11 +159,11 @@ namespace AmpLibNetClasses
                         }
                         else if (pFrontOutput == (System.IntPtr)0)
                         {
-                            nYres = 0;
-                            nXres = 0;
+                            nMaxHeight = 0;
+                            nMaxWidth = 0;
                             // Both sizes are passed as zero, so their order here makes no
                             // difference to the call.
-                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nYres, ref nXres);
+                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nMaxHeight, ref nMaxWidth);
                             if (nRetVal != 0)
                             {
                                 //Get Out of here
@@ -191,11 +191,11 @@ namespace AmpLibNetClasses
                     {
                         //Get Out of here
                     }
-                    else if (nBackOutput == (int)-1)
+                    else if (nBackOutput == -1)
                     {
                         pBackOutput = (System.IntPtr)0;
                     }
-                    else if ((nBackOutput >= (int)0) && (nBackOutput <= (int)9))
+                    else if ((nBackOutput >= 0) && (nBackOutput <= 9))
                     {
                         pBackOutput = m_pImageArray[nBackOutput];
                         if (pBackOutput != (System.IntPtr)0)
@@ -208,9 +208,9 @@ namespace AmpLibNetClasses
                             else
                             {
                                 m_pImageArray[nBackOutput] = (System.IntPtr)0;
-                                nXres = 0;
-                                nYres = 0;
-                                nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nXres, ref nYres);
+                                nMaxWidth = 0;
+                                nMaxHeight = 0;
+                                nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nMaxWidth, ref nMaxHeight);
                                 if (nRetVal != 0)
                                 {
                                     //Get Out of here
@@ -224,9 +224,9 @@ namespace AmpLibNetClasses
                         }
                         else
                         {
-                            nYres = 0;
-                            nXres = 0;
-                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nYres, ref nXres);
+                            nMaxHeight = 0;
+                            nMaxWidth = 0;
+                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nMaxHeight, ref nMaxWidth);
                             if (nRetVal != 0)
                             {
                                 //Get Out of here
@@ -251,11 +251,11 @@ namespace AmpLibNetClasses
                     {
                         //Get Out of here
                     }
-                    else if (nFrontGrayOutput == (int)-1)
+                    else if (nFrontGrayOutput == -1)
                     {
                         pFrontGrayOutput = (System.IntPtr)0;
                     }
-                    else if ((nFrontGrayOutput >= (int)0) && (nFrontGrayOutput <= (int)9))
+                    else if ((nFrontGrayOutput >= 0) && (nFrontGrayOutput <= 9))
                     {
                         pFrontGrayOutput = m_pImageArray[nFrontGrayOutput];
 
@@ -270,9 +270,9 @@ namespace AmpLibNetClasses
                             else
                             {
                                 m_pImageArray[nFrontGrayOutput] = (System.IntPtr)0;
-                                nXres = 0;
-                                nYres = 0;
-                                nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pFrontGrayOutput, ref nXres, ref nYres);
+                                nMaxWidth = 0;
+                                nMaxHeight = 0;
+                                nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pFrontGrayOutput, ref nMaxWidth, ref nMaxHeight);
                                 if (nRetVal != 0)
                                 {
                                     //Get Out of here
@@ -285,9 +285,9 @@ namespace AmpLibNetClasses
                         }
                         else if (pFrontGrayOutput == (System.IntPtr)0)
                         {
-                            nYres = 0;
-                            nXres = 0;
-                            nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pFrontGrayOutput, ref nYres, ref nXres);
+                            nMaxHeight = 0;
+                            nMaxWidth = 0;
+                            nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pFrontGrayOutput, ref nMaxHeight, ref nMaxWidth);
                             if (nRetVal != 0)
                             {
                                 //Get Out of here
@@ -311,11 +311,11 @@ namespace AmpLibNetClasses
                     {
                         //Get Out of here
                     }
-                    else if (nBackGrayOutput == (int)-1)
+                    else if (nBackGrayOutput == -1)
                     {
                         pBackGrayOutput = (System.IntPtr)0;
                     }
-                    else if ((nBackGrayOutput >= (int)0) && (nBackGrayOutput <= (int)9))
+                    else if ((nBackGrayOutput >= 0) && (nBackGrayOutput <= 9))
                     {
                         pBackGrayOutput = m_pImageArray[nBackGrayOutput];
                         if (pBackGrayOutput != (System.IntPtr)0)
@@ -328,9 +328,9 @@ namespace AmpLibNetClasses
                             else
                             {
                                 m_pImageArray[nBackGrayOutput] = (System.IntPtr)0;
-                                nXres = 0;
-                                nYres = 0;
-                                nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pBackGrayOutput, ref nXres, ref nYres);
+                                nMaxWidth = 0;
+                                nMaxHeight = 0;
+                                nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pBackGrayOutput, ref nMaxWidth, ref nMaxHeight);
                                 if (nRetVal != 0)
                                 {
                                     //Get Out of here
@@ -343,9 +343,9 @@ namespace AmpLibNetClasses
                         }
                         else 
                         {
-                            nYres = 0;
-                            nXres = 0;
-                            nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pBackGrayOutput, ref nYres, ref nXres);
+                            nMaxHeight = 0;
+                            nMaxWidth = 0;
+                            nRetVal = AmpLibAPI.ampCreateGrayWorkImage(ref pBackGrayOutput, ref nMaxHeight, ref nMaxWidth);
                             if (nRetVal != 0)
                             {
                                 //Get Out of here
@@ -414,7 +414,7 @@ namespace AmpLibNetClasses
             }
             // nRetVal2 holds the status to return, so later code can use nRetVal without changing
             // the result.
-            int nRetVal2 = nRetVal;
+            int nResult = nRetVal;
             // Skew and the Done flags are updated only on success, so after a failure they keep
             // values from the last good read.
             if (nRetVal == 0)
@@ -458,7 +458,7 @@ namespace AmpLibNetClasses
             pVal = BytesToString(m_ampMICRInfo.resultchar);
             nCount = m_ampMICRInfo.lastchar;
 
-            return nRetVal2;
+            return nResult;
         }
 
         //So, we have over maxed the number of parameter allowed in this call.  I know.  I feel bad about it
@@ -654,11 +654,11 @@ namespace AmpLibNetClasses
                 }
 
                 //Input Buffers
-                if (nFrontInput == (int)-1)
+                if (nFrontInput == -1)
                 {
                     pFrontInput = m_pWorkImage;
                 }
-                else if ((nFrontInput >= (int)0) && (nFrontInput <= (int)9))
+                else if ((nFrontInput >= 0) && (nFrontInput <= 9))
                 {
                     pFrontInput = m_pImageArray[nFrontInput];
                 }
@@ -671,11 +671,11 @@ namespace AmpLibNetClasses
                     throw new System.Exception("ampImage: ReadScanner - illegal front input buffer.");
                 }
 
-                if (nBackInput == (int)-1)
+                if (nBackInput == -1)
                 {
                     pBackInput = (System.IntPtr)0;
                 }
-                else if ((nBackInput >= (int)0) && (nBackInput <= (int)9))
+                else if ((nBackInput >= 0) && (nBackInput <= 9))
                 {
                     pBackInput = m_pImageArray[nBackInput];
                 }
@@ -687,14 +687,14 @@ namespace AmpLibNetClasses
                     }
                     throw new System.Exception("ampImage: ReadScanner - illegal back input buffer.");
                 }
-                int nXres;
-                int nYres;
+                int nMaxWidth;
+                int nMaxHeight;
                 //Output buffers
-                if (nFrontOutput == (int)-1)
+                if (nFrontOutput == -1)
                 {
                     pFrontOutput = (System.IntPtr)0;
                 }
-                else if ((nFrontOutput >= (int)0) && (nFrontOutput <= (int)9))
+                else if ((nFrontOutput >= 0) && (nFrontOutput <= 9))
                 {
                     pFrontOutput = m_pImageArray[nFrontOutput];
 
@@ -709,9 +709,9 @@ namespace AmpLibNetClasses
                         else
                         {
                             m_pImageArray[nFrontOutput] = (System.IntPtr)0;
-                            nXres = 0;
-                            nYres = 0;
-                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nXres, ref nYres);
+                            nMaxWidth = 0;
+                            nMaxHeight = 0;
+                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nMaxWidth, ref nMaxHeight);
                             if (nRetVal != 0)
                             {
                                 //Get Out of here
@@ -724,9 +724,9 @@ namespace AmpLibNetClasses
                     }
                     else if (pFrontOutput == (System.IntPtr)0)
                     {
-                        nYres = 0;
-                        nXres = 0;
-                        nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nYres, ref nXres);
+                        nMaxHeight = 0;
+                        nMaxWidth = 0;
+                        nRetVal = AmpLibAPI.ampCreateWorkImage(ref pFrontOutput, ref nMaxHeight, ref nMaxWidth);
                         if (nRetVal != 0)
                         {
                             //Get Out of here
@@ -750,11 +750,11 @@ namespace AmpLibNetClasses
                 {
                     //Get Out of here
                 }
-                else if (nBackOutput == (int)-1)
+                else if (nBackOutput == -1)
                 {
                     pBackOutput = (System.IntPtr)0;
                 }
-                else if ((nBackOutput >= (int)0) && (nBackOutput <= (int)9))
+                else if ((nBackOutput >= 0) && (nBackOutput <= 9))
                 {
                     pBackOutput = m_pImageArray[nBackOutput];
                     if (pBackOutput != (System.IntPtr)0)
@@ -767,9 +767,9 @@ namespace AmpLibNetClasses
                         else
                         {
                             m_pImageArray[nBackOutput] = (System.IntPtr)0;
-                            nXres = 0;
-                            nYres = 0;
-                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nXres, ref nYres);
+                            nMaxWidth = 0;
+                            nMaxHeight = 0;
+                            nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nMaxWidth, ref nMaxHeight);
 
                             if (nRetVal != 0)
                             {
@@ -783,9 +783,9 @@ namespace AmpLibNetClasses
                     }
                     else
                     {
-                        nYres = 0;
-                        nXres = 0;
-                        nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nYres, ref nXres);
+                        nMaxHeight = 0;
+                        nMaxWidth = 0;
+                        nRetVal = AmpLibAPI.ampCreateWorkImage(ref pBackOutput, ref nMaxHeight, ref nMaxWidth);
                         if (nRetVal != 0)
                         {
                             //Get Out of here
@@ -844,7 +844,7 @@ namespace AmpLibNetClasses
                     m_ampMICRInfo = MICRinfo;
                 }
             }
-            int nRetVal2 = nRetVal;
+            int nResult = nRetVal;
             if (nRetVal == 0)
             {
                 // As in ReadCameraEx, skew and the Done flags are left alone after a failed read.
@@ -876,7 +876,7 @@ namespace AmpLibNetClasses
             pVal = BytesToString(m_ampMICRInfo.resultchar);
             nCount = m_ampMICRInfo.lastchar;
 
-            return nRetVal2;
+            return nResult;
         }
 
         //So, we have over maxed the number of parameter allowed in this call.  I know.  I feel bad about it

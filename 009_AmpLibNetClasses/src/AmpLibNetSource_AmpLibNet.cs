@@ -361,7 +361,7 @@ namespace AmpLibNetClasses
             // throwing, while a missing working image throws.
             if ((nBufferIndex < 0) | (nBufferIndex > 9))
             {
-                amplibCopyImageToBuffer = 47;
+                amplibCopyImageToBuffer = AmpLibAPI.ampERR_INVARG;
             }
             else
             {
@@ -422,7 +422,7 @@ namespace AmpLibNetClasses
 
             if ((nBufferIndex < 0) | (nBufferIndex > 9))
             {
-                amplibPasteImageFromBuffer = 47;
+                amplibPasteImageFromBuffer = AmpLibAPI.ampERR_INVARG;
             }
             else
             {
@@ -493,7 +493,7 @@ namespace AmpLibNetClasses
 
             if ((nBufferIndex < 0) | (nBufferIndex > 9))
             {
-                amplibScaleImageToBuffer = 47;
+                amplibScaleImageToBuffer = AmpLibAPI.ampERR_INVARG;
             }
             else
             {
@@ -561,7 +561,7 @@ namespace AmpLibNetClasses
 
             if ((nBufferIndex < 0) | (nBufferIndex > 9))
             {
-                amplibScaleWidthResolutionToBuffer = 47;
+                amplibScaleWidthResolutionToBuffer = AmpLibAPI.ampERR_INVARG;
             }
             else
             {
@@ -625,7 +625,7 @@ namespace AmpLibNetClasses
 
             if ((nBufferIndex < 0) | (nBufferIndex > 9))
             {
-                amplibRotateImageToBuffer = 47;
+                amplibRotateImageToBuffer = AmpLibAPI.ampERR_INVARG;
             }
             else
             {
@@ -791,7 +791,7 @@ namespace AmpLibNetClasses
 
             // -1 means scanned but no result selected yet. Every result getter tests only for -2,
             // so they become readable after this point even before index is set.
-            m_barcodeIndex = -1;
+            m_barcodeIndex = ampBARCODES_ARE_SCANNED;
 
             return amplibScanBarCodes;
         }
@@ -854,7 +854,7 @@ namespace AmpLibNetClasses
             {
                 // Stores true as -1 and false as 0, so the native side sees a boolean with every
                 // bit set; the getters elsewhere test against nonzero, not against 1.
-                m_barcodeDoChecksum = (int)(-(value ? 1 : 0));
+                m_barcodeDoChecksum = -(value ? 1 : 0);
             }
         }
 
@@ -955,7 +955,7 @@ namespace AmpLibNetClasses
             set
             {
                 // Same encoding as doCheckSum: true becomes -1, false becomes 0.
-                m_barcodeFixedLength = (int)(-(value ? 1 : 0));
+                m_barcodeFixedLength = -(value ? 1 : 0);
             }
         }
 

@@ -699,7 +699,7 @@ namespace AmpLibNetClasses
             int nMaxChars;
             int nChars;
             string strTempA;
-            string readfile = "";
+            string strHardwareMICR = "";
 
             IntPtr pW = IntPtr.Zero;
             IntPtr pWTemp = IntPtr.Zero;
@@ -743,7 +743,7 @@ namespace AmpLibNetClasses
             pmtCtrl.nCatErrors = nGoodChars;
             pmtCtrl.nMinorErrors = nMaxChars;
             strTempOut = pmtCtrl.strInputFilename;
-            readfile = pmtCtrl.strMICRInput;
+            strHardwareMICR = pmtCtrl.strMICRInput;
             pWTemp = IntPtr.Zero;
             pW = IntPtr.Zero;
 
@@ -804,8 +804,8 @@ namespace AmpLibNetClasses
                     nTPSetupMICRParam(ref fvInfoFinal);
                     fvRInfoFinal = fvInfoFinal;
                     fvHInfoFinal = fvInfoFinal;
-                    AmpLibNet.StringToBytes(readfile, ref fvHInfoFinal.resultchar);
-                    fvHInfoFinal.lastchar = readfile.Length;
+                    AmpLibNet.StringToBytes(strHardwareMICR, ref fvHInfoFinal.resultchar);
+                    fvHInfoFinal.lastchar = strHardwareMICR.Length;
                     fvInfoFinal = pmtCtrl.fvInfo;
                     fvHInfoFinal = pmtCtrl.fvHInfo;
                     fvRInfoFinal = pmtCtrl.fvRInfo;
@@ -919,8 +919,8 @@ namespace AmpLibNetClasses
                     nTPSetupMICRParam(ref fvInfo);
                     fvRInfo = fvInfo;
                     fvHInfo = fvInfo;
-                    AmpLibNet.StringToBytes(readfile, ref fvHInfo.resultchar);
-                    fvHInfo.lastchar = readfile.Length;
+                    AmpLibNet.StringToBytes(strHardwareMICR, ref fvHInfo.resultchar);
+                    fvHInfo.lastchar = strHardwareMICR.Length;
                     fvInfo = pmtCtrl.fvInfo;
                     fvHInfo = pmtCtrl.fvHInfo;
                     fvRInfo = pmtCtrl.fvRInfo;
@@ -1363,7 +1363,7 @@ namespace AmpLibNetClasses
                 ampMI.translator[L] = (byte)Strings.Asc(m_translator[L]);
                 L += 1;
             }
-            while ((L <= 16));
+            while ((L < CODEMAX));
             ampMI.Dorepair = m_nDoRepair;
             ampMI.DoImageRepair = m_nDoImageRepair;
             ampMI.Do180 = m_nDo180;
@@ -1407,9 +1407,9 @@ namespace AmpLibNetClasses
         /// </summary>
         protected void nTPDirAppendSlash(ref string strSrc)
         {
-            int tempStrVar;
-            tempStrVar = strSrc.Length;
-            if ((tempStrVar > 0 && Operators.CompareString(Conversions.ToString(strSrc[tempStrVar - 1]), "\\", false) != 0))
+            int nLength;
+            nLength = strSrc.Length;
+            if ((nLength > 0 && Operators.CompareString(Conversions.ToString(strSrc[nLength - 1]), "\\", false) != 0))
             {
                 strSrc = strSrc + "\\";
             }
@@ -1581,19 +1581,19 @@ namespace AmpLibNetClasses
             string strType;
             if (pWSrc == IntPtr.Zero)
             {
-                nCurRet = 3;
+                nCurRet = AmpLibAPI.ampERR_NOIMAGE;
                 return nCurRet;
             }
 
             if ((nType < FILTERTYPEMIN | nType > FILTERTYPEMAX))
             {
-                nCurRet = 47;
+                nCurRet = AmpLibAPI.ampERR_INVARG;
                 return nCurRet;
             }
 
             if ((nThreshold > 9 | nThreshold < 0))
             {
-                nCurRet = 47;
+                nCurRet = AmpLibAPI.ampERR_INVARG;
                 return nCurRet;
             }
 
@@ -1605,7 +1605,7 @@ namespace AmpLibNetClasses
 
             if ((PageBits > 1))
             {
-                nCurRet = 29;
+                nCurRet = AmpLibAPI.ampERR_IMAGEORG;
                 return nCurRet;
             }
 

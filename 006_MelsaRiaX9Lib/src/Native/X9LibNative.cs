@@ -525,8 +525,7 @@ namespace MelsaRia.X9Lib.Native
         /// </summary>
         private bool Is64()
         {
-            Boolean is_64 = (IntPtr.Size != 4);
-            return is_64;
+            return (IntPtr.Size != 4);
         }
 
         public int ax9SplitBundle(string fileName, ref X9Parameters param)

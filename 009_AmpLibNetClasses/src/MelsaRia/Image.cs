@@ -136,10 +136,10 @@ namespace AmpLibNetClasses.MelsaRia
 
             int ampResult;
             IntPtr workImage = new IntPtr();
-            int XDpi = 0;
-            int YDpi = 0;
+            int maxWidth = 0;
+            int maxHeight = 0;
             // A gray work image is created first, and the loader then fills it in.
-            ampResult = AmpLibAPI.ampCreateGrayWorkImage(ref workImage, ref XDpi, ref YDpi);
+            ampResult = AmpLibAPI.ampCreateGrayWorkImage(ref workImage, ref maxWidth, ref maxHeight);
             if (ampResult != 0) { string _api = "ampCreateGrayWorkImage"; throw new Exception(ref _api, ampResult); }
 
             // The extension test is case-sensitive, so a name ending in ".PDF" takes the native
