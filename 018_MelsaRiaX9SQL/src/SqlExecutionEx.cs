@@ -129,7 +129,7 @@ namespace MelsaRia.X9SQL
 		{
 			if ( o.LogOn && o.Log == null )
 				throw new Exception("Logger object is not set");
-			int nResult = -1;
+			int nResult = (int)ENegResult.Default;
 			try
 			{
 				// This is set once before the loop, so every retry uses the same timeout.

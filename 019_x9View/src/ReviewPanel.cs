@@ -99,19 +99,19 @@ namespace x9View
                 {
                     m_listView.SelectedIndexChanged -= new EventHandler(listView_SelectedIndexChanged);
                     m_listView.MouseClick -= new MouseEventHandler(m_listView_MouseClick);
-                    m_listView.MouseDown -= new MouseEventHandler(value_MouseDown);
+                    m_listView.MouseDown -= new MouseEventHandler(listView_MouseDown);
                 }
                 if (value != null)
                 {
                     value.SelectedIndexChanged += new EventHandler(listView_SelectedIndexChanged);
                     value.MouseClick += new MouseEventHandler(m_listView_MouseClick);
-                    value.MouseDown += new MouseEventHandler(value_MouseDown);
+                    value.MouseDown += new MouseEventHandler(listView_MouseDown);
                 }
                 m_listView = value;
             }
         }
 
-        void value_MouseDown(object sender, MouseEventArgs e)
+        void listView_MouseDown(object sender, MouseEventArgs e)
         {
             m_bChanged = false;
         }

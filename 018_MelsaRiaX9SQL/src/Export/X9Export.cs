@@ -401,7 +401,7 @@ namespace MelsaRia.X9SQL.Export
                 string strBatchId;
                 FileHelper.GetFileInfo(o.FileID, DBConnectionString, ref log, out strOriginalX9File, out strBatchId);
                 o.FileNameRoot = strOriginalX9File;
-                SetupLog(ref log, o.FileID, string.Format("Generate ICL File"));
+                SetupLog(ref log, o.FileID, "Generate ICL File");
 
                 if (!FileHelper.IsFileLoaded(o.FileID, DBConnectionString))
                     throw new Exception("Cannot process because file is not completely loaded");
@@ -780,8 +780,7 @@ namespace MelsaRia.X9SQL.Export
             // catching an exception.
             CheckAuthorization();
 
-            X9File x9 = new X9File();
-            x9 = new X9File(DBConnectionString);
+            X9File x9 = new X9File(DBConnectionString);
             x9.FileID = o.FileID;
             x9.LastOperationResult = x9.GenerateX937FileFromDB(o, strOutputFileName);
             return x9;

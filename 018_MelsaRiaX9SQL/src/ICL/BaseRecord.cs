@@ -391,7 +391,7 @@ namespace MelsaRia.X9SQL.ICL
                 else
                     conn = sqlConn;
 
-                cmd = cmd = new SqlCommand(strSPName, conn);
+                cmd = new SqlCommand(strSPName, conn);
                 cmd.CommandTimeout = 120;
                 if (bUseConn)
                     cmd.Transaction = sqlTrans;

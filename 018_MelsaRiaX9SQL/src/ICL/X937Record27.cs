@@ -102,7 +102,7 @@ namespace MelsaRia.X9SQL.ICL
 
         public override Int32 FieldCount
         {
-            get { return (Int32)base.m_arFields.Length; }
+            get { return base.m_arFields.Length; }
         }
 
         public override Boolean Valid(Int32 idx)

@@ -120,7 +120,7 @@ namespace MelsaRia.X9SQL.ICL
 
         public override Int32 FieldCount
         {
-            get { return (Int32)m_arFields.Length; }
+            get { return m_arFields.Length; }
         }
 
         /// <summary>

@@ -136,8 +136,8 @@ namespace MelsaRia.X9SQL.ICL
                 int nInt_Month = Convert.ToInt32(strFld.Substring(4, 2));
                 int nInt_Day = Convert.ToInt32(strFld.Substring(6, 2));
                 int nInt_Hour = Convert.ToInt32(strFld.Substring(8, 2));
-                int nInt_Noon = Convert.ToInt32(strFld.Substring(10, 2));
-                dtRet = new DateTime(nInt_Year, nInt_Month, nInt_Day, nInt_Hour, nInt_Noon, 0);
+                int nInt_Minute = Convert.ToInt32(strFld.Substring(10, 2));
+                dtRet = new DateTime(nInt_Year, nInt_Month, nInt_Day, nInt_Hour, nInt_Minute, 0);
             }
             catch (Exception e) { throw new Exception("(ToDateTime)  -  " + e.Message); }
             return dtRet;
@@ -149,10 +149,10 @@ namespace MelsaRia.X9SQL.ICL
             try
             {
                 int nInt_Hour = Convert.ToInt32(strTime.Substring(0, 2));
-                int nInt_Noon = Convert.ToInt32(strTime.Substring(2, 2));
+                int nInt_Minute = Convert.ToInt32(strTime.Substring(2, 2));
                 // Seconds since midnight, for example "1405" gives 3600*14 + 60*5 = 50700.
                 // Characters after the first four are ignored.
-                nRetVal = (3600 * nInt_Hour) + (60 * nInt_Noon);
+                nRetVal = (3600 * nInt_Hour) + (60 * nInt_Minute);
             }
             catch (Exception e) { throw new Exception("(ToTimeInt)  -  " + e.Message); }
             return nRetVal;

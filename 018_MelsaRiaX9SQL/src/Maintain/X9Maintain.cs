@@ -220,10 +220,10 @@ namespace MelsaRia.X9SQL.Maintain
                 o.dc = dc;
 
 
-                RetryDBCommand.SQLCommandDelegate pKickAsync = new
+                RetryDBCommand.SQLCommandDelegate reIndexCallback = new
                        RetryDBCommand.SQLCommandDelegate(ReIndexCallback);
 
-                com.ExcuteCommandWithRetry(pKickAsync, o);
+                com.ExcuteCommandWithRetry(reIndexCallback, o);
              
 
                 // The context is also disposed in finally, so it can be disposed twice on success.

@@ -8,9 +8,9 @@ namespace MelsaRia.X9SQL.Query
 	[Serializable]
 	class SQLHelper
 	{
-		public string ItemStatusReturned { get { return 2.ToString(); } }
-		public string ItemStatusMarkedForReturn { get { return 1.ToString(); } }
-		public string ItemStatusWaitingReview { get { return 3.ToString(); } }
+		public string ItemStatusReturned { get { return ((int)EItemStatus.Returned).ToString(); } }
+		public string ItemStatusMarkedForReturn { get { return ((int)EItemStatus.MarkedForReturned).ToString(); } }
+		public string ItemStatusWaitingReview { get { return ((int)EItemStatus.WaitingReview).ToString(); } }
 		public string IsItemDuplicate
 		{
 			// An item counts as a duplicate if either the MICR or the image duplicate flag is 1; a
@@ -32,7 +32,7 @@ namespace MelsaRia.X9SQL.Query
 		/// Only a match type of 1 counts as complete; every other value, NULL included, yields 1
 		/// here.
 		/// </summary>
-		public string IsItemVendorIncomplete { get { return string.Format("(CASE VendorMatchType WHEN {0} THEN 0 ELSE 1 END)", 1.ToString()); } }
+		public string IsItemVendorIncomplete { get { return string.Format("(CASE VendorMatchType WHEN {0} THEN 0 ELSE 1 END)", ((int)EVendorMatchType.Complete).ToString()); } }
 		public string IsItemReturned { get { return string.Format("(CASE ItemStatus WHEN {0} THEN 1 ELSE 0 END)", ItemStatusReturned); } }
 		/// <summary>
 		/// Yields 1 only for items that are both duplicates and marked for return.
@@ -53,7 +53,7 @@ namespace MelsaRia.X9SQL.Query
 		/// The amount counterpart of IsItemVendorIncomplete: every match type except 1, NULL
 		/// included, contributes the item amount.
 		/// </summary>
-		public string VendorIncompleteItemAmount { get { return string.Format("(CASE VendorMatchType WHEN {0} THEN 0 ELSE I.ItemAmt END)", 1.ToString()); } }
+		public string VendorIncompleteItemAmount { get { return string.Format("(CASE VendorMatchType WHEN {0} THEN 0 ELSE I.ItemAmt END)", ((int)EVendorMatchType.Complete).ToString()); } }
 
 		public string DuplicateItemAmount { get { return string.Format("(CASE {0} WHEN 1 THEN I.ItemAmt ELSE 0 END)", IsItemDuplicate); } }
 

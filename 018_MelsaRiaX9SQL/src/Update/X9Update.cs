@@ -297,8 +297,8 @@ namespace MelsaRia.X9SQL.Update
                     throw new Exception("X937 Bundle id is not set");
 
                 X9SQLDataContext ctx = GetContext(sqlConn, sqlTrans, strConn);
-                _X937_20_Bundle clToUpdate = ctx._X937_20_Bundles.Single(i => i.BundleID == nBundleID);
-                clToUpdate.X937BundleID = strBundleID;
+                _X937_20_Bundle bundleToUpdate = ctx._X937_20_Bundles.Single(i => i.BundleID == nBundleID);
+                bundleToUpdate.X937BundleID = strBundleID;
                 ctx.SubmitChanges();
 
                 ctx.Dispose();

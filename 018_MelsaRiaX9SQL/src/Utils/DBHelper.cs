@@ -227,19 +227,19 @@ namespace MelsaRia.X9SQL.Utils
 		{
 			try
 			{
-				string roamingDir = AppDomain.CurrentDomain.BaseDirectory;
+				string traceDir = AppDomain.CurrentDomain.BaseDirectory;
 				// The \Out rule runs first. A directory matching both rules ends in c:\temp, since
 				// that path does not contain IDE.
-				if (roamingDir.EndsWith("\\Out"))
+				if (traceDir.EndsWith("\\Out"))
 				{
-					roamingDir = @"c:\temp";
+					traceDir = @"c:\temp";
 				}
-				if (roamingDir.Contains("IDE"))
+				if (traceDir.Contains("IDE"))
 				{
-					roamingDir = Environment.CurrentDirectory;
+					traceDir = Environment.CurrentDirectory;
 				}
 				// The file is overwritten on every call.
-				StreamWriter sw = new StreamWriter(Path.Combine(roamingDir, String.Format("{0}.sql", strRoot)));
+				StreamWriter sw = new StreamWriter(Path.Combine(traceDir, String.Format("{0}.sql", strRoot)));
 				sw.WriteLine(strSQL);
 				sw.Close();
 			}

@@ -16,7 +16,7 @@ namespace X9SQL.Service
   {
 		public string m_strDBConnection = "";
     public int m_nInternalBufferSize = 8192;
-    public int m_nDirPollingInternal = 180000;
+    public int m_nDirPollingInterval = 180000;
     public string m_strInboundX937WatchDir = "";
     public string m_strInboundX937WorkDir = "";
     public string m_strInboundX937ReportDir = "";
@@ -25,7 +25,7 @@ namespace X9SQL.Service
     public string m_strInboundX937DupFileCheck = "";
     public string m_strInboundX937DupImgCheck = "";
     public bool m_bInboundX937EnableProcessing = false;
-    public bool m_bInboundX937SkipDuplicateFiles = false;
+    public bool m_bInboundX937AllowDuplicateFiles = false;
     public bool m_bInboundX937CheckDuplicateImages = true;
     public string m_strOutboundX937WatchDir = "";
     public string m_strOutboundX937WorkDir = "";
@@ -211,7 +211,7 @@ namespace X9SQL.Service
       this.m_strInboundX937ArchiveDir = GetConfigValue( "InboundX937ArchiveDir" );
       this.m_strInboundX937ErrorDir = GetConfigValue( "InboundX937ErrorDir" );
 			
-      this.m_nDirPollingInternal = axConfig.GetConfigValueAsInt( "DirPollingInterval", 180000 );
+      this.m_nDirPollingInterval = axConfig.GetConfigValueAsInt( "DirPollingInterval", 180000 );
 
       this.m_bConvertToCsv = GetConfigValue( "ConvertToCsv" ).ToUpper() == "TRUE";
       this.m_strX937CSVDir = GetConfigValue( "X937CSVDir" );
@@ -245,11 +245,10 @@ namespace X9SQL.Service
       Notification.NotifyTo = GetConfigValue( "SMTP_NotifyTo" );
       Notification.ErrorTo = GetConfigValue( "SMTP_ErrorTo" );
 
-      // The inverted name is intended: InboundX937CheckForDuplicateFiles = "false" sets
-      // SkipDuplicateFiles, which becomes AllowDuplicateFiles. An empty or any other value keeps
-      // duplicate-file checking on.
+      // InboundX937CheckForDuplicateFiles = "false" allows duplicate files. An empty or any other
+      // value keeps duplicate-file checking on.
       if ( this.m_strInboundX937DupFileCheck.ToUpper() == "FALSE" ) {
-        this.m_bInboundX937SkipDuplicateFiles = true;
+        this.m_bInboundX937AllowDuplicateFiles = true;
       }
 
       // Only an explicit "false" turns off the duplicate-image check. Empty keeps the default of
@@ -268,7 +267,7 @@ namespace X9SQL.Service
 
       // These are copied after both duplicate flags above are final. Moving them earlier would
       // copy the defaults instead of the configured values.
-      m_LoadOptions.AllowDuplicateFiles = m_bInboundX937SkipDuplicateFiles;
+      m_LoadOptions.AllowDuplicateFiles = m_bInboundX937AllowDuplicateFiles;
       m_LoadOptions.CheckForDuplicateImages = m_bInboundX937CheckDuplicateImages;
       m_LoadOptions.FinalFileRestingDirectory = m_strInboundX937ArchiveDir;
 

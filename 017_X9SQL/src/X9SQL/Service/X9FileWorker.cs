@@ -156,7 +156,7 @@ namespace X9SQL.Service
                                         // Only the inbound side gets a polling timer, and a tick
                                         // runs PollFolder on a timer thread alongside the watcher
                                         // events. The interval is in milliseconds.
-                                        m_InboundTimer = new System.Timers.Timer(m_oConfigSettings.m_nDirPollingInternal);
+                                        m_InboundTimer = new System.Timers.Timer(m_oConfigSettings.m_nDirPollingInterval);
                                         m_InboundTimer.Elapsed += InboundTimer_Elapsed;
                                         m_InboundTimer.Enabled = true;
                                         m_InboundTimer.Start();
@@ -446,7 +446,7 @@ namespace X9SQL.Service
             strExt = strExt.Replace(".", "");
             string strTrailingFileName = Path.Combine(strTargetDir, Path.GetFileNameWithoutExtension(strOriginalFileName) + "." + strExt);
             StreamWriter sw = new StreamWriter(strTrailingFileName, false);
-            sw.Write("".ToString());
+            sw.Write("");
             sw.Close();
             return strTrailingFileName;
         }
@@ -706,8 +706,8 @@ namespace X9SQL.Service
                 }
 
                 strNewFile = axFile.MoveFile(strNewFile, m_oConfigSettings.m_strInboundX937WorkDir);
-                MelsaRia.X9SQL.Import.X9Loader o9L = new MelsaRia.X9SQL.Import.X9Loader(m_oConfigSettings.m_strDBConnection);
-                o9L.WriteToEventLog = false;
+                MelsaRia.X9SQL.Import.X9Loader oLoader = new MelsaRia.X9SQL.Import.X9Loader(m_oConfigSettings.m_strDBConnection);
+                oLoader.WriteToEventLog = false;
                 MelsaRia.X9SQL.ICL.X9File oX9 = null;
                 var oOptions = m_oConfigSettings.ServiceLoadOptions;
                 oOptions.SourceFileName = strNewFile;
@@ -719,7 +719,7 @@ namespace X9SQL.Service
                 // caught as a load failure.
                 for (int i = 0; i < oOptions.NumberOfRetries; i++)
                 {
-                    oX9 = o9L.LoadFileToDB(oOptions);
+                    oX9 = oLoader.LoadFileToDB(oOptions);
                     if (oX9.LastOperationResult != ResultCode.DatabaseBusy)
                     {
                         break;

@@ -89,16 +89,16 @@ namespace MelsaRia.Tools.Threading
         {
             // Reads the queue without taking its lock.
             object[] arr = m_Q.ToArray();
-            string[] srtarr = new string[arr.Length];
+            string[] arParams = new string[arr.Length];
 
             for (int i = 0; i < arr.Length; i++)
             {
                 // Entries are identified by the text of their parameter, so a null parameter
                 // throws here.
-                srtarr[i] = ((ObjectInQueue)arr[i]).m_Param.ToString();
+                arParams[i] = ((ObjectInQueue)arr[i]).m_Param.ToString();
             }
 
-            return srtarr;
+            return arParams;
         }
 
         class ObjectInQueue
