@@ -1,4 +1,4 @@
-// Written for the build: the member of InteropDotNet (the rest is in 016) that x9TIF, x9JPG and
+// Written for the build: the member of InteropDotNet (the rest is in InteropDotNet/) that x9TIF, x9JPG and
 // x9PNG call. It binds an interface's [RuntimeDllImport] methods to the native library found at run
 // time in the folder given.
 using System;

@@ -1,4 +1,4 @@
-/* Plain stand-in for AMPLIB64.DLL, the native imaging engine behind 009's AmpLibAPI (loaded by Mono as
+/* Plain stand-in for AMPLIB64.DLL, the native imaging engine behind AmpLibNetClasses' AmpLibAPI (loaded by Mono as
  * libAMPLIB64.DLL.so). It answers as an unlicensed engine: every imaging, MICR, OCR, barcode, EXIF,
  * file load/save, scan and print call returns ampERR_NOTENABLED (30, "Not enabled by license"), and the
  * licence calls return ampERR_SECLICREQUIRED (107) with no licence bits. What an unlicensed engine still

@@ -73,7 +73,7 @@ int x9TraceMessage(const char *msg) { return 0; }
 int x9TraceError(const char *msg) { return 0; }
 int X9FormatHasCreditImages(int format) { return 0; }
 
-/* The calls with output buffers, in the order of 006's Ax9Lib64 bindings. */
+/* The calls with output buffers, in the order of Ax9LibNet's Ax9Lib64 bindings. */
 int ax9GetAmplibFileVersionInfo(char *name) { return refuse(1, name); }
 int ax9HeaderInFile(void *param, const char *file, char *testFile, char *destRouting, char *originRouting,
                     char *destName, char *originName, char *date, char *time, char *idModifier)

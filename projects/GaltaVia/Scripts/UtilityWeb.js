@@ -1,4 +1,4 @@
-// The client functions that UtilityWeb's controls (015) call from the markup they render: DJPanel,
+// The client functions that UtilityWeb's controls call from the markup they render: DJPanel,
 // DJTextBox, DJGridView, DJDropDownList and the ShowProgressOnClick option of the others. Included
 // by the app's master page and by the UtilityWeb example.
 
