@@ -197,7 +197,6 @@ namespace MelsaRia.IRDPrint.OutputDevices
                 m_reverseFrontAndBack=ird.ReverseFrontAndBack; 
                 m_isRNL= ird.IsRNL; 
                 m_PaperType= ird.PaperType;
-                m_isQualifiedReturn = ird.IsQualifiedReturn;
                 m_nUp = ird.nUp;
                 m_OutputToFileDestination = tifIrd.OutputToFileDestination;
                 m_genSeparatorPages = ird.GenerateSeparatorPages;

@@ -84,10 +84,8 @@ namespace MelsaRia.IRDPrint.OutputDevices {
 
                 ird.Validate();
 
-                // VOID images must exist before drawing, because GetIrdPdfSharp falls back to them
-                // for indexes past the end.
-                this.CreateVoidIrds();
-
+                // PrintIntermediateTIFs makes the VOID images, at this job's height, before the
+                // drawing below, where GetIrdPdfSharp falls back to them for indexes past the end.
                 returnValue = this.PrintIntermediateTIFs(ird);
 
                 if(!returnValue.Success) {
