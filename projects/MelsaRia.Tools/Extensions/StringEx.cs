@@ -161,9 +161,6 @@ namespace MelsaRia.Tools.Extensions
         {
             if (s == null) return null;
 
-            // Strings starting with this prefix skip all filtering and are returned unchanged.
-            if (s.StartsWith("CommandTimeoutSecs")) return s;   // the only way I could find to bypass this check this is from a startswith
-
             // Angle brackets are replaced before the filter, so the later < and > test never sees
             // them.
             var sReplaced = s.Replace(">", "_GT_").Replace("<", "_LT_");
