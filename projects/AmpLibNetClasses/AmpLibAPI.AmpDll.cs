@@ -301,8 +301,8 @@ namespace AmpLibNetClasses
             Int32 nMaxLength2,
             ref Int32 pnLengthField1,
             ref Int32 pnLengthField2,
-            ref byte[] pbyFieldResults1,
-            ref byte[] pbyFieldResults2,
+            [Out] byte[] pbyFieldResults1,
+            [Out] byte[] pbyFieldResults2,
             ref Int32 pnDx1,
             ref Int32 pnDy1,
             ref Int32 pnX1,
@@ -333,7 +333,7 @@ namespace AmpLibNetClasses
             uint uSymbology,
             ref uint uActualSymbology,
             [MarshalAs(UnmanagedType.LPStr)]
-            string FieldResults);
+            System.Text.StringBuilder FieldResults);
 
         [DllImport("amp.dll", CharSet = CharSet.Unicode, SetLastError = false, ExactSpelling = true)]
         internal static extern Int32 ampGetStatus();
