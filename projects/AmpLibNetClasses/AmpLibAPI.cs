@@ -2628,7 +2628,7 @@ public class AmpLibAPI {
         return iRet;
     }
 
-    public static int ampAssembleMICR(string szAuxOnUs, string szEPC, string szRoute, string szOnUs, string szAmount, string szTranslation, string szOutputMICR)
+    public static int ampAssembleMICR(string szAuxOnUs, string szEPC, string szRoute, string szOnUs, string szAmount, string szTranslation, ref string szOutputMICR)
     {
         int iRet;
         IntPtr ptrMicr = System.Runtime.InteropServices.Marshal.AllocHGlobal(304);

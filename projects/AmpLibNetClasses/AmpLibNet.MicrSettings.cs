@@ -890,7 +890,7 @@ namespace AmpLibNetClasses
     // Public method AssembleMICR()
      public int AssembleMICR(string strAuxOnUs, string strEPC, string strRoute, string strOnUs, string strAmount, string strTranslation, ref string pstrOutputMICR)
      {
-       return(AmpLibAPI.ampAssembleMICR(strAuxOnUs, strEPC, strRoute, strOnUs, strAmount, strTranslation, pstrOutputMICR));
+       return(AmpLibAPI.ampAssembleMICR(strAuxOnUs, strEPC, strRoute, strOnUs, strAmount, strTranslation, ref pstrOutputMICR));
      }
 
     /// <summary>
