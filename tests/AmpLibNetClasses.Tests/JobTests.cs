@@ -107,5 +107,8 @@ public class JobTests : IDisposable
             Assert.NotNull(page);
         Assert.Null(amp.PDFPageToBitmap(pdf, 3, 72));
         Assert.Null(amp.PDFPageToBitmap(pdf, 0, 72));
+        // MelsaRia.Image.Load hands the rendered page to the engine, which refuses it unlicensed.
+        var refused = Assert.Throws<AmpLibNetClasses.MelsaRia.Exception>(() => AmpLibNetClasses.MelsaRia.Image.Load(pdf, 2));
+        Assert.Equal("ampLoadImageBuffer", refused.API);
     }
 }

@@ -151,9 +151,16 @@ namespace AmpLibNetClasses.MelsaRia
 
                 if (imageIndex > 0 & imageIndex <= pdf.Pages.Count)
                 {
-                    pdf.Pages[imageIndex - 1].Draw(ceTe.DynamicPDF.Rasterizer.ImageFormat.Jpeg, new ceTe.DynamicPDF.Rasterizer.DpiImageSize(200, 200));
+                    // The page is rendered to JPEG bytes, which the engine loads into the work image.
+                    byte[] page = pdf.Pages[imageIndex - 1].Draw(ceTe.DynamicPDF.Rasterizer.ImageFormat.Jpeg, new ceTe.DynamicPDF.Rasterizer.DpiImageSize(200, 200));
+                    IntPtr pageBuffer = Marshal.AllocHGlobal(page.Length);
+                    Marshal.Copy(page, 0, pageBuffer, page.Length);
+                    ampResult = AmpLibAPI.ampLoadImageBuffer(ref workImage, "", "", 0, ref pageBuffer, page.Length);
+                    Marshal.FreeHGlobal(pageBuffer);
+                    if (ampResult != 0) { string _api = "ampLoadImageBuffer"; throw new Exception(ref _api, ampResult); }
                 }
-                throw new ArgumentOutOfRangeException("imageIndex", "File does not contain specified page");
+                else
+                    throw new ArgumentOutOfRangeException("imageIndex", "File does not contain specified page");
             }
             else
             {
