@@ -456,9 +456,11 @@ namespace MelsaRia.X9SQL
                         {
                             itemIDsToUpdate.Add(item.ItemID.Value);
                             itemIDs.Add(item.ItemID.Value);
-                            // Item IDs are flushed in batches of 5000 and at the last index.
-                            // Example: 9999 forward items give one batch of 5000 and one of 4999.
-                            if (itemIDsToUpdate.Count >= 5000 || (i >= itemsToReturn.Count - 1 && itemIDsToUpdate.Count > 0))
+                            // Item IDs are flushed in batches of 5000, before a forward item with
+                            // another return reason and after the last forward item. Example: 9999
+                            // forward items with one reason give one batch of 5000 and one of 4999.
+                            int nNextItem = itemsToReturn.FindIndex(i + 1, next => next.ItemID != null && 0 < next.ItemID);
+                            if (itemIDsToUpdate.Count >= 5000 || nNextItem == -1 || itemsToReturn[nNextItem].ReturnReasonChar != item.ReturnReasonChar)
                             {
                                 if (bChangeStatus)
                                     Update.X9Update.UpdateItemStatus(sqlConn, sqlTrans, _DBConnection,
