@@ -239,9 +239,9 @@ namespace MelsaRia.X9SQL
                 strReturnRoutingNum = item.ReturnRoutingNum;
                 // if the return routing numbers do not match, 
                 // create a new bundle for the new routing number
-                if (strPriorReturnRoutingNum == null || strPriorReturnRoutingNum != strReturnRoutingNum)
+                if (nBundleCounter == 0 || strPriorReturnRoutingNum != strReturnRoutingNum)
                 {
-                    if (strPriorReturnRoutingNum != null)
+                    if (nBundleCounter > 0)
                         arRecords.Add(Generate70(_DBConnection, _ExportOptions));
                     nBundleCounter++;
                     arRecords.Add(Generate20(_DBConnection, _ExportOptions, nBundleCounter, strReturnRoutingNum));
