@@ -3777,7 +3777,7 @@ namespace MelsaRia.X9Lib
                 p.eTiffOutput = X9TiffType.SingleImageTiff;
                 LogX9Parameters(fileName, p);
 
-                result = (X9Result)oNative.ax9Read937WriteMal(fileName, ref p);
+                result = (X9Result)oNative.ax9ReadMalWrite937(fileName, ref p);
             }
             catch (Exception ex)
             {
