@@ -567,8 +567,8 @@ namespace MelsaRia.X9SQL.ICL
         }
         public void Write(BinaryWriter wrt, ExportOptions o)
         {
-            // BinaryWriter.Write(string) writes a length prefix before the characters, unlike a
-            // raw fixed-width write.
+            // The export writers (BigEndianWriter, LittleEndianWriter) override Write(string) to
+            // write the encoded characters alone, with no length prefix.
             wrt.Write(FormatDataForX937(o));
         }
     }
