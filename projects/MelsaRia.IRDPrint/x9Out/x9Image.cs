@@ -264,6 +264,7 @@ namespace MelsaRia.IRDPrint.x9Out
                     {
                         // may generate an exception ("A generic error occurred in GDI")
                         x9Trace.WriteLine(ex);
+                        return (int)x9Result.Code.GENERAL;
                     }
                     if (bVOID)
                     {

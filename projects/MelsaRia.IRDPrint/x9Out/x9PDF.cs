@@ -263,6 +263,7 @@ namespace MelsaRia.IRDPrint.x9Out
 					catch(Exception e)
 					{
 						x9Trace.WriteLine(e);
+						return (int)x9Result.Code.GENERAL;
 					}
 
 					if (bVOID)
