@@ -122,8 +122,8 @@ namespace MelsaRia.X9SQL
 
 		/// <summary>
 		/// Returns the affected row count, or a negative ENegResult code when the matching Handle
-		/// flag is set and the error message names a duplicate or foreign key. It stays -1 if every
-		/// attempt found the database busy.
+		/// flag is set and the error message names a duplicate or foreign key. If every attempt found
+		/// the database busy, the last busy error is logged and rethrown.
 		/// </summary>
 		public static int ExecuteNonQueryWithRetry(this SqlCommand cmd, SqlOptions o)
 		{
@@ -153,7 +153,7 @@ namespace MelsaRia.X9SQL
 					{
 						if ( DatabaseIsBusy(ex, o) )
 						{
-							if ( i > o.NumberOfTries - 1 )
+							if ( i >= o.NumberOfTries - 1 )
 								throw;
 
 							if ( o.LogOn )
